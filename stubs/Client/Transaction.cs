@@ -1,0 +1,1 @@
+namespace Jos.Client { public static class Transaction { public static string Url; } }
