@@ -47,3 +47,24 @@ namespace Android.Runtime
         public static void Show(string line) { lock (Shown) Shown.Add(line); }
     }
 }
+
+namespace Android.Content
+{
+    public abstract partial class Context : Java.Lang.Object { }
+}
+
+namespace Android.Views
+{
+    public partial class View : Java.Lang.Object
+    {
+        public View(Android.Content.Context context) { Context = context; }
+        public Android.Content.Context Context { get; }
+        public virtual int Id { get; set; }
+    }
+
+    public partial class ViewGroup : View
+    {
+        public ViewGroup(Android.Content.Context context) : base(context) { }
+        public readonly System.Collections.Generic.List<View> Children = new System.Collections.Generic.List<View>();
+    }
+}
