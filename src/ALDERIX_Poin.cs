@@ -6,9 +6,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using RenreTix.Adapter;
-using RenreTix.Class;
 using RenreTix.Helper;
-using RenreTix.Interface;
 using RenreTix.List;
 
 namespace RenreTix

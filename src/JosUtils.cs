@@ -12,14 +12,12 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Jos.Client;
-using Jos.Client.MoViewAPI;
 using Java.Lang;
-using jos.Resources;
 using Android.Support.V7.App;
 
 namespace RenreTix
 {
-    public class JosUtils
+    public class AlderixUtils
     {
         internal static void AddProductPrepaid(string Type)
         {

@@ -181,7 +181,7 @@ namespace RenreTix
 
         private void GetAgent()
         {
-            Helper.HelperJOS.GetAgent(NoHandphone = dbAgent[0].NoHP + "-23", Pin = dbAgent[0].Pin, this, () => this.Finish());
+            Helper.HelperALDERIX.GetAgent(NoHandphone = dbAgent[0].NoHP + "-23", Pin = dbAgent[0].Pin, this, () => this.Finish());
             Utils.CloseProgressDialog(ProgressDialog);
             TryGetStorageAsync();
 

@@ -73,7 +73,7 @@ namespace RenreTix
             }
 
             var resultIntent = context_act;
-            var resultPendingIntent = PendingIntent.GetActivity(context, 0, resultIntent, RenreTix.OneShot);
+            var resultPendingIntent = PendingIntent.GetActivity(context, 0, resultIntent, PendingIntentFlags.OneShot);
 
             Android.App.Notification.BigTextStyle style = new Android.App.Notification.BigTextStyle();
             style.BigText(Message);

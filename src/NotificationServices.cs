@@ -37,7 +37,7 @@ namespace RenreTix
         {
             Android.Content.Context context = Android.App.Application.Context;
             var resultIntent = new Intent(context, typeof(MainActivity));
-            var resultPendingIntent = PendingIntent.GetActivity(context, 0, resultIntent, RenreTix.OneShot);
+            var resultPendingIntent = PendingIntent.GetActivity(context, 0, resultIntent, PendingIntentFlags.OneShot);
 
             Android.App.Notification notification = new Notification.Builder(context)
                 .SetContentTitle(title)

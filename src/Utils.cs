@@ -381,7 +381,7 @@ namespace RenreTix
             return result;
         }
 
-        public static ProgressDialog SetProgressDialog(Context ctx, string Title, string Message, bool indetermidate, bool cancleable)
+        public static ProgressDialog SetProgressDialog(Context ctx, string Title, string Message, bool indetermidate = true, bool cancleable = false)
         {
             return ProgressDialog.Show(ctx, Title, Message, indetermidate, cancleable);
         }
@@ -438,7 +438,7 @@ namespace RenreTix
         /// Tapping outside does not close this dialog, so one of the two buttons must be used.
         /// IsFinish closes the activity before the chosen action runs.
         /// </summary>
-        public static void PopUpYesNo(string title, string pesan, string txtYa, string txtNo, Activity act, Action actionYa, Action actionNo, bool IsFinish)
+        public static void PopUpYesNo(string title, string pesan, string txtYa, string txtNo, Activity act, Action actionYa, Action actionNo = null, bool IsFinish = false)
         {
             act.RunOnUiThread(() =>
             {
@@ -1434,7 +1434,7 @@ namespace RenreTix
         /// are highlighted, and Oke saves the choice. Type 0 is guests, 1 rooms and 2 nights;
         /// supplier picks which stored search gets the value.
         /// </summary>
-        public static void PopUpHotelDialog(string pesan, Activity act, int kolom, int baris, int type, Action<string, int> action, int supplier)
+        public static void PopUpHotelDialog(string pesan, Activity act, int kolom, int baris, int type, Action<string, int> action, int supplier = 0)
         {
             // Jumlah starts at "1" and keeps the stored value until a button is tapped.
             List<Button> Listbtn = new List<Button>();
@@ -1691,7 +1691,7 @@ namespace RenreTix
             }
         }
 
-        public static void BackToMain(Activity act, bool clear)
+        public static void BackToMain(Activity act, bool clear = true)
         {
             Intent intent;
             intent = new Intent(act, typeof(MainActivity));

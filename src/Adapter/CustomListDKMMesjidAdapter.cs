@@ -6,6 +6,7 @@ using RenreTix.List;
 
 namespace RenreTix.Adapter
 {
+    using DKM = RenreTix.List.DKM;
     /// <summary>
     /// Adapter listing the name and address of each mosque committee entry.
     /// </summary>

@@ -5,7 +5,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using RenreTix.List;
-using RenreTix.Activity_Pesawat;
 
 namespace RenreTix.Adapter
 {

@@ -5,7 +5,6 @@ using Android.Content;
 using Android.Widget;
 using Android.Views;
 using System.Threading.Tasks;
-using RenreTix.Resources.values;
 using RenreTix.DB;
 using RenreTix.Helper;
 using RenreTix.Hotel;

@@ -10,6 +10,7 @@ using Com.Bumptech.Glide.Request;
 
 namespace RenreTix.Adapter
 {
+    using Hotel = RenreTix.List.Hotel;
     /// <summary>
     /// Adapter for hotel search results with name, star rating, region, promotion, old and new
     /// price, and a photo.

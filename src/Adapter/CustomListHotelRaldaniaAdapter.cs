@@ -8,11 +8,11 @@ using Android.Util;
 using Com.Bumptech.Glide;
 using Com.Bumptech.Glide.Request;
 using Android.Runtime;
-using RenreTix.RaldaNia.Helpers;
 
 
 namespace RenreTix.Adapter
 {
+    using HotelRaldania = RenreTix.List.HotelRaldania;
     /// <summary>
     /// Adapter for hotel results whose logo comes as a Base64 string and whose prices are formatted
     /// as rupiah.

@@ -66,7 +66,7 @@ namespace RenreTix.FragmentCollection
                     // Here the adapter and empty-list text are passed so MutasiSaldo can update
                     // them itself. false sets the flag that the host's initial load passes as
                     // true.
-                    HelperJOS.MutasiSaldo(ProgressDialog, Activity, time.ToString("yyyy-MM-dd"), false, adapter, TvMidText);
+                    HelperALDERIX.MutasiSaldo(ProgressDialog, Activity, time.ToString("yyyy-MM-dd"), false, adapter, TvMidText);
                 });  
             });
             dt.Show((Activity as Android.App.Activity).FragmentManager, Utils.DatePickerFragment.TAG);

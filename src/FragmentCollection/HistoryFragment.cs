@@ -71,13 +71,13 @@ namespace RenreTix.FragmentCollection
                 // The three loads run in parallel. Only the transaction load gets the dialog to
                 // close; the others pass null.
                 Task.Run(() => {
-                    HelperJOS.GetDataTrx(ProgressDialog, Activity, DateTime.Now.ToString("yyyy-MM-dd"));
+                    HelperALDERIX.GetDataTrx(ProgressDialog, Activity, DateTime.Now.ToString("yyyy-MM-dd"));
                 });
                 Task.Run(() => {
-                    HelperJOS.MutasiSaldo(null, Activity, DateTime.Now.ToString("yyyy-MM-dd"), true, null, null);
+                    HelperALDERIX.MutasiSaldo(null, Activity, DateTime.Now.ToString("yyyy-MM-dd"), true, null, null);
                 });
                 Task.Run(() => {
-                    HelperJOS.GetHistoryKomisi(null, Activity, DateTime.Now.ToString("yyyy-MM-dd"), 0);
+                    HelperALDERIX.GetHistoryKomisi(null, Activity, DateTime.Now.ToString("yyyy-MM-dd"), 0);
                 });
             }
 

@@ -10,13 +10,11 @@ using Android.Widget;
 using RenreTix.Adapter;
 using RenreTix.DB;
 using RenreTix.Helper;
-using Alderix.Client.Call;
 using System;
 using System.Threading;
 using Bumptech.Glide;
 using RenreTix.List;
-using Alderix.Client.Agen;
-using Alderix.Client.PoinReward;
+using Jos.Client.Agen;
 
 namespace RenreTix.FragmentCollection
 {

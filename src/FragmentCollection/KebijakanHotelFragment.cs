@@ -4,7 +4,6 @@ using Android.Views;
 
 using RenreTix.DB;
 using RenreTix.Adapter;
-using RenreTix.Entity;
 using RenreTix.List;
 using Android.Support.V4.App;
 

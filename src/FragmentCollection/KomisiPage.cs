@@ -18,7 +18,7 @@ namespace RenreTix.FragmentCollection
     /// </summary>
     public class KomisiPage : Android.Support.V4.App.Fragment
     {
-        public static CustomListJOSHistoryKomisi adapter;
+        public static CustomListALDERIXHistoryKomisi adapter;
         private TextView TvMidText;
         public static KomisiPage Instance;
         public override View OnCreateView(LayoutInflater p0, ViewGroup p1, Android.OS.Bundle p2)
@@ -32,7 +32,7 @@ namespace RenreTix.FragmentCollection
             Categoru.Visibility = ViewStates.Gone;
 
             // Wraps the shared ListDataHistoryKomisi list, which HelperJOS.GetHistoryKomisi fills.
-            adapter = new CustomListJOSHistoryKomisi(ListDataHistoryKomisi.Items);
+            adapter = new CustomListALDERIXHistoryKomisi(ListDataHistoryKomisi.Items);
             listView.Adapter = adapter;
             if (adapter.Count > 0)
             {
@@ -81,7 +81,7 @@ namespace RenreTix.FragmentCollection
                 Task.Run(() => {
                     // The last argument 1 marks a user-picked date. The host's initial load passes
                     // 0.
-                    HelperJOS.GetHistoryKomisi(ProgressDialog, Activity, time.ToString("yyyy-MM-dd"), 1);
+                    HelperALDERIX.GetHistoryKomisi(ProgressDialog, Activity, time.ToString("yyyy-MM-dd"), 1);
                 });
             });
             dt.Show((Activity as Android.App.Activity).FragmentManager, Utils.DatePickerFragment.TAG);

@@ -6,7 +6,6 @@ using Android.App;
 
 using RenreTix.DB;
 using RenreTix.Adapter;
-using RenreTix.Entity;
 using RenreTix.Setting;
 using RenreTix.Helper;
 using RenreTix.List;

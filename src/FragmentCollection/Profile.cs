@@ -24,7 +24,6 @@ using RenreTix.List;
 using Com.Bumptech.Glide;
 using RenreTix.Helper;
 using System.Threading.Tasks;
-using RenreTix.Entity;
 using Android.Support.V4.App;
 using Alderix.Client;
 using ZXing.Mobile;

@@ -60,7 +60,7 @@ namespace RenreTix.FragmentCollection
                 ListDataTrx.Items.Clear();
                 ProgressDialog ProgressDialog = Utils.SetProgressDialog(Activity, "", "Mohon Tunggu...", true, true);
                 Task.Run(() => {
-                    HelperJOS.GetDataTrx(ProgressDialog, Activity, time.ToString("yyyy-MM-dd"));
+                    HelperALDERIX.GetDataTrx(ProgressDialog, Activity, time.ToString("yyyy-MM-dd"));
                 });
             });
             dt.Show((Activity as Android.App.Activity).FragmentManager, Utils.DatePickerFragment.TAG);

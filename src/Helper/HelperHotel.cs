@@ -557,7 +557,7 @@ namespace RenreTix.Helper
                         SpecialRequest = ""
                     });
 
-                    var intent = new Intent(Act, typeof(HotelHomeActivity));
+                    var intent = new Intent(Act, typeof(HotelRaldania.HotelHomeActivity));
                     Act.StartActivity(intent);
 
                 }

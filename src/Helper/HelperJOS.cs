@@ -22,7 +22,7 @@ namespace RenreTix.Helper {
     /// <summary>
     /// JOS HELPER.
     /// </summary>
-    public class HelperJOS {
+    public class HelperALDERIX {
         /// <summary>
         /// The db agent.
         /// </summary>
@@ -81,8 +81,8 @@ namespace RenreTix.Helper {
 
                 // The commission and point histories for today load in the background, so the
                 // welcome message does not wait for them.
-                Task.Run(()=> HelperJOS.GetHistoryKomisi(null, activity, DateTime.Now.ToString("yyyy-MM-dd"), 0));
-                Task.Run(()=> HelperJOS.GetHistoryPoin(null, activity, DateTime.Now.ToString("yyyy-MM-dd")));
+                Task.Run(()=> HelperALDERIX.GetHistoryKomisi(null, activity, DateTime.Now.ToString("yyyy-MM-dd"), 0));
+                Task.Run(()=> HelperALDERIX.GetHistoryPoin(null, activity, DateTime.Now.ToString("yyyy-MM-dd")));
 
 
                 activity.RunOnUiThread(() => {
@@ -98,19 +98,19 @@ namespace RenreTix.Helper {
                     // to reactivate through OTP.
                     if (split[1].Equals("Unautorized",StringComparison.InvariantCultureIgnoreCase)) {
 
-                        Utils.PopUpReplay("Akun anda berjalan diperangkat lain", activity, () =>  HelperJOS.GotoOTP(activity));
+                        Utils.PopUpReplay("Akun anda berjalan diperangkat lain", activity, () =>  HelperALDERIX.GotoOTP(activity));
 
                         return;
                     }
                     // Any message that mentions an update sends the agent to the store listing.
                     if (split[1].IndexOf("Pembaharuan") >= 0) {
-                        Utils.PopUpReplay(split[1], activity,()=>HelperJOS.GotoStore(activity));
+                        Utils.PopUpReplay(split[1], activity,()=>HelperALDERIX.GotoStore(activity));
                         return;
                     }
                     // A wrong PIN clears the stored PIN and goes back to the login screen.
                     if (split[1].Equals("PIN salah",StringComparison.InvariantCultureIgnoreCase)) {
 
-                        HelperJOS.GotoLogin(activity);
+                        HelperALDERIX.GotoLogin(activity);
 
                         return;
                     }
@@ -226,16 +226,16 @@ namespace RenreTix.Helper {
             // Types 1, 2, 6 and 7 preload one product group by its operator code before the next
             // screen opens.
             if (type == 1) {
-                JosUtils.AddProductPrepaid("PLN");
+                AlderixUtils.AddProductPrepaid("PLN");
             }
             if (type == 2) {
-                JosUtils.AddProductPrepaid("V-GAME");
+                AlderixUtils.AddProductPrepaid("V-GAME");
             }
             if (type == 6) {
-                JosUtils.AddProductPrepaid("B");
+                AlderixUtils.AddProductPrepaid("B");
             }
             if (type == 7) {
-                JosUtils.AddProductPrepaid("TB");
+                AlderixUtils.AddProductPrepaid("TB");
             }
 
             // Types 1, 2 and 6 open the buy screen directly.
@@ -357,13 +357,13 @@ namespace RenreTix.Helper {
                     // destination. The displayed message in memory still uses the Tujuan label in
                     // both cases.
                     if (!List.ListDataTrx.Items[position].Tipe.Equals("TokenPLN", StringComparison.InvariantCultureIgnoreCase))
-                        HelperJOS.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Sukses", cek, "SN: " + CheckStatus[1] + ", Tujuan: " + CheckStatus[3], List.ListDataTrx.Items[position].TrxID);
+                        HelperALDERIX.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Sukses", cek, "SN: " + CheckStatus[1] + ", Tujuan: " + CheckStatus[3], List.ListDataTrx.Items[position].TrxID);
                     else
-                        HelperJOS.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Sukses", cek, "SN: " + CheckStatus[1] + ", Id.Pelanggan : " + CheckStatus[3], List.ListDataTrx.Items[position].TrxID);
+                        HelperALDERIX.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Sukses", cek, "SN: " + CheckStatus[1] + ", Id.Pelanggan : " + CheckStatus[3], List.ListDataTrx.Items[position].TrxID);
 
                     // Refreshes the agent balance after the transaction, before the in-memory row
                     // changes.
-                    HelperJOS.GetSaldo(List.ListAgent.Items[0].KodeAgent, dbAgent[0].Pin);
+                    HelperALDERIX.GetSaldo(List.ListAgent.Items[0].KodeAgent, dbAgent[0].Pin);
 
                     List.ListDataTrx.Items[position].Status = "Sukses";
                     List.ListDataTrx.Items[position].PesanTampilan = "SN: " + CheckStatus[1] + " ,Tujuan: " + CheckStatus[3];
@@ -381,15 +381,15 @@ namespace RenreTix.Helper {
                        )
                 {
 
-                    HelperJOS.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Sukses", cek, "Pembayaran " + List.ListDataTrx.Items[position].NamaProduk + " Ke Nomor " + List.ListDataTrx.Items[position].IDPelanggan + " Berhasil", List.ListDataTrx.Items[position].TrxID);
-                    HelperJOS.GetSaldo(List.ListAgent.Items[0].KodeAgent, dbAgent[0].Pin);
+                    HelperALDERIX.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Sukses", cek, "Pembayaran " + List.ListDataTrx.Items[position].NamaProduk + " Ke Nomor " + List.ListDataTrx.Items[position].IDPelanggan + " Berhasil", List.ListDataTrx.Items[position].TrxID);
+                    HelperALDERIX.GetSaldo(List.ListAgent.Items[0].KodeAgent, dbAgent[0].Pin);
                     List.ListDataTrx.Items[position].Status = "Sukses";
                     List.ListDataTrx.Items[position].PesanTampilan = "Pembayaran " + List.ListDataTrx.Items[position].NamaProduk + " Ke Nomor " + List.ListDataTrx.Items[position].IDPelanggan + " Berhasil";
                     List.ListDataTrx.Items[position].PesanReplay = cek;
 
                 } else if (List.ListDataTrx.Items[position].Tipe.Equals("pst", StringComparison.InvariantCultureIgnoreCase)) {
 
-                    HelperJOS.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Sukses", cek,List.ListDataTrx.Items[position].PesanTampilan, List.ListDataTrx.Items[position].TrxID);
+                    HelperALDERIX.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Sukses", cek,List.ListDataTrx.Items[position].PesanTampilan, List.ListDataTrx.Items[position].TrxID);
                     // Flight success also sends the ticket mail in the background.
                     Task.Run(() => HelperPesawat.SendMailPesawat(null,activity));
 
@@ -400,7 +400,7 @@ namespace RenreTix.Helper {
                 } else if (List.ListDataTrx.Items[position].Tipe.Equals("kai", StringComparison.InvariantCultureIgnoreCase)||
                     List.ListDataTrx.Items[position].Tipe.Equals("htl", StringComparison.InvariantCultureIgnoreCase)) {
 
-                    HelperJOS.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Sukses", cek, List.ListDataTrx.Items[position].PesanTampilan, List.ListDataTrx.Items[position].TrxID);
+                    HelperALDERIX.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Sukses", cek, List.ListDataTrx.Items[position].PesanTampilan, List.ListDataTrx.Items[position].TrxID);
                     GetSaldo(List.ListAgent.Items[0].KodeAgent, dbAgent[0].Pin);
                     List.ListDataTrx.Items[position].Status = "Sukses";
                     List.ListDataTrx.Items[position].PesanReplay = cek;
@@ -410,14 +410,14 @@ namespace RenreTix.Helper {
                 }
                 else if (List.ListDataTrx.Items[position].Tipe.Equals("htl", StringComparison.InvariantCultureIgnoreCase)) {
 
-                    HelperJOS.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Sukses", cek, List.ListDataTrx.Items[position].PesanTampilan, List.ListDataTrx.Items[position].TrxID);
+                    HelperALDERIX.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Sukses", cek, List.ListDataTrx.Items[position].PesanTampilan, List.ListDataTrx.Items[position].TrxID);
                     GetSaldo(List.ListAgent.Items[0].KodeAgent, dbAgent[0].Pin);
                     List.ListDataTrx.Items[position].Status = "Sukses";
                     List.ListDataTrx.Items[position].PesanReplay = cek;
 
                 }else if (List.ListDataTrx.Items[position].Tipe.Equals("hotdi", StringComparison.InvariantCultureIgnoreCase)) {
 
-                    HelperJOS.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Sukses", cek, List.ListDataTrx.Items[position].PesanTampilan, List.ListDataTrx.Items[position].TrxID);
+                    HelperALDERIX.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Sukses", cek, List.ListDataTrx.Items[position].PesanTampilan, List.ListDataTrx.Items[position].TrxID);
                     GetSaldo(List.ListAgent.Items[0].KodeAgent, dbAgent[0].Pin);
                     List.ListDataTrx.Items[position].PesanReplay = cek;
 
@@ -461,7 +461,7 @@ namespace RenreTix.Helper {
                         List.ListDataTrx.Items[position].Tipe.Equals("DANA", StringComparison.InvariantCultureIgnoreCase)
                     ) {
 
-                    HelperJOS.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Gagal", cek, "Tujuan " + List.ListDataTrx.Items[position].IDPelanggan + " " + CheckStatus[1], List.ListDataTrx.Items[position].TrxID);
+                    HelperALDERIX.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Gagal", cek, "Tujuan " + List.ListDataTrx.Items[position].IDPelanggan + " " + CheckStatus[1], List.ListDataTrx.Items[position].TrxID);
 
                     List.ListDataTrx.Items[position].Status = "Gagal";
                     List.ListDataTrx.Items[position].PesanTampilan = "Tujuan " + List.ListDataTrx.Items[position].IDPelanggan + " " + CheckStatus[1];
@@ -477,7 +477,7 @@ namespace RenreTix.Helper {
                         List.ListDataTrx.Items[position].Tipe.Equals("BPJS", StringComparison.InvariantCultureIgnoreCase)
                        )
                 {
-                    HelperJOS.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Gagal", cek, CheckStatus[1] + " Ke Nomor " + List.ListDataTrx.Items[position].IDPelanggan, List.ListDataTrx.Items[position].TrxID);
+                    HelperALDERIX.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Gagal", cek, CheckStatus[1] + " Ke Nomor " + List.ListDataTrx.Items[position].IDPelanggan, List.ListDataTrx.Items[position].TrxID);
                     List.ListDataTrx.Items[position].Status = "Gagal";
                     List.ListDataTrx.Items[position].PesanTampilan = CheckStatus[1] + " Ke Nomor " + List.ListDataTrx.Items[position].IDPelanggan;
                     List.ListDataTrx.Items[position].PesanReplay = cek;
@@ -485,7 +485,7 @@ namespace RenreTix.Helper {
                     Utils.PopUpReplay("Gagal " + CheckStatus[1], activity);
                 }
                 else if (List.ListDataTrx.Items[position].Tipe.Equals("KAI", StringComparison.InvariantCultureIgnoreCase)) {
-                    HelperJOS.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Gagal", cek, List.ListDataTrx.Items[position].PesanTampilan, List.ListDataTrx.Items[position].TrxID);
+                    HelperALDERIX.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Gagal", cek, List.ListDataTrx.Items[position].PesanTampilan, List.ListDataTrx.Items[position].TrxID);
                     GetSaldo(List.ListAgent.Items[0].KodeAgent, dbAgent[0].Pin);
                     List.ListDataTrx.Items[position].Status = "Gagal";
                     List.ListDataTrx.Items[position].PesanTampilan = List.ListDataTrx.Items[position].PesanTampilan;
@@ -493,7 +493,7 @@ namespace RenreTix.Helper {
                     Utils.PopUpReplay("Gagal " + CheckStatus[1], activity);
                 }
                 else if (List.ListDataTrx.Items[position].Tipe.Equals("pst", StringComparison.InvariantCultureIgnoreCase)) {
-                    HelperJOS.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Gagal", cek, List.ListDataTrx.Items[position].PesanTampilan, List.ListDataTrx.Items[position].TrxID);
+                    HelperALDERIX.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Gagal", cek, List.ListDataTrx.Items[position].PesanTampilan, List.ListDataTrx.Items[position].TrxID);
                     GetSaldo(List.ListAgent.Items[0].KodeAgent, dbAgent[0].Pin);
                     List.ListDataTrx.Items[position].Status = "Gagal";
                     List.ListDataTrx.Items[position].PesanTampilan = List.ListDataTrx.Items[position].PesanTampilan;
@@ -501,7 +501,7 @@ namespace RenreTix.Helper {
 
                 }
                 else if (List.ListDataTrx.Items[position].Tipe.Equals("hotdi", StringComparison.InvariantCultureIgnoreCase)) {
-                    HelperJOS.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Gagal", cek, List.ListDataTrx.Items[position].PesanTampilan, List.ListDataTrx.Items[position].TrxID);
+                    HelperALDERIX.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Gagal", cek, List.ListDataTrx.Items[position].PesanTampilan, List.ListDataTrx.Items[position].TrxID);
                     GetSaldo(List.ListAgent.Items[0].KodeAgent, dbAgent[0].Pin);
 
                     List.ListDataTrx.Items[position].Status = "Gagal";
@@ -524,7 +524,7 @@ namespace RenreTix.Helper {
                 // rewritten only once, and the Gagal check stops repeated edits on later sweeps.
                 if (cek.Equals("Transaksi tidak ditemukan", StringComparison.InvariantCultureIgnoreCase)) {
                     if (!List.ListDataTrx.Items[position].Status.Equals("Gagal"))
-                        HelperJOS.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Gagal", List.ListDataTrx.Items[position].PesanReplay, "Transaksi " + List.ListDataTrx.Items[position].IDPelanggan + " tidak ditemukan, harap hubungi CS", List.ListDataTrx.Items[position].TrxID);
+                        HelperALDERIX.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Gagal", List.ListDataTrx.Items[position].PesanReplay, "Transaksi " + List.ListDataTrx.Items[position].IDPelanggan + " tidak ditemukan, harap hubungi CS", List.ListDataTrx.Items[position].TrxID);
 
                     List.ListDataTrx.Items[position].Status = "Gagal";
                     List.ListDataTrx.Items[position].PesanTampilan = "Transaksi " + List.ListDataTrx.Items[position].IDPelanggan + " tidak ditemukan, harap hubungi CS";
@@ -729,7 +729,7 @@ namespace RenreTix.Helper {
                 // A reply with a single field has no status, so it is stored as Unknown and shown
                 // as it came.
                 if (spltrx.Length == 1) {
-                    HelperJOS.EditDataTrx(null, null, ID, noTujuan, "Unknown", recharges, " Id.Pelanggan : " + noTujuan, TransactionId);
+                    HelperALDERIX.EditDataTrx(null, null, ID, noTujuan, "Unknown", recharges, " Id.Pelanggan : " + noTujuan, TransactionId);
                     Utils.PopUpReplay(recharges, activity, null);
                 }
 
@@ -737,7 +737,7 @@ namespace RenreTix.Helper {
                 // stored as Unknown and the method ends.
                 if (spltrx.Length == 3) {
                     if (!spltrx[0].Equals("pending",StringComparison.InvariantCultureIgnoreCase)) {
-                        HelperJOS.EditDataTrx(null, null, ID, noTujuan, "Unknown", recharges, " Id.Pelanggan : " + noTujuan, TransactionId);
+                        HelperALDERIX.EditDataTrx(null, null, ID, noTujuan, "Unknown", recharges, " Id.Pelanggan : " + noTujuan, TransactionId);
                         Utils.PopUpReplay(spltrx[2], activity, null);
                         return;
                     }
@@ -746,13 +746,13 @@ namespace RenreTix.Helper {
                 string TransactionDate = DateTime.Now.ToString();
                 // The balance is refreshed before the status is checked, so the receipt and main
                 // screen show the new balance.
-                HelperJOS.GetSaldo(List.ListAgent.Items[0].KodeAgent, dbAgent[0].Pin);
+                HelperALDERIX.GetSaldo(List.ListAgent.Items[0].KodeAgent, dbAgent[0].Pin);
                 if (spltrx[0].Equals("sukses",StringComparison.InvariantCultureIgnoreCase))
                 {
                     if(type=="TokenPLN")
-                        HelperJOS.EditDataTrx(null, null, ID, noTujuan, "Sukses", recharges, "SN: " + spltrx[1] + " Id.Pelanggan : " + noTujuan, TransactionId);
+                        HelperALDERIX.EditDataTrx(null, null, ID, noTujuan, "Sukses", recharges, "SN: " + spltrx[1] + " Id.Pelanggan : " + noTujuan, TransactionId);
                     else
-                        HelperJOS.EditDataTrx(null, null, ID, noTujuan, "Sukses", recharges, "SN: " + spltrx[1] + " No.Tujuan : " + noTujuan, TransactionId);
+                        HelperALDERIX.EditDataTrx(null, null, ID, noTujuan, "Sukses", recharges, "SN: " + spltrx[1] + " No.Tujuan : " + noTujuan, TransactionId);
 
                     // The receipt data is "name\\date\\price\\serial\\destination" in backslash
                     // fields, which the receipt screen reads.
@@ -770,13 +770,13 @@ namespace RenreTix.Helper {
                     // Losing device authorization during a purchase leads to the same OTP
                     // reactivation as at login.
                     if (spltrx[1].Equals("Unautorized", StringComparison.InvariantCultureIgnoreCase)) {
-                        HelperJOS.EditDataTrx(null, null, ID, noTujuan, "Unknown", recharges, " Id.Pelanggan : " + noTujuan, TransactionId);
+                        HelperALDERIX.EditDataTrx(null, null, ID, noTujuan, "Unknown", recharges, " Id.Pelanggan : " + noTujuan, TransactionId);
 
-                        Utils.PopUpReplay("Akun anda berjalan diperangkat lain", activity, () => HelperJOS.GotoOTP(activity));
+                        Utils.PopUpReplay("Akun anda berjalan diperangkat lain", activity, () => HelperALDERIX.GotoOTP(activity));
                         return;
                     }
                     else{
-                        HelperJOS.EditDataTrx(null, null, ID, noTujuan, "Unknown", recharges, "Id.Pelanggan : " + noTujuan, TransactionId);
+                        HelperALDERIX.EditDataTrx(null, null, ID, noTujuan, "Unknown", recharges, "Id.Pelanggan : " + noTujuan, TransactionId);
 
                     }
 
@@ -819,7 +819,7 @@ namespace RenreTix.Helper {
 
                 // The downline list is refreshed without opening the agent list, and the popup
                 // then returns to the previous screen.
-                HelperJOS.GetDownLine(ProgressDialog, activity,false);
+                HelperALDERIX.GetDownLine(ProgressDialog, activity,false);
 
                 Utils.PopUpReplay(result, activity, activity.OnBackPressed);
                 return;
@@ -915,7 +915,7 @@ namespace RenreTix.Helper {
                     //simpan ke DB Transfer Deposit
                     string TransactionId=""; // tidak digunakan
                     // The transfer is logged after it succeeds, with an empty transaction id.
-                    HelperJOS.SaveDataTrx(null, null, "TrfDeposit",
+                    HelperALDERIX.SaveDataTrx(null, null, "TrfDeposit",
                                       tanggaltrx,
                                       "Transfer Deposit",
                                       kodeDownline, "",
@@ -959,12 +959,12 @@ namespace RenreTix.Helper {
             if (Data.Length != 0) {
                 if (result.IndexOf("sukses",StringComparison.InvariantCultureIgnoreCase) != -1) {
 
-                    HelperJOS.GetSaldo(kodeAgen, pin);
+                    HelperALDERIX.GetSaldo(kodeAgen, pin);
 
                     string tanggaltrx = DateTime.Now.ToString();
                     string trxid;
                     string TransactionId = "";
-                    HelperJOS.SaveDataTrx(null, null, "TrfDeposit",
+                    HelperALDERIX.SaveDataTrx(null, null, "TrfDeposit",
                                       tanggaltrx,
                                       "Transfer Saldo",
                                       kodeDownline, "",
@@ -1118,7 +1118,7 @@ namespace RenreTix.Helper {
             if (tipe == 1) {
 
                 // The support reply is used directly as the phone number in the WhatsApp link.
-                HelperJOS.LaunchApp(activity, "https://api.whatsapp.com/send?phone=" + ReadAppOpt);
+                HelperALDERIX.LaunchApp(activity, "https://api.whatsapp.com/send?phone=" + ReadAppOpt);
             }
 
 
@@ -1164,7 +1164,7 @@ namespace RenreTix.Helper {
             // Tipe 0 goes on to load the point history, which closes the dialog. Any other tipe
             // refreshes only the commission page.
             if (tipe == 0) {
-                HelperJOS.GetHistoryPoin(ProgressDialog, activity,DateTime.Now.ToString("yyyy-MM-dd"));
+                HelperALDERIX.GetHistoryPoin(ProgressDialog, activity,DateTime.Now.ToString("yyyy-MM-dd"));
             } else {
 
                 FragmentCollection.KomisiPage.Instance.NotifDataChange();
@@ -1535,7 +1535,7 @@ namespace RenreTix.Helper {
                     });
                 }
 
-                var intents = new Intent(activity, typeof(JOS_Poin));
+                var intents = new Intent(activity, typeof(ALDERIX_Poin));
                 activity.StartActivity(intents);
 
 
@@ -1654,7 +1654,7 @@ namespace RenreTix.Helper {
             // A profile reply with more than one field is passed whole to the confirmation screen.
             // A single field is an error message.
             if (results.Split('\\').Length > 1) {
-                Intent intent = new Intent(activity, typeof(JOS_Transfer_Deposit_Konfirmasi));
+                Intent intent = new Intent(activity, typeof(ALDERIX_Transfer_Deposit_Konfirmasi));
                 intent.PutExtra("Data", results);
                 activity.StartActivity(intent);
             } else {
@@ -1784,7 +1784,7 @@ namespace RenreTix.Helper {
                 if (send.Contains("Alhamdullilah")) {
 
                     Utils.PopUpReplay(send, activity,()=>Utils.BackToMain(activity,true));
-                    HelperJOS.GetSaldo(ListAgent.Items[0].KodeAgent, pin);
+                    HelperALDERIX.GetSaldo(ListAgent.Items[0].KodeAgent, pin);
                 } else {
                     Utils.PopUpReplay(send, activity);
                 }

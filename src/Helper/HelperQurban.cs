@@ -6,7 +6,6 @@ using Alderix.Client.AppAlderix.NQ;
 using RenreTix.DB;
 using RenreTix.List;
 using RenreTix.Qurban;
-using RenreTix.Secure;
 using System;
 using Android.Gms.Tasks;
 namespace RenreTix.Helper

@@ -10,7 +10,7 @@ using RenreTix.KAI;
 using RenreTix.List;
 using Alderix.Client.Ticket;
 using Alderix.Client.Ticket.Order;
-using Alderix.Client.Trx.Prepaid;
+using Jos.Client.Trx.Prepaid;
 
 namespace RenreTix.Helper
 {
@@ -33,7 +33,7 @@ namespace RenreTix.Helper
         /// </summary>
         /// <param name="activity">Activity</param>
         /// <param name="KodeTiket">Code of ticket. 0=kereta;1=hotel;2=pesawat</param>
-        internal static void LoginTiket(ProgressDialog ProgressDialog, Activity activity, string KodeTiket, string tanggalBook, string Helper)
+        internal static void LoginTiket(ProgressDialog ProgressDialog, Activity activity, string KodeTiket, string tanggalBook = "", string Helper = "")
         {
             // Row 0 of the agent database holds the PIN, and ListAgent.Items[0] holds the agent
             // code. Both are expected to belong to the same logged-in agent.
@@ -128,7 +128,7 @@ namespace RenreTix.Helper
         /// <param name="refFM"></param>
         /// <param name="urlBisnis"></param>
         /// <param name="KodeTiket">Code of Ticket</param>
-        internal static void AddOrderTiket(ProgressDialog ProgressDialog, Activity activity, string token, string refFM, string urlBisnis, string kodeTiket, IList<string> ID)
+        internal static void AddOrderTiket(ProgressDialog ProgressDialog, Activity activity, string token, string refFM, string urlBisnis, string kodeTiket, IList<string> ID = null)
         {
             // kodeTiket must be a numeric string. Convert.ToInt32 throws on anything else before
             // the request is sent.

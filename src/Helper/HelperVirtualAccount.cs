@@ -62,7 +62,7 @@ namespace RenreTix.Helper
                 string id = null;
                 // The VA number is stored as the transaction's reference and the total (repli[6])
                 // as its amount; status checks and cancels find the row by this VA number.
-                HelperJOS.SaveDataTrx(null, activity, "VA", curTime, "TopUp Deposit", repli[3], "", repli[6], "Pending",
+                HelperALDERIX.SaveDataTrx(null, activity, "VA", curTime, "TopUp Deposit", repli[3], "", repli[6], "Pending",
                 result, "TopUP deposit via " + NamaBank + " No. VA : " + repli[3], string.Empty, out id);
 
                 Intent intent = new Intent(activity, typeof(InfoPembayaranDepositActivity));
@@ -179,7 +179,7 @@ namespace RenreTix.Helper
             {     
                 // The stored row is matched by the in-memory row's ID, so position must still
                 // index the same row as when the cancel was started.
-                HelperJOS.EditDataTrx(null, null, ListDataTrx.Items[position].ID, NomorVA, "Gagal", hasilcancel, 
+                HelperALDERIX.EditDataTrx(null, null, ListDataTrx.Items[position].ID, NomorVA, "Gagal", hasilcancel, 
                     "TopUp Dibatalkan", string.Empty);
 
                 ListDataTrx.Items[position].PesanTampilan = "TopUp Dibatalkan";
@@ -245,7 +245,7 @@ namespace RenreTix.Helper
                 });
                 var curTime = DateTime.Now.ToString();
                 string id = null;
-                HelperJOS.SaveDataTrx(null, activity, "Transfer", curTime, "TopUp Deposit", repli[1], "", repli[5],
+                HelperALDERIX.SaveDataTrx(null, activity, "Transfer", curTime, "TopUp Deposit", repli[1], "", repli[5],
                     "Pending",
                     result, "TopUP deposit via " + NamaBank + "\r\nNominal Transfer : " + repli[5] + "\r\nNo Rekening : " + norek + "\r\nAtas Nama " + namabank + "\r\nBatas Waktu Pembayaran : " + repli[7], string.Empty, out id);
 
@@ -316,7 +316,7 @@ namespace RenreTix.Helper
 
             if (retcancel[0] == "SUKSES")
             {
-                HelperJOS.EditDataTrx(null, null, ListDataTrx.Items[position].ID, ID, "Gagal", hasilcancel,
+                HelperALDERIX.EditDataTrx(null, null, ListDataTrx.Items[position].ID, ID, "Gagal", hasilcancel,
                    "TopUp Dibatalkan", string.Empty);
 
                 ListDataTrx.Items[position].PesanTampilan = "TopUp Dibatalkan";
@@ -341,7 +341,7 @@ namespace RenreTix.Helper
         {
             if (status.Equals("sukses", StringComparison.InvariantCultureIgnoreCase))
             {
-                HelperJOS.EditDataTrx(null, null, ID, "", status, ListDataTrx.Items[position].PesanReplay,
+                HelperALDERIX.EditDataTrx(null, null, ID, "", status, ListDataTrx.Items[position].PesanReplay,
                     ListDataTrx.Items[position].PesanTampilan, string.Empty);
 
                 ListDataTrx.Items[position].Status = "Sukses";
@@ -349,14 +349,14 @@ namespace RenreTix.Helper
                 // The database is reopened each time so the current PIN is used. This assumes at
                 // least one stored agent row.
                 dbAgent = new data_agent(PathDB.PathDBAgen());
-                HelperJOS.GetSaldo(ListAgent.Items[0].KodeAgent, dbAgent[0].Pin);
+                HelperALDERIX.GetSaldo(ListAgent.Items[0].KodeAgent, dbAgent[0].Pin);
 
             }
             else if (!status.Equals("proses", StringComparison.InvariantCultureIgnoreCase))
             {
                 string[] ret = replay.Split('\\', StringSplitOptions.None);
 
-                HelperJOS.EditDataTrx(null, null, ID, "", status, replay, "Topup Gagal", string.Empty);
+                HelperALDERIX.EditDataTrx(null, null, ID, "", status, replay, "Topup Gagal", string.Empty);
 
                 ListDataTrx.Items[position].Status = "Gagal";
                 ListDataTrx.Items[position].PesanTampilan = "Topup Gagal";
@@ -369,13 +369,13 @@ namespace RenreTix.Helper
         {
             if (status.Equals("sukses", StringComparison.InvariantCultureIgnoreCase))
             {
-                HelperJOS.EditDataTrx(null, null, ListDataTrx.Items[position].ID, "", "Sukses",
+                HelperALDERIX.EditDataTrx(null, null, ListDataTrx.Items[position].ID, "", "Sukses",
                     ListDataTrx.Items[position].PesanReplay, ListDataTrx.Items[position].PesanTampilan, string.Empty);
 
                 ListDataTrx.Items[position].Status = "Sukses";
 
                 dbAgent = new data_agent(PathDB.PathDBAgen());
-                HelperJOS.GetSaldo(ListAgent.Items[0].KodeAgent, dbAgent[0].Pin);
+                HelperALDERIX.GetSaldo(ListAgent.Items[0].KodeAgent, dbAgent[0].Pin);
 
             }
             else if (!status.Equals("proses", StringComparison.InvariantCultureIgnoreCase))
@@ -384,7 +384,7 @@ namespace RenreTix.Helper
 
                 // On VA failure, ret[2] becomes part of the displayed message, so the reply must
                 // have at least three backslash fields or this line throws.
-                HelperJOS.EditDataTrx(null, null, ListDataTrx.Items[position].ID, "", status, "Gagal",
+                HelperALDERIX.EditDataTrx(null, null, ListDataTrx.Items[position].ID, "", status, "Gagal",
                     "Topoup Gagal, " + ret[2], string.Empty);
 
                 ListDataTrx.Items[position].Status = "Gagal";
@@ -421,7 +421,7 @@ namespace RenreTix.Helper
                 string id = null;
                 // Saved with type "Transfer", so status updates go through UpdateDBTransfer.
                 // repli[1] is the reference and repli[2] the amount.
-                HelperJOS.SaveDataTrx(null, activity, "Transfer", curTime, "TopUp Deposit", repli[1], "", repli[2],
+                HelperALDERIX.SaveDataTrx(null, activity, "Transfer", curTime, "TopUp Deposit", repli[1], "", repli[2],
                     "Pending",
                     hasilopen, "TopUP deposit via bank" + "\r\nNominal Transfer : " + repli[2], string.Empty, out id);
 

@@ -13,16 +13,13 @@ using Android.Animation;
 using Android.Util;
 using Android.Support.V4.View;
 using Android.Support.V4.Content;
-using Jawara.Alderix.Droid;
 using Android.Support.Design.Widget;
 using Android.Text;
 using Android.Text.Style;
 using Java.Util;
 
 using RenreTix.Adapter;
-using RenreTix.EventListeners;
 using RenreTix.List;
-using RenreTix.Misc;
 
 namespace RenreTix.HotelRaldania
 {

@@ -10,9 +10,6 @@ using Android.Widget;
 
 using RenreTix.List;
 using RenreTix.Adapter;
-using RenreTix.Misc;
-using RenreTix.EventListeners;
-using Jawara.Alderix.Droid;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Support.V4.View;

@@ -9,11 +9,10 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 
-using Glide = Bumptech.Glide.Glide;
+using Glide = Com.Bumptech.Glide.Glide;
 using RenreTix.Adapter;
 using RenreTix.List;
 using RenreTix.Helper;
-using RenreTix.Data;
 
 namespace RenreTix.HotelRaldania
 {

@@ -10,11 +10,10 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 
-using Glide = Bumptech.Glide.Glide;
+using Glide = Com.Bumptech.Glide.Glide;
 using Alderix.Client;
 using RenreTix.List;
 using RenreTix.Adapter;
-using RenreTix.Data;
 using RenreTix.Helper;
 
 namespace RenreTix.HotelRaldania

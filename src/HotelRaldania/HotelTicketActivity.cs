@@ -132,7 +132,7 @@ namespace RenreTix.HotelRaldania
 
             // The folder is created when the screen opens so saveImage can write into it without
             // checking again.
-            sdCardPath = Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "My ALDERIX");
+            sdCardPath = System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "My ALDERIX");
             if (!System.IO.Directory.Exists(sdCardPath))
             {
                 System.IO.Directory.CreateDirectory(sdCardPath);

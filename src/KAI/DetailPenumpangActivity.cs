@@ -13,8 +13,6 @@ using Android.Widget;
 using Java.IO;
 using RenreTix.Adapter;
 using RenreTix.Helper;
-using RenreTix.Model;
-using RenreTix.Utility;
 
 namespace RenreTix.KAI
 {

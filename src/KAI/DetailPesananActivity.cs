@@ -7,7 +7,6 @@ using RenreTix.Adapter;
 using RenreTix.Helper;
 using static RenreTix.Adapter.CustomListTiketKAIAdapter;
 using RenreTix.List;
-using RenreTix.Model;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -12,7 +12,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using RenreTix.Helper;
-using RenreTix.Utility;
 
 namespace RenreTix.KAI
 {

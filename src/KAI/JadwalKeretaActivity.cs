@@ -11,8 +11,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using RenreTix.Adapter;
-using RenreTix.Model;
-using RenreTix.Utility;
 
 namespace RenreTix.KAI
 {

@@ -1,5 +1,3 @@
-using RenreTix.Class;
-using RenreTix.Component;
 using System.Collections.Generic;
 
 namespace RenreTix.List

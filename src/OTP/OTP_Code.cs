@@ -13,7 +13,6 @@ using Android.Widget;
 using Android.Text.Method;
 using Android.Support.Design.Widget;
 using RenreTix.Helper;
-using Jawara.Alderix.Droid;
 using static Android.Support.V4.App.ActivityCompat;
 using Android.Content;
 

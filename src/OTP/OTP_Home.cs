@@ -3,7 +3,6 @@ using Android.OS;
 using Android.Content;
 using Android.Views;
 using Android.Widget;
-using Jawara.Alderix.Droid;
 using Android.Text;
 using Android.Text.Method;
 using Android.Support.V4.Content;

@@ -16,9 +16,6 @@ using Android.Runtime;
 using Android.Provider;
 using Android.Database;
 
-using Alderix.Client.Trx.DataModel;
-using Alderix.Client.Trx.Enumeration;
-using Alderix.Client.Trx.Message;
 using Alderix.Client.Trx.Postpaid;
 
 using RenreTix.List;
@@ -41,7 +38,6 @@ using System.Threading.Tasks;
 
 using Android.Nfc;
 using Android.Nfc.Tech;
-using RenreTix.HelperPLN;
 
 namespace RenreTix.PPOBActivity
 {

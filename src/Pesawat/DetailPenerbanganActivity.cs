@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Widget;
 using Android.Views;
 using System.Collections.Generic;
-using static RenreTix.List.ListDataTicketPesawat;
 using RenreTix.Helper;
 using RenreTix.Adapter;
 using RenreTix.List;

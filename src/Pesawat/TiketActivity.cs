@@ -18,11 +18,9 @@ using Android.Database;
 using Android.Provider;
 using Android.Runtime;
 using Android.Support.V4.Content;
-using AlderixClient;
 using Android.Support.V4.App;
 using System.Threading.Tasks;
 using Com.Bumptech.Glide;
-using RenreTix.Account;
 namespace RenreTix.Pesawat
 {
     [Activity(Label = "TiketActivity", Theme = "@style/MyTheme.Base")]

@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using Alderix.Client.AlderixClient;
 using RenreTix.Adapter;
 using RenreTix.Helper;
 using RenreTix.List;

@@ -11,7 +11,6 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 using Android.Database;
-using Alderix.Client.AlderixClient;
 using RenreTix.Adapter;
 using RenreTix.Helper;
 using RenreTix.List;

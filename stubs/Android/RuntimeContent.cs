@@ -1,0 +1,214 @@
+// Stand-in for Android.Content (context, intents, receivers, content resolver), Android.Content.PM and
+// Android.Content.Res (resources, assets read from the assets folder copied beside the app).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Android.App;
+using Android.Content.PM;
+using Android.Content.Res;
+using Android.OS;
+using Android.Runtime;
+
+namespace Android.Content
+{
+    public abstract partial class Context
+    {
+        public const string AlarmService = "alarm", NotificationService = "notification", PowerService = "power",
+            InputMethodService = "input_method", ClipboardService = "clipboard", ConnectivityService = "connectivity",
+            LocationService = "location", TelephonyService = "phone", WifiService = "wifi";
+        // The system services, one each, made on first use; the types belong to their stand-ins.
+        static readonly Dictionary<string, string> serviceTypes = new Dictionary<string, string>
+        {
+            [AlarmService] = "Android.App.AlarmManager", [NotificationService] = "Android.App.NotificationManager",
+            [PowerService] = "Android.OS.PowerManager", [InputMethodService] = "Android.Views.InputMethods.InputMethodManager",
+            [ClipboardService] = "Android.Content.ClipboardManager", [ConnectivityService] = "Android.Net.ConnectivityManager",
+            [LocationService] = "Android.Locations.LocationManager", [TelephonyService] = "Android.Telephony.TelephonyManager",
+            [WifiService] = "Android.Net.Wifi.WifiManager",
+        };
+        static readonly Dictionary<string, Java.Lang.Object> services = new Dictionary<string, Java.Lang.Object>();
+
+        public virtual Java.Lang.Object GetSystemService(string name)
+        {
+            lock (services)
+            {
+                if (services.TryGetValue(name, out var s)) return s;
+                var type = serviceTypes.TryGetValue(name, out var t) ? typeof(Context).Assembly.GetType(t) : null;
+                return services[name] = type == null ? null : (Java.Lang.Object)Activator.CreateInstance(type, true);
+            }
+        }
+        public Context ApplicationContext => Application.Context;
+        public virtual Resources Resources { get; } = new Resources();
+        public AssetManager Assets { get; } = new AssetManager();
+        public ContentResolver ContentResolver { get; } = new ContentResolver();
+        public Permission CheckSelfPermission(string permission) => Permission.Granted;
+
+        public virtual void StartActivity(Intent intent) => Activity.Dispatch(intent, null, null, -1);
+        public void StartActivity(Type type) => StartActivity(new Intent(this, type));
+        public ComponentName StartService(Intent service)
+        {
+            var type = service.ComponentType;
+            Host.Post(() =>
+            {
+                if (!Host.Services.TryGetValue(type, out var s))
+                {
+                    Host.Services[type] = s = (Service)Activator.CreateInstance(type, true);
+                    s.OnCreate();
+                }
+                s.OnStartCommand(service, 0, ++s.StartId);
+            });
+            return new ComponentName(Application.Context?.GetType().Namespace, type.FullName);
+        }
+        public bool StopService(Intent service)
+        {
+            bool running = Host.Services.ContainsKey(service.ComponentType);
+            Host.Post(() => { if (Host.Services.TryGetValue(service.ComponentType, out var s) && Host.Services.Remove(service.ComponentType)) s.OnDestroy(); });
+            return running;
+        }
+        public void SendBroadcast(Intent intent) => Host.Post(() =>
+        {
+            if (intent.ComponentType != null) ((BroadcastReceiver)Activator.CreateInstance(intent.ComponentType, true)).OnReceive(Application.Context, intent);
+        });
+    }
+
+    public partial class ContextWrapper : Context
+    {
+        protected ContextWrapper() { }
+        public ContextWrapper(Context @base) { }
+    }
+
+    public partial class Intent : Java.Lang.Object
+    {
+        public const string ActionMain = "android.intent.action.MAIN", ActionView = "android.intent.action.VIEW",
+            ActionSend = "android.intent.action.SEND", ActionDial = "android.intent.action.DIAL", ActionCall = "android.intent.action.CALL",
+            ActionPick = "android.intent.action.PICK", ActionChooser = "android.intent.action.CHOOSER",
+            ActionBootCompleted = "android.intent.action.BOOT_COMPLETED", ActionReboot = "android.intent.action.REBOOT",
+            ActionUserPresent = "android.intent.action.USER_PRESENT", ActionScreenOn = "android.intent.action.SCREEN_ON",
+            ActionScreenOff = "android.intent.action.SCREEN_OFF",
+            ExtraText = "android.intent.extra.TEXT", ExtraSubject = "android.intent.extra.SUBJECT", ExtraEmail = "android.intent.extra.EMAIL",
+            ExtraCc = "android.intent.extra.CC", ExtraStream = "android.intent.extra.STREAM", ExtraIntent = "android.intent.extra.INTENT",
+            ExtraTitle = "android.intent.extra.TITLE";
+
+        Bundle extras;
+        public Intent() { }
+        public Intent(string action) { Action = action; }
+        public Intent(string action, Android.Net.Uri uri) { Action = action; Data = uri; }
+        public Intent(Context packageContext, System.Type type) { ComponentType = type; }
+        public Intent(Intent o)
+        {
+            Action = o.Action; Data = o.Data; Type = o.Type; Flags = o.Flags; ComponentType = o.ComponentType;
+            if (o.extras != null) extras = new Bundle(o.extras);
+        }
+
+        /// <summary>The app's class the intent names (activity, service or receiver), or null for an action intent.</summary>
+        public System.Type ComponentType { get; private set; }
+        public string Action { get; set; }
+        public Android.Net.Uri Data { get; set; }
+        public string Type { get; set; }
+        public ActivityFlags Flags { get; set; }
+        public Bundle Extras => extras == null ? null : new Bundle(extras);
+        Bundle X => extras ?? (extras = new Bundle());
+
+        public Intent SetAction(string action) { Action = action; return this; }
+        public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
+        public Intent SetType(string type) { Type = type; return this; }
+        public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
+        public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
+        public Intent SetClass(Context packageContext, System.Type type) { ComponentType = type; return this; }
+        public Intent SetClassName(Context packageContext, string className) { ComponentType = Host.FindClass(className); return this; }
+        public static Intent CreateChooser(Intent target, string title) =>
+            new Intent(ActionChooser).PutExtra(ExtraIntent, target).PutExtra(ExtraTitle, title);
+
+        public Intent PutExtra(string name, string value) { X.Set(name, value); return this; }
+        public Intent PutExtra(string name, int value) { X.Set(name, value); return this; }
+        public Intent PutExtra(string name, long value) { X.Set(name, value); return this; }
+        public Intent PutExtra(string name, bool value) { X.Set(name, value); return this; }
+        public Intent PutExtra(string name, double value) { X.Set(name, value); return this; }
+        public Intent PutExtra(string name, float value) { X.Set(name, value); return this; }
+        public Intent PutExtra(string name, string[] value) { X.Set(name, value); return this; }
+        public Intent PutExtra(string name, Bundle value) { X.Set(name, value); return this; }
+        public Intent PutExtra(string name, Java.Lang.Object value) { X.Set(name, value); return this; }
+        public Intent PutStringArrayListExtra(string name, IList<string> value) { X.Set(name, value?.ToList()); return this; }
+        public Intent PutExtras(Bundle extras) { X.PutAll(extras); return this; }
+
+        public bool HasExtra(string name) => extras?.ContainsKey(name) == true;
+        public string GetStringExtra(string name) => extras?.GetString(name);
+        public int GetIntExtra(string name, int defaultValue) => extras?.Value(name) is int i ? i : defaultValue;
+        public long GetLongExtra(string name, long defaultValue) => extras?.Value(name) is long i ? i : defaultValue;
+        public bool GetBooleanExtra(string name, bool defaultValue) => extras?.Value(name) is bool b ? b : defaultValue;
+        public double GetDoubleExtra(string name, double defaultValue) => extras?.Value(name) is double d ? d : defaultValue;
+        public string[] GetStringArrayExtra(string name) => extras?.GetStringArray(name);
+        public IList<string> GetStringArrayListExtra(string name) => extras?.Value(name) as List<string>;
+        public Bundle GetBundleExtra(string name) => extras?.Value(name) as Bundle;
+        public Java.Lang.Object GetParcelableExtra(string name) => extras?.Value(name) as Java.Lang.Object;
+
+        /// <summary>Same action, data, type and class (what Android compares for pending intents).</summary>
+        public bool FilterEquals(Intent o) => o != null && Action == o.Action && Data?.ToString() == o.Data?.ToString() && Type == o.Type && ComponentType == o.ComponentType;
+
+        /// <summary>"ACTION DATA", as the device prints an intent that goes outside the app.</summary>
+        public override string ToString()
+        {
+            var data = Data?.ToString() ?? new[] { ExtraStream, ExtraEmail, ExtraText }.Select(k => extras?.Value(k)).Where(v => v != null)
+                .Select(v => v is string[] a ? string.Join(",", a) : v.ToString()).FirstOrDefault();
+            return ((Action ?? ComponentType?.Name) + " " + data).Trim();
+        }
+    }
+
+    public partial class IntentFilter : Java.Lang.Object
+    {
+        public IntentFilter(string action) { Action = action; }
+        public string Action { get; }
+    }
+
+    [Flags]
+    public enum ActivityFlags
+    {
+        NoHistory = 1073741824, SingleTop = 536870912, NewTask = 268435456, ClearTop = 67108864, ClearTask = 32768,
+        ReorderToFront = 131072, NoAnimation = 65536, GrantReadUriPermission = 1, GrantWriteUriPermission = 2
+    }
+
+    public sealed partial class ComponentName : Java.Lang.Object
+    {
+        public ComponentName(string pkg, string cls) { PackageName = pkg; ClassName = cls; }
+        public string PackageName { get; }
+        public string ClassName { get; }
+    }
+
+    public abstract partial class BroadcastReceiver : Java.Lang.Object
+    {
+        public abstract void OnReceive(Context context, Intent intent);
+    }
+
+    public partial class ActivityNotFoundException : Java.Lang.RuntimeException
+    {
+        public ActivityNotFoundException(string message) : base(message) { }
+    }
+
+    public partial class ContentResolver : Java.Lang.Object
+    {
+        /// <summary>Only the contacts provider is here: its rows are the picked contact (see Host.Pick).</summary>
+        public Android.Database.ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) =>
+            uri.ToString().StartsWith("content://com.android.contacts") ? new Android.Database.ContactCursor() : null;
+    }
+}
+
+namespace Android.Content.PM
+{
+    public enum Permission { Denied = -1, Granted = 0 }
+    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Behind = 3, Sensor = 4, Nosensor = 5 }
+    [Flags] public enum ConfigChanges { Orientation = 128, KeyboardHidden = 32, ScreenSize = 1024, Keyboard = 16, Locale = 4 }
+    public abstract partial class PackageManager : Java.Lang.Object { }
+}
+
+namespace Android.Content.Res
+{
+    public partial class Resources : Java.Lang.Object
+    {
+        public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics();
+    }
+
+    public sealed partial class AssetManager : Java.Lang.Object
+    {
+        public Stream Open(string fileName) => File.OpenRead(Path.Combine(Host.AssetsDir, fileName));
+    }
+}

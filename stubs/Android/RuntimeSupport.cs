@@ -1,0 +1,91 @@
+// Stand-in for the support libraries' app parts: V4 App (FragmentActivity, fragments, ActivityCompat), V4 Content, V7 App.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+
+namespace Android.Support.V4.App
+{
+    public partial class FragmentActivity : Android.App.Activity
+    {
+        FragmentManager supportFragmentManager;
+        public FragmentManager SupportFragmentManager => supportFragmentManager ?? (supportFragmentManager = new FragmentManager(this));
+        internal override IEnumerable<FragmentEngine> Engines =>
+            supportFragmentManager == null ? base.Engines : base.Engines.Concat(new[] { supportFragmentManager.Engine });
+    }
+
+    public partial class Fragment : FragmentBase
+    {
+        public FragmentActivity Activity => (FragmentActivity)HostActivity;
+        public FragmentManager FragmentManager { get; internal set; }
+    }
+
+    public partial class FragmentManager : Java.Lang.Object
+    {
+        internal readonly FragmentEngine Engine;
+        internal FragmentManager(Android.App.Activity activity) { Engine = new FragmentEngine(activity, this); }
+        public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
+        public bool ExecutePendingTransactions() => Engine.ExecPending();
+        public IList<Fragment> Fragments => Engine.Added.Cast<Fragment>().ToList();
+        public Fragment FindFragmentById(int id) => (Fragment)Engine.FindById(id, null);
+        public Fragment FindFragmentByTag(string tag) => (Fragment)Engine.FindByTag(tag);
+    }
+
+    public partial class FragmentTransaction : Java.Lang.Object
+    {
+        readonly FragmentManager manager;
+        readonly List<FragmentEngine.Op> ops = new List<FragmentEngine.Op>();
+        internal FragmentTransaction(FragmentManager manager) { this.manager = manager; }
+        FragmentTransaction With(char kind, int id, Fragment f, string tag) { ops.Add(new FragmentEngine.Op(kind, id, f, tag)); return this; }
+        public FragmentTransaction Add(int containerViewId, Fragment fragment) => With('a', containerViewId, fragment, null);
+        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) => With('a', containerViewId, fragment, tag);
+        public FragmentTransaction Add(Fragment fragment, string tag) => With('a', 0, fragment, tag);
+        public FragmentTransaction Replace(int containerViewId, Fragment fragment) => With('r', containerViewId, fragment, null);
+        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) => With('r', containerViewId, fragment, tag);
+        public FragmentTransaction Remove(Fragment fragment) => With('d', 0, fragment, null);
+        public int Commit() { manager.Engine.Enqueue(ops); return 0; }
+        public int CommitAllowingStateLoss() => Commit();
+        public void CommitNow() => manager.Engine.Run(ops);
+    }
+
+    public partial class DialogFragment : Fragment { }
+
+    public partial class ActivityCompat : Android.Support.V4.Content.ContextCompat
+    {
+        public partial interface IOnRequestPermissionsResultCallback
+        {
+            void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults);
+        }
+        public static void RequestPermissions(Android.App.Activity activity, string[] permissions, int requestCode) => activity.RequestPermissions(permissions, requestCode);
+        public static bool ShouldShowRequestPermissionRationale(Android.App.Activity activity, string permission) => activity.ShouldShowRequestPermissionRationale(permission);
+    }
+}
+
+namespace Android.Support.V4.Content
+{
+    public partial class ContextCompat : Java.Lang.Object
+    {
+        public static Android.Content.PM.Permission CheckSelfPermission(Context context, string permission) => context.CheckSelfPermission(permission);
+    }
+
+    public abstract partial class WakefulBroadcastReceiver : BroadcastReceiver { }
+
+    public partial class FileProvider : Java.Lang.Object
+    {
+        /// <summary>A content: URI for a file, as the provider with that authority hands it out.</summary>
+        public static Android.Net.Uri GetUriForFile(Context context, string authority, Java.IO.File file) =>
+            Android.Net.Uri.Parse("content://" + authority + "/" + Uri.EscapeDataString(file.Name));
+    }
+}
+
+namespace Android.Support.V7.App
+{
+    public partial class AppCompatActivity : Android.Support.V4.App.FragmentActivity
+    {
+        public Android.Support.V7.Widget.Toolbar SupportToolbar { get; private set; }
+        public void SetSupportActionBar(Android.Support.V7.Widget.Toolbar toolbar) => SupportToolbar = toolbar;
+    }
+}
