@@ -28,6 +28,7 @@ namespace Android.Widget
                 DataChanged();
             }
         }
+        public int Count => adapter?.Count ?? 0;
         protected virtual void OnAdapterSet() { }
         protected void DataChanged()
         {

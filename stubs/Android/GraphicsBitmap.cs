@@ -128,8 +128,6 @@ namespace Android.Graphics
 
     public partial class BitmapFactory : Java.Lang.Object
     {
-        public partial class Options : Java.Lang.Object { }
-
         public static Bitmap DecodeByteArray(byte[] data, int offset, int length)
         {
             try { return Bitmap.FromImageBytes(data, offset, length); }
@@ -148,10 +146,6 @@ namespace Android.Graphics
     {
         readonly int argb;
         public Color(int argb) { this.argb = argb; }
-        public byte A => (byte)(argb >> 24);
-        public byte R => (byte)(argb >> 16);
-        public byte G => (byte)(argb >> 8);
-        public byte B => (byte)argb;
         public int ToArgb() => argb;
         public static implicit operator int(Color c) => c.argb;
         public override string ToString() => "#" + argb.ToString("X8");
@@ -159,7 +153,6 @@ namespace Android.Graphics
         public static Color Black => new Color(unchecked((int)0xFF000000));
         public static Color White => new Color(unchecked((int)0xFFFFFFFF));
         public static Color Red => new Color(unchecked((int)0xFFFF0000));
-        public static Color Transparent => new Color(0);
 
         // "#RRGGBB" or "#AARRGGBB", as Android's Color.parseColor.
         public static Color ParseColor(string colorString)
@@ -174,9 +167,7 @@ namespace Android.Graphics
 
     public partial class Typeface : Java.Lang.Object
     {
-        public TypefaceStyle Style { get; private set; }
-        public static readonly Typeface Default = new Typeface { Style = TypefaceStyle.Normal };
-        public static readonly Typeface DefaultBold = new Typeface { Style = TypefaceStyle.Bold };
+        public static readonly Typeface Default = new Typeface(), DefaultBold = new Typeface();
     }
 
     public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2, BoldItalic = 3 }

@@ -1,8 +1,8 @@
 // Stand-in for the smaller Android namespaces the app imports: Android.Net (Uri), Android.Provider
 // (contacts), Android.Database (the picked contact's cursor), Android.Media (media scanner),
-// Android.Util, Android.Locations and the ones imported with nothing used (one placeholder each).
+// Android.Util (with the Java.Util.Regex pattern of Patterns), Android.Locations, and the ones
+// imported with nothing used (one placeholder each).
 using System;
-using System.Collections.Generic;
 
 namespace Android.Net
 {
@@ -69,15 +69,10 @@ namespace Android.Media
     public partial class MediaScannerConnection : Java.Lang.Object
     {
         public partial interface IOnScanCompletedListener { }
-        public static readonly List<string> Scanned = new List<string>();
 
         public static void ScanFile(Android.Content.Context context, string[] paths, string[] mimeTypes, IOnScanCompletedListener callback)
         {
-            foreach (var p in paths)
-            {
-                lock (Scanned) Scanned.Add(p);
-                Android.Runtime.Host.Show("media scanned: " + p);
-            }
+            foreach (var p in paths) Android.Runtime.Host.Show("media scanned: " + p);
         }
     }
 }
@@ -92,13 +87,19 @@ namespace Android.Util
     }
 
     [Flags]
-    public enum Base64Flags { Default = 0, NoPadding = 1, NoWrap = 2 }
+    public enum Base64Flags { Default = 0 }
+
+    public static partial class Patterns
+    {
+        public static readonly Java.Util.Regex.Pattern EmailAddress = new Java.Util.Regex.Pattern(
+            @"[a-zA-Z0-9+._%\-]{1,256}@[a-zA-Z0-9][a-zA-Z0-9\-]{0,64}(\.[a-zA-Z0-9][a-zA-Z0-9\-]{0,25})+");
+    }
 
     public static partial class Base64
     {
         public static byte[] Decode(string str, Base64Flags flags)
         {
-            try { return Convert.FromBase64String(str.Replace('-', '+').Replace('_', '/')); }
+            try { return Convert.FromBase64String(str); }
             catch (FormatException e) { throw new ArgumentException("bad base-64", e); }
         }
     }
@@ -144,4 +145,22 @@ namespace Android.Appwidget
 namespace Xamarin.Android.Net
 {
     public partial class AndroidClientHandler : System.Net.Http.HttpClientHandler { }
+}
+
+namespace Java.Util.Regex
+{
+    public sealed partial class Pattern : Java.Lang.Object
+    {
+        readonly System.Text.RegularExpressions.Regex whole;
+        internal Pattern(string regex) { whole = new System.Text.RegularExpressions.Regex(@"\A(?:" + regex + @")\z"); }
+        public Matcher Matcher(string input) => new Matcher(whole, input);
+    }
+
+    public sealed partial class Matcher : Java.Lang.Object
+    {
+        readonly System.Text.RegularExpressions.Regex whole;
+        readonly string input;
+        internal Matcher(System.Text.RegularExpressions.Regex whole, string input) { this.whole = whole; this.input = input; }
+        public bool Matches() => whole.IsMatch(input);
+    }
 }

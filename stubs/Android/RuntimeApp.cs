@@ -28,7 +28,7 @@ namespace Android.App
         public Intent Intent { get; set; }
         public Application Application => Application.Context;
         public bool IsFinishing { get; private set; }
-        public bool IsDestroyed { get; private set; }
+        internal bool IsDestroyed;
         public bool IsResumed { get; private set; }
         /// <summary>The view given to SetContentView (the device shows it).</summary>
         public View ContentView { get; private set; }
@@ -40,12 +40,9 @@ namespace Android.App
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
-        protected virtual void OnRestart() { }
         protected virtual void OnResume() { }
         protected virtual void OnPause() { }
-        protected virtual void OnStop() { }
         protected virtual void OnDestroy() { }
-        protected virtual void OnNewIntent(Intent intent) { }
         protected virtual void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data) { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
         public virtual void OnBackPressed() => Finish();
@@ -101,7 +98,6 @@ namespace Android.App
         internal void PerformRestart()
         {
             if (IsStarted) { if (!IsResumed) { IsResumed = true; OnResume(); foreach (var e in Engines.ToList()) e.MoveAll(FragmentBase.Resumed); } return; }
-            OnRestart();
             PerformStart();
         }
         internal void PerformPause()
@@ -115,7 +111,6 @@ namespace Android.App
             if (!IsStarted) return;
             foreach (var e in Engines.ToList()) e.MoveAll(FragmentBase.Created);
             IsStarted = false;
-            OnStop();
         }
         internal void PerformDestroy()
         {
@@ -124,7 +119,6 @@ namespace Android.App
             IsDestroyed = true;
             if (ContentView != null) ContentView.IsAttachedToWindow = false;
         }
-        internal void PerformNewIntent(Intent intent) => OnNewIntent(intent);
         /// <summary>The back key: OnKeyDown, then OnBackPressed when the key went to the default handler.</summary>
         public void PerformBack()
         {
@@ -185,10 +179,7 @@ namespace Android.App
         internal readonly FragmentEngine Engine;
         internal FragmentManager(Activity activity) { Engine = new FragmentEngine(activity, this); }
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
-        public bool ExecutePendingTransactions() => Engine.ExecPending();
-        public Fragment FindFragmentById(int id) => (Fragment)Engine.FindById(id, null);
         public T FindFragmentById<T>(int id) where T : Fragment => (T)Engine.FindById(id, typeof(T));
-        public Fragment FindFragmentByTag(string tag) => (Fragment)Engine.FindByTag(tag);
     }
 
     public partial class FragmentTransaction : Java.Lang.Object
@@ -204,7 +195,6 @@ namespace Android.App
         public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) => With('r', containerViewId, fragment, tag);
         public FragmentTransaction Remove(Fragment fragment) => With('d', 0, fragment, null);
         public int Commit() { manager.Engine.Enqueue(ops); return 0; }
-        public int CommitAllowingStateLoss() => Commit();
     }
 
     public partial class DialogFragment : Fragment, IDialogInterfaceOnDismissListener
@@ -230,7 +220,7 @@ namespace Android.App
     {
         internal int StartId;
         public virtual void OnCreate() { }
-        [Obsolete] public virtual void OnStart(Intent intent, int startId) { }
+        public virtual void OnStart(Intent intent, int startId) { }
         public virtual StartCommandResult OnStartCommand(Intent intent, [GeneratedEnum] StartCommandFlags flags, int startId)
         {
             OnStart(intent, startId);
@@ -239,7 +229,6 @@ namespace Android.App
         public abstract IBinder OnBind(Intent intent);
         public virtual void OnTaskRemoved(Intent rootIntent) { }
         public virtual void OnDestroy() { }
-        public void StopSelf() => Host.Post(() => { if (Host.Services.Remove(GetType())) OnDestroy(); });
     }
 
     public partial class PendingIntent : Java.Lang.Object
@@ -342,15 +331,10 @@ namespace Android.App
         public bool MainLauncher { get; set; }
         public bool NoHistory { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
-        public ConfigChanges ConfigurationChanges { get; set; }
         public SoftInput WindowSoftInputMode { get; set; }
     }
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed partial class ServiceAttribute : Attribute
-    {
-        public bool Exported { get; set; }
-        public bool Enabled { get; set; }
-    }
+    public sealed partial class ServiceAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Class)]
     public sealed partial class BroadcastReceiverAttribute : Attribute
     {
@@ -365,15 +349,6 @@ namespace Android.App
         public string[] Actions { get; }
         public string[] Categories { get; set; }
         public int Priority { get; set; }
-        public string DataScheme { get; set; }
-    }
-    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly, AllowMultiple = true)]
-    public sealed partial class MetaDataAttribute : Attribute
-    {
-        public MetaDataAttribute(string name) { Name = name; }
-        public string Name { get; }
-        public string Value { get; set; }
-        public string Resource { get; set; }
     }
     public sealed partial class ActionBar : Java.Lang.Object { }
 }
@@ -396,26 +371,16 @@ namespace Android.Runtime
         internal int ContainerId;
         public Context Context => HostActivity;
         public View View { get; private set; }
-        public Bundle Arguments { get; set; }
-        public string Tag { get; internal set; }
-        public int Id => ContainerId;
+        internal string Tag;
         public bool IsAdded => Engine != null;
-        public bool IsResumed => State == Resumed;
-        public bool IsVisible => State >= Started && View != null;
-        public Android.Content.Res.Resources Resources => HostActivity.Resources;
 
-        public virtual void OnAttach(Context context) { }
         public virtual void OnCreate(Bundle savedInstanceState) { }
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
-        public virtual void OnViewCreated(View view, Bundle savedInstanceState) { }
-        public virtual void OnActivityCreated(Bundle savedInstanceState) { }
         public virtual void OnStart() { }
         public virtual void OnResume() { }
         public virtual void OnPause() { }
         public virtual void OnStop() { }
-        public virtual void OnDestroyView() { }
         public virtual void OnDestroy() { }
-        public virtual void OnDetach() { }
         public virtual void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data) { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
 
@@ -436,12 +401,9 @@ namespace Android.Runtime
             {
                 if (State == None)
                 {
-                    OnAttach(HostActivity);
                     OnCreate(null);
                     View = CreateView(Container);
                     if (View != null && Container != null) Container.AddView(View);
-                    if (View != null) OnViewCreated(View, null);
-                    OnActivityCreated(null);
                 }
                 else if (State == Created) StartHook();
                 else OnResume();
@@ -453,12 +415,10 @@ namespace Android.Runtime
                 else if (State == Started) OnStop();
                 else
                 {
-                    OnDestroyView();
                     if (View != null) Container?.RemoveView(View);
                     View = null;
                     DestroyHook();
                     OnDestroy();
-                    OnDetach();
                 }
                 State--;
             }
@@ -540,6 +500,5 @@ namespace Android.Runtime
             }
             return found;
         }
-        internal FragmentBase FindByTag(string tag) { ExecPending(); return Added.LastOrDefault(f => f.Tag == tag); }
     }
 }

@@ -15,16 +15,12 @@ namespace Android.Content
     public abstract partial class Context
     {
         public const string AlarmService = "alarm", NotificationService = "notification", PowerService = "power",
-            InputMethodService = "input_method", ClipboardService = "clipboard", ConnectivityService = "connectivity",
-            LocationService = "location", TelephonyService = "phone", WifiService = "wifi";
+            InputMethodService = "input_method";
         // The system services, one each, made on first use; the types belong to their stand-ins.
         static readonly Dictionary<string, string> serviceTypes = new Dictionary<string, string>
         {
             [AlarmService] = "Android.App.AlarmManager", [NotificationService] = "Android.App.NotificationManager",
             [PowerService] = "Android.OS.PowerManager", [InputMethodService] = "Android.Views.InputMethods.InputMethodManager",
-            [ClipboardService] = "Android.Content.ClipboardManager", [ConnectivityService] = "Android.Net.ConnectivityManager",
-            [LocationService] = "Android.Locations.LocationManager", [TelephonyService] = "Android.Telephony.TelephonyManager",
-            [WifiService] = "Android.Net.Wifi.WifiManager",
         };
         static readonly Dictionary<string, Java.Lang.Object> services = new Dictionary<string, Java.Lang.Object>();
 
@@ -37,7 +33,6 @@ namespace Android.Content
                 return services[name] = type == null ? null : (Java.Lang.Object)Activator.CreateInstance(type, true);
             }
         }
-        public Context ApplicationContext => Application.Context;
         public virtual Resources Resources { get; } = new Resources();
         public AssetManager Assets { get; } = new AssetManager();
         public ContentResolver ContentResolver { get; } = new ContentResolver();
@@ -59,16 +54,6 @@ namespace Android.Content
             });
             return new ComponentName(Application.Context?.GetType().Namespace, type.FullName);
         }
-        public bool StopService(Intent service)
-        {
-            bool running = Host.Services.ContainsKey(service.ComponentType);
-            Host.Post(() => { if (Host.Services.TryGetValue(service.ComponentType, out var s) && Host.Services.Remove(service.ComponentType)) s.OnDestroy(); });
-            return running;
-        }
-        public void SendBroadcast(Intent intent) => Host.Post(() =>
-        {
-            if (intent.ComponentType != null) ((BroadcastReceiver)Activator.CreateInstance(intent.ComponentType, true)).OnReceive(Application.Context, intent);
-        });
     }
 
     public partial class ContextWrapper : Context
@@ -79,15 +64,14 @@ namespace Android.Content
 
     public partial class Intent : Java.Lang.Object
     {
-        public const string ActionMain = "android.intent.action.MAIN", ActionView = "android.intent.action.VIEW",
-            ActionSend = "android.intent.action.SEND", ActionDial = "android.intent.action.DIAL", ActionCall = "android.intent.action.CALL",
+        public const string ActionView = "android.intent.action.VIEW",
+            ActionSend = "android.intent.action.SEND", ActionDial = "android.intent.action.DIAL",
             ActionPick = "android.intent.action.PICK", ActionChooser = "android.intent.action.CHOOSER",
             ActionBootCompleted = "android.intent.action.BOOT_COMPLETED", ActionReboot = "android.intent.action.REBOOT",
             ActionUserPresent = "android.intent.action.USER_PRESENT", ActionScreenOn = "android.intent.action.SCREEN_ON",
             ActionScreenOff = "android.intent.action.SCREEN_OFF",
             ExtraText = "android.intent.extra.TEXT", ExtraSubject = "android.intent.extra.SUBJECT", ExtraEmail = "android.intent.extra.EMAIL",
-            ExtraCc = "android.intent.extra.CC", ExtraStream = "android.intent.extra.STREAM", ExtraIntent = "android.intent.extra.INTENT",
-            ExtraTitle = "android.intent.extra.TITLE";
+            ExtraCc = "android.intent.extra.CC", ExtraStream = "android.intent.extra.STREAM", ExtraIntent = "android.intent.extra.INTENT";
 
         Bundle extras;
         public Intent() { }
@@ -112,34 +96,19 @@ namespace Android.Content
         public Intent SetAction(string action) { Action = action; return this; }
         public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
         public Intent SetType(string type) { Type = type; return this; }
-        public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
-        public Intent SetClass(Context packageContext, System.Type type) { ComponentType = type; return this; }
-        public Intent SetClassName(Context packageContext, string className) { ComponentType = Host.FindClass(className); return this; }
         public static Intent CreateChooser(Intent target, string title) =>
-            new Intent(ActionChooser).PutExtra(ExtraIntent, target).PutExtra(ExtraTitle, title);
+            new Intent(ActionChooser).PutExtra(ExtraIntent, target);
 
         public Intent PutExtra(string name, string value) { X.Set(name, value); return this; }
         public Intent PutExtra(string name, int value) { X.Set(name, value); return this; }
-        public Intent PutExtra(string name, long value) { X.Set(name, value); return this; }
-        public Intent PutExtra(string name, bool value) { X.Set(name, value); return this; }
-        public Intent PutExtra(string name, double value) { X.Set(name, value); return this; }
-        public Intent PutExtra(string name, float value) { X.Set(name, value); return this; }
-        public Intent PutExtra(string name, string[] value) { X.Set(name, value); return this; }
-        public Intent PutExtra(string name, Bundle value) { X.Set(name, value); return this; }
         public Intent PutExtra(string name, Java.Lang.Object value) { X.Set(name, value); return this; }
         public Intent PutStringArrayListExtra(string name, IList<string> value) { X.Set(name, value?.ToList()); return this; }
         public Intent PutExtras(Bundle extras) { X.PutAll(extras); return this; }
 
-        public bool HasExtra(string name) => extras?.ContainsKey(name) == true;
         public string GetStringExtra(string name) => extras?.GetString(name);
         public int GetIntExtra(string name, int defaultValue) => extras?.Value(name) is int i ? i : defaultValue;
-        public long GetLongExtra(string name, long defaultValue) => extras?.Value(name) is long i ? i : defaultValue;
-        public bool GetBooleanExtra(string name, bool defaultValue) => extras?.Value(name) is bool b ? b : defaultValue;
-        public double GetDoubleExtra(string name, double defaultValue) => extras?.Value(name) is double d ? d : defaultValue;
-        public string[] GetStringArrayExtra(string name) => extras?.GetStringArray(name);
         public IList<string> GetStringArrayListExtra(string name) => extras?.Value(name) as List<string>;
-        public Bundle GetBundleExtra(string name) => extras?.Value(name) as Bundle;
         public Java.Lang.Object GetParcelableExtra(string name) => extras?.Value(name) as Java.Lang.Object;
 
         /// <summary>Same action, data, type and class (what Android compares for pending intents).</summary>
@@ -154,24 +123,17 @@ namespace Android.Content
         }
     }
 
-    public partial class IntentFilter : Java.Lang.Object
-    {
-        public IntentFilter(string action) { Action = action; }
-        public string Action { get; }
-    }
+    public partial class IntentFilter : Java.Lang.Object { }
 
     [Flags]
     public enum ActivityFlags
     {
-        NoHistory = 1073741824, SingleTop = 536870912, NewTask = 268435456, ClearTop = 67108864, ClearTask = 32768,
-        ReorderToFront = 131072, NoAnimation = 65536, GrantReadUriPermission = 1, GrantWriteUriPermission = 2
+        NoHistory = 1073741824, SingleTop = 536870912, NewTask = 268435456, ClearTop = 67108864, ClearTask = 32768, GrantReadUriPermission = 1
     }
 
     public sealed partial class ComponentName : Java.Lang.Object
     {
-        public ComponentName(string pkg, string cls) { PackageName = pkg; ClassName = cls; }
-        public string PackageName { get; }
-        public string ClassName { get; }
+        public ComponentName(string pkg, string cls) { }
     }
 
     public abstract partial class BroadcastReceiver : Java.Lang.Object
@@ -196,7 +158,6 @@ namespace Android.Content.PM
 {
     public enum Permission { Denied = -1, Granted = 0 }
     public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Behind = 3, Sensor = 4, Nosensor = 5 }
-    [Flags] public enum ConfigChanges { Orientation = 128, KeyboardHidden = 32, ScreenSize = 1024, Keyboard = 16, Locale = 4 }
     public abstract partial class PackageManager : Java.Lang.Object { }
 }
 

@@ -48,13 +48,28 @@ namespace Android.Runtime
         public static Type FindClass(string name) =>
             App.GetType(name) ?? App.GetTypes().FirstOrDefault(t => t.Name == name || t.FullName.EndsWith("." + name));
 
-        /// <summary>`am start`: an activity of the app by class name, with string extras.</summary>
-        public static void StartActivity(string className, IDictionary<string, string> extras = null)
+        /// <summary>`am start`: an activity of the app by class name; extras are strings, string lists or ints.</summary>
+        public static void StartActivity(string className, IDictionary<string, object> extras = null)
         {
             var type = FindClass(className) ?? throw new ArgumentException("no class " + className);
             var intent = new Intent(Application.Context, type).AddFlags(ActivityFlags.NewTask);
-            if (extras != null) foreach (var kv in extras) intent.PutExtra(kv.Key, kv.Value);
+            if (extras != null)
+                foreach (var kv in extras)
+                    if (kv.Value is int i) intent.PutExtra(kv.Key, i);
+                    else if (kv.Value is IList<string> list) intent.PutStringArrayListExtra(kv.Key, list);
+                    else intent.PutExtra(kv.Key, kv.Value?.ToString());
             Post(() => Application.Context.StartActivity(intent));
+        }
+
+        /// <summary>Thread-pool workers busy now (Task.Run work, timers' callbacks running); 0 when background work is done or waiting.</summary>
+        public static int BusyWorkers
+        {
+            get
+            {
+                System.Threading.ThreadPool.GetMaxThreads(out int max, out _);
+                System.Threading.ThreadPool.GetAvailableThreads(out int available, out _);
+                return max - available;
+            }
         }
 
         /// <summary>The back key: cancels an outside screen awaiting a result, else goes to the activity on screen.</summary>

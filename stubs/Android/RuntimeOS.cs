@@ -17,14 +17,8 @@ namespace Android.OS
         internal void Set(string key, object value) => values[key] = value;
         internal object Value(string key) => values.TryGetValue(key, out var v) ? v : null;
         public void PutAll(Bundle b) { foreach (var kv in b.values) values[kv.Key] = kv.Value; }
-        public bool ContainsKey(string key) => values.ContainsKey(key);
-        public ICollection<string> KeySet() => values.Keys.ToList();
         public void PutString(string key, string value) => Set(key, value);
-        public void PutInt(string key, int value) => Set(key, value);
-        public void PutStringArray(string key, string[] value) => Set(key, value);
         public string GetString(string key) => Value(key) as string;
-        public int GetInt(string key) => Value(key) is int i ? i : 0;
-        public string[] GetStringArray(string key) => Value(key) as string[];
     }
 
     public static partial class Build
@@ -34,7 +28,7 @@ namespace Android.OS
             public static BuildVersionCodes SdkInt => BuildVersionCodes.P;
         }
     }
-    public enum BuildVersionCodes { Base = 1, Kitkat = 19, Lollipop = 21, M = 23, N = 24, O = 26, P = 28 }
+    public enum BuildVersionCodes { M = 23, O = 26, P = 28 }
 
     public partial class Handler : Java.Lang.Object { }
     public sealed partial class Looper : Java.Lang.Object { }
@@ -95,7 +89,7 @@ namespace Android
         {
             public const string Camera = "android.permission.CAMERA", ReadContacts = "android.permission.READ_CONTACTS",
                 WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE", ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE",
-                AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION", AccessCoarseLocation = "android.permission.ACCESS_COARSE_LOCATION";
+                AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION";
         }
     }
 }

@@ -28,10 +28,6 @@ namespace Android.Support.V4.App
         internal readonly FragmentEngine Engine;
         internal FragmentManager(Android.App.Activity activity) { Engine = new FragmentEngine(activity, this); }
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
-        public bool ExecutePendingTransactions() => Engine.ExecPending();
-        public IList<Fragment> Fragments => Engine.Added.Cast<Fragment>().ToList();
-        public Fragment FindFragmentById(int id) => (Fragment)Engine.FindById(id, null);
-        public Fragment FindFragmentByTag(string tag) => (Fragment)Engine.FindByTag(tag);
     }
 
     public partial class FragmentTransaction : Java.Lang.Object
@@ -47,7 +43,6 @@ namespace Android.Support.V4.App
         public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) => With('r', containerViewId, fragment, tag);
         public FragmentTransaction Remove(Fragment fragment) => With('d', 0, fragment, null);
         public int Commit() { manager.Engine.Enqueue(ops); return 0; }
-        public int CommitAllowingStateLoss() => Commit();
         public void CommitNow() => manager.Engine.Run(ops);
     }
 
@@ -59,17 +54,12 @@ namespace Android.Support.V4.App
         {
             void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults);
         }
-        public static void RequestPermissions(Android.App.Activity activity, string[] permissions, int requestCode) => activity.RequestPermissions(permissions, requestCode);
-        public static bool ShouldShowRequestPermissionRationale(Android.App.Activity activity, string permission) => activity.ShouldShowRequestPermissionRationale(permission);
     }
 }
 
 namespace Android.Support.V4.Content
 {
-    public partial class ContextCompat : Java.Lang.Object
-    {
-        public static Android.Content.PM.Permission CheckSelfPermission(Context context, string permission) => context.CheckSelfPermission(permission);
-    }
+    public partial class ContextCompat : Java.Lang.Object { }
 
     public abstract partial class WakefulBroadcastReceiver : BroadcastReceiver { }
 
@@ -85,7 +75,7 @@ namespace Android.Support.V7.App
 {
     public partial class AppCompatActivity : Android.Support.V4.App.FragmentActivity
     {
-        public Android.Support.V7.Widget.Toolbar SupportToolbar { get; private set; }
-        public void SetSupportActionBar(Android.Support.V7.Widget.Toolbar toolbar) => SupportToolbar = toolbar;
+        Android.Support.V7.Widget.Toolbar actionBar;
+        public void SetSupportActionBar(Android.Support.V7.Widget.Toolbar toolbar) => actionBar = toolbar;
     }
 }

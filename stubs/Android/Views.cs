@@ -28,7 +28,6 @@ namespace Android.Views
         public virtual ViewStates Visibility { get; set; }
         public virtual bool Enabled { get; set; } = true;
         public bool Activated { get; set; }
-        public bool Focusable { get; set; }
         public Java.Lang.Object Tag { get; set; }
         public ViewGroup.LayoutParams LayoutParameters { get; set; } = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
         public Drawable Background { get; set; }
@@ -50,10 +49,12 @@ namespace Android.Views
             MeasuredHeight = 100;
         }
 
-        /// <summary>What the device does to click the view: raises Click and the click listener.</summary>
+        public bool IsShown => Visibility == ViewStates.Visible && (Parent == null ? IsAttachedToWindow : Parent.IsShown);
+
+        /// <summary>What the device does to click the view: an enabled view raises Click and its click listener.</summary>
         public virtual bool PerformClick()
         {
-            if (Click == null && clickListener == null) return false;
+            if (!Enabled || Click == null && clickListener == null) return false;
             Click?.Invoke(this, EventArgs.Empty);
             clickListener?.OnClick(this);
             return true;
@@ -75,6 +76,8 @@ namespace Android.Views
             Draw(new Canvas(b));
             return b;
         }
+
+        public Bitmap DrawingCache => GetDrawingCache(false);
 
         public bool Post(Action action) { Host.Post(action); return true; }
         public bool PostDelayed(Action action, long delayMillis) { Task.Delay((int)delayMillis).ContinueWith(_ => Host.Post(action)); return true; }
@@ -126,15 +129,11 @@ namespace Android.Views
     public enum MeasureSpecMode { Unspecified = 0, AtMost = int.MinValue, Exactly = 1 << 30 }
     [Flags] public enum GravityFlags { NoGravity = 0, CenterHorizontal = 1, Left = 3, Right = 5, CenterVertical = 16, Center = 17, Top = 48, Bottom = 80 }
     [Flags] public enum WindowManagerFlags { TranslucentStatus = 0x04000000, DrawsSystemBarBackgrounds = int.MinValue }
-    [Flags] public enum SoftInput { StateUnspecified = 0, StateHidden = 2, StateVisible = 4, StateAlwaysVisible = 5, AdjustPan = 0x20 }
+    [Flags] public enum SoftInput { StateUnspecified = 0, StateHidden = 2, StateVisible = 4, StateAlwaysVisible = 5, AdjustResize = 0x10, AdjustPan = 0x20 }
     public enum Keycode { Back = 4 }
     public enum KeyEventActions { Down = 0, Up = 1 }
-    public enum MotionEventActions { Down = 0, Up = 1, Move = 2 }
 
-    public partial class MotionEvent : Java.Lang.Object
-    {
-        public MotionEventActions Action { get; set; }
-    }
+    public partial class MotionEvent : Java.Lang.Object { }
     public partial class KeyEvent : Java.Lang.Object
     {
         public KeyEvent(KeyEventActions action, Keycode code) { Action = action; KeyCode = code; }
@@ -153,20 +152,17 @@ namespace Android.Views
         public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
         public void ClearFlags(WindowManagerFlags flags) => Flags &= ~flags;
         public void SetStatusBarColor(Color color) => StatusBarColor = color;
-        public void SetSoftInputMode(SoftInput mode) { }
     }
     public partial interface IWindowManager : IDisposable { Display DefaultDisplay { get; } }
     public partial class Display : Java.Lang.Object
     {
         public void GetRealMetrics(Android.Util.DisplayMetrics outMetrics) { outMetrics.WidthPixels = 1080; outMetrics.HeightPixels = 1920; outMetrics.Density = 3f; }
-        public void GetMetrics(Android.Util.DisplayMetrics outMetrics) => GetRealMetrics(outMetrics);
     }
 
     public partial interface IMenuItem : IDisposable
     {
         int ItemId { get; }
         int GroupId { get; }
-        int Order { get; }
         Java.Lang.ICharSequence TitleFormatted { get; }
         bool IsChecked { get; }
         IMenuItem SetChecked(bool check);
@@ -182,12 +178,12 @@ namespace Android.Views
 
     public partial class MenuItemImpl : Java.Lang.Object, Android.Views.IMenuItem
     {
-        public MenuItemImpl(int groupId, int itemId, int order, string title) { GroupId = groupId; ItemId = itemId; Order = order; Title = title; }
+        readonly string title;
+        public MenuItemImpl(int groupId, int itemId, int order, string title) { GroupId = groupId; ItemId = itemId; Order = order; this.title = title; }
         public int ItemId { get; }
         public int GroupId { get; }
         public int Order { get; }
-        public string Title { get; set; }
-        public Java.Lang.ICharSequence TitleFormatted => new Java.Lang.String(Title);
+        public Java.Lang.ICharSequence TitleFormatted => new Java.Lang.String(title);
         public bool IsChecked { get; private set; }
         public Android.Views.IMenuItem SetChecked(bool check) { IsChecked = check; return this; }
     }
@@ -213,10 +209,8 @@ namespace Android.Views.InputMethods
     public partial class InputMethodManager : Java.Lang.Object
     {
         public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) => true;
-        public bool ShowSoftInput(View view, ShowFlags flags) => true;
     }
     [Flags] public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
-    [Flags] public enum ShowFlags { Implicit = 1, Forced = 2 }
 }
 
 namespace Android.Animation

@@ -61,7 +61,7 @@ namespace Android.Views
             }
             var type = ViewType(name);
             var view = type != null ? (View)Activator.CreateInstance(type, Context)
-                : e.Elements().Any() ? new FrameLayout(Context) : new View(Context);
+                : e.Elements().Any() || name == "fragment" ? new FrameLayout(Context) : new View(Context);
             Apply(view, e);
             if (view is ViewGroup g) AddChildren(e, g);
             return view;

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using Android.Content;
 using Android.Graphics;
-using Android.Graphics.Drawables;
 using Android.Runtime;
 using Android.Text;
 using Android.Views;
@@ -43,8 +42,8 @@ namespace Android.Widget
                 AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(editable));
             }
         }
+        public int Length() => text.Length;
         public Java.Lang.ICharSequence TextFormatted { get => new Java.Lang.String(text); set => Text = value?.ToString(); }
-        public void SetText(string value, BufferType type = BufferType.Normal) => Text = value;
         public string Hint { get; set; }
         public Color TextColor { get; private set; } = Color.Black;
         public void SetTextColor(Color color) => TextColor = color;
@@ -53,19 +52,16 @@ namespace Android.Widget
         public Typeface Typeface { get; set; } = Typeface.Default;
         public void SetTypeface(Typeface tf, TypefaceStyle style) => Typeface = style == TypefaceStyle.Bold ? Typeface.DefaultBold : tf;
         public PaintFlags PaintFlags { get; set; }
-        public GravityFlags Gravity { get; set; }
         public InputTypes InputType { get; set; }
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
         public void AddTextChangedListener(ITextWatcher watcher) => (watchers ?? (watchers = new List<ITextWatcher>())).Add(watcher);
         public void SetFilters(IInputFilter[] filters) => this.filters = filters ?? new IInputFilter[0];
-        public enum BufferType { Normal, Spannable, Editable }
     }
 
     public partial class EditText : TextView
     {
         public EditText(Context context) : base(context) { }
-        public int SelectionStart { get; private set; }
-        public void SetSelection(int index) => SelectionStart = index;
+        public void SetSelection(int index) { }
     }
 
     public partial class Button : TextView { public Button(Context context) : base(context) { } }
@@ -87,13 +83,17 @@ namespace Android.Widget
             {
                 if (isChecked == value) return;
                 isChecked = value;
-                if (value && this is RadioButton && Parent is RadioGroup g)
-                    foreach (var c in g.Children) if (c != this && c is RadioButton r) r.Checked = false;
                 CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
             }
         }
         public virtual void Toggle() => Checked = !Checked;
-        public override bool PerformClick() { Toggle(); base.PerformClick(); return true; }
+        public override bool PerformClick()
+        {
+            if (!Enabled) return false;
+            Toggle();
+            base.PerformClick();
+            return true;
+        }
     }
     public partial class CheckBox : CompoundButton { public CheckBox(Context context) : base(context) { } }
     public partial class RadioButton : CompoundButton
@@ -101,7 +101,6 @@ namespace Android.Widget
         public RadioButton(Context context) : base(context) { }
         public override void Toggle() { if (!Checked) Checked = true; }
     }
-    public partial class Switch : CompoundButton { public Switch(Context context) : base(context) { } }
 
     public partial class ImageView : View
     {
@@ -109,51 +108,32 @@ namespace Android.Widget
         public enum ScaleType { Matrix, FitXy, FitStart, FitCenter, FitEnd, Center, CenterCrop, CenterInside }
         public int ImageResource { get; private set; }
         public Bitmap ImageBitmap { get; private set; }
-        public Drawable Drawable { get; private set; }
-        public ScaleType Scale { get; private set; } = ScaleType.FitCenter;
-        public void SetScaleType(ScaleType scaleType) => Scale = scaleType;
-        public void SetImageResource(int resId) { ImageResource = resId; ImageBitmap = null; Drawable = null; }
-        public void SetImageBitmap(Bitmap bm) { ImageBitmap = bm; ImageResource = 0; Drawable = bm == null ? null : new BitmapDrawable(bm); }
-        public void SetImageDrawable(Drawable drawable) { Drawable = drawable; ImageResource = 0; ImageBitmap = null; }
+        public void SetScaleType(ScaleType scaleType) { }
+        public void SetImageResource(int resId) { ImageResource = resId; ImageBitmap = null; }
+        public void SetImageBitmap(Bitmap bm) { ImageBitmap = bm; ImageResource = 0; }
     }
     public partial class ImageButton : ImageView { public ImageButton(Context context) : base(context) { } }
 
     public partial class ProgressBar : View
     {
         public ProgressBar(Context context) : base(context) { }
-        public int Progress { get; set; }
-        public int Max { get; set; } = 100;
         public bool Indeterminate { get; set; }
     }
-    public abstract partial class AbsSeekBar : ProgressBar { protected AbsSeekBar(Context context) : base(context) { } }
-    public partial class RatingBar : AbsSeekBar
+    public partial class RatingBar : ProgressBar
     {
         public RatingBar(Context context) : base(context) { }
         public float Rating { get; set; }
-        public int NumStars { get; set; } = 5;
     }
 
-    public enum Orientation { Horizontal = 0, Vertical = 1 }
     public enum LayoutRules { LeftOf = 0, RightOf = 1, Above = 2, Below = 3, AlignParentLeft = 9, AlignParentTop = 10, AlignParentRight = 11, AlignParentBottom = 12, CenterInParent = 13, CenterHorizontal = 14, CenterVertical = 15 }
 
-    public partial class FrameLayout : ViewGroup
-    {
-        public FrameLayout(Context context) : base(context) { }
-        public new partial class LayoutParams : MarginLayoutParams { public LayoutParams(int width, int height) : base(width, height) { } }
-    }
+    public partial class FrameLayout : ViewGroup { public FrameLayout(Context context) : base(context) { } }
     public partial class LinearLayout : ViewGroup
     {
         public LinearLayout(Context context) : base(context) { }
-        public Orientation Orientation { get; set; }
         public GravityFlags Gravity { get; private set; }
         public void SetGravity(GravityFlags gravity) => Gravity = gravity;
-        public new partial class LayoutParams : MarginLayoutParams
-        {
-            public LayoutParams(int width, int height) : base(width, height) { }
-            public LayoutParams(int width, int height, float weight) : base(width, height) { Weight = weight; }
-            public float Weight { get; set; }
-            public GravityFlags Gravity { get; set; }
-        }
+        public new partial class LayoutParams : MarginLayoutParams { public LayoutParams(int width, int height) : base(width, height) { } }
     }
     public partial class RelativeLayout : ViewGroup
     {
@@ -166,10 +146,9 @@ namespace Android.Widget
             public void AddRule(LayoutRules verb, int subject) => Rules[verb] = subject;
         }
     }
-    public partial class RadioGroup : LinearLayout { public RadioGroup(Context context) : base(context) { } }
     public partial class TableLayout : LinearLayout
     {
-        public TableLayout(Context context) : base(context) { Orientation = Orientation.Vertical; }
+        public TableLayout(Context context) : base(context) { }
         public new partial class LayoutParams : LinearLayout.LayoutParams { public LayoutParams(int width, int height) : base(width, height) { } }
     }
     public partial class TableRow : LinearLayout
@@ -177,9 +156,7 @@ namespace Android.Widget
         public TableRow(Context context) : base(context) { }
         public new partial class LayoutParams : LinearLayout.LayoutParams { public LayoutParams(int width, int height) : base(width, height) { } }
     }
-    public partial class ScrollView : FrameLayout { public ScrollView(Context context) : base(context) { } }
     public partial class HorizontalScrollView : FrameLayout { public HorizontalScrollView(Context context) : base(context) { } }
-    public partial class SearchView : LinearLayout { public SearchView(Context context) : base(context) { } }
 
     public partial class DatePicker : FrameLayout
     {
@@ -234,7 +211,6 @@ namespace Android.Webkit
         public string Url => history.Count == 0 ? null : history[history.Count - 1];
         public void SetWebViewClient(WebViewClient client) => this.client = client ?? new WebViewClient();
         public void LoadUrl(string url) { history.Add(url); Load(url); }
-        public void LoadData(string data, string mimeType, string encoding) => LoadUrl("data:" + mimeType + "," + data);
         public void Reload() { if (Url != null) Load(Url); }
         public bool CanGoBack() => history.Count > 1;
         public void GoBack() { if (CanGoBack()) { history.RemoveAt(history.Count - 1); Load(Url); } }
@@ -265,10 +241,4 @@ namespace Android.Support.V7.Widget
 {
     public partial class Toolbar : ViewGroup { public Toolbar(Context context) : base(context) { } }
     public partial class CardView : Android.Widget.FrameLayout { public CardView(Context context) : base(context) { } }
-}
-
-namespace Android.Support.Design.Widget
-{
-    public partial class TextInputLayout : Android.Widget.LinearLayout { public TextInputLayout(Context context) : base(context) { } }
-    public partial class TextInputEditText : Android.Widget.EditText { public TextInputEditText(Context context) : base(context) { } }
 }
