@@ -12,7 +12,6 @@ using RenreTix.DB;
 using RenreTix.Helper;
 using System;
 using System.Threading;
-using Bumptech.Glide;
 using RenreTix.List;
 using Jos.Client.Agen;
 

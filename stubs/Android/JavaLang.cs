@@ -19,14 +19,8 @@ namespace Java.Lang
         }
         static T Unbox<T>(Object o) => o is Boxed b ? (T)Convert.ChangeType(b.Value, typeof(T)) : throw new InvalidCastException("not a boxed " + typeof(T).Name);
         public static implicit operator Object(int value) => new Boxed(value);
-        public static implicit operator Object(long value) => new Boxed(value);
-        public static implicit operator Object(bool value) => new Boxed(value);
-        public static implicit operator Object(double value) => new Boxed(value);
         public static implicit operator Object(string value) => value == null ? null : new String(value);
         public static explicit operator int(Object value) => Unbox<int>(value);
-        public static explicit operator long(Object value) => Unbox<long>(value);
-        public static explicit operator bool(Object value) => Unbox<bool>(value);
-        public static explicit operator double(Object value) => Unbox<double>(value);
         public static explicit operator string(Object value) => value?.ToString();
     }
 
@@ -65,7 +59,7 @@ namespace Java.Lang
         public static long CurrentTimeMillis() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
     }
 
-    /// <summary>A class as reflection sees it: only the stand-in's .NET fields are there.</summary>
+    // A class as reflection sees it: only the stand-in's .NET fields are there.
     public sealed partial class Class : Object
     {
         readonly Type type;

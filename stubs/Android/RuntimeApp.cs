@@ -30,7 +30,7 @@ namespace Android.App
         public bool IsFinishing { get; private set; }
         internal bool IsDestroyed;
         public bool IsResumed { get; private set; }
-        /// <summary>The view given to SetContentView (the device shows it).</summary>
+        // The view given to SetContentView (the device shows it).
         public View ContentView { get; private set; }
         public Window Window { get; } = new Window();
         public IWindowManager WindowManager { get; } = new DisplayWindowManager();
@@ -119,7 +119,7 @@ namespace Android.App
             IsDestroyed = true;
             if (ContentView != null) ContentView.IsAttachedToWindow = false;
         }
-        /// <summary>The back key: OnKeyDown, then OnBackPressed when the key went to the default handler.</summary>
+        // The back key: OnKeyDown, then OnBackPressed when the key went to the default handler.
         public void PerformBack()
         {
             backTracking = false;
@@ -240,7 +240,7 @@ namespace Android.App
         PendingIntent(Context context, int requestCode, Intent intent, bool broadcast) { this.context = context; this.requestCode = requestCode; Intent = intent; this.broadcast = broadcast; }
         public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, [GeneratedEnum] PendingIntentFlags flags) => new PendingIntent(context, requestCode, intent, false);
         public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, [GeneratedEnum] PendingIntentFlags flags) => new PendingIntent(context, requestCode, intent, true);
-        /// <summary>Runs the intent as the system would: starts the activity (new task) or delivers the broadcast.</summary>
+        // Runs the intent as the system would: starts the activity (new task) or delivers the broadcast.
         public void Send()
         {
             if (!broadcast) { Application.Context.StartActivity(new Intent(Intent).AddFlags(ActivityFlags.NewTask)); return; }
@@ -302,7 +302,7 @@ namespace Android.App
 
     public partial class NotificationManager : Java.Lang.Object
     {
-        /// <summary>Posts it (a new one with the same id replaces the old) and tells the device.</summary>
+        // Posts it (a new one with the same id replaces the old) and tells the device.
         public void Notify(int id, Notification notification)
         {
             notification.Id = id;
@@ -360,7 +360,7 @@ namespace Android.App.Job
 
 namespace Android.Runtime
 {
-    /// <summary>What Android.App.Fragment and the support Fragment share: lifecycle, view, host activity.</summary>
+    // What Android.App.Fragment and the support Fragment share: lifecycle, view, host activity.
     public abstract partial class FragmentBase : Java.Lang.Object
     {
         internal const int None = 0, Created = 1, Started = 2, Resumed = 3;
@@ -394,7 +394,7 @@ namespace Android.Runtime
         internal virtual void StartHook() => OnStart();
         internal virtual void DestroyHook() { }
 
-        /// <summary>Moves the fragment up or down its lifecycle to the given state.</summary>
+        // Moves the fragment up or down its lifecycle to the given state.
         internal void MoveTo(int target)
         {
             while (State < target)
@@ -425,7 +425,7 @@ namespace Android.Runtime
         }
     }
 
-    /// <summary>The work of one fragment manager: added fragments, queued transactions, the activity's state.</summary>
+    // The work of one fragment manager: added fragments, queued transactions, the activity's state.
     internal sealed class FragmentEngine
     {
         internal readonly struct Op

@@ -84,7 +84,7 @@ namespace Android.Content
             if (o.extras != null) extras = new Bundle(o.extras);
         }
 
-        /// <summary>The app's class the intent names (activity, service or receiver), or null for an action intent.</summary>
+        // The app's class the intent names (activity, service or receiver), or null for an action intent.
         public System.Type ComponentType { get; private set; }
         public string Action { get; set; }
         public Android.Net.Uri Data { get; set; }
@@ -102,6 +102,7 @@ namespace Android.Content
 
         public Intent PutExtra(string name, string value) { X.Set(name, value); return this; }
         public Intent PutExtra(string name, int value) { X.Set(name, value); return this; }
+        public Intent PutExtra(string name, string[] value) { X.Set(name, value); return this; }
         public Intent PutExtra(string name, Java.Lang.Object value) { X.Set(name, value); return this; }
         public Intent PutStringArrayListExtra(string name, IList<string> value) { X.Set(name, value?.ToList()); return this; }
         public Intent PutExtras(Bundle extras) { X.PutAll(extras); return this; }
@@ -111,10 +112,10 @@ namespace Android.Content
         public IList<string> GetStringArrayListExtra(string name) => extras?.Value(name) as List<string>;
         public Java.Lang.Object GetParcelableExtra(string name) => extras?.Value(name) as Java.Lang.Object;
 
-        /// <summary>Same action, data, type and class (what Android compares for pending intents).</summary>
+        // Same action, data, type and class (what Android compares for pending intents).
         public bool FilterEquals(Intent o) => o != null && Action == o.Action && Data?.ToString() == o.Data?.ToString() && Type == o.Type && ComponentType == o.ComponentType;
 
-        /// <summary>"ACTION DATA", as the device prints an intent that goes outside the app.</summary>
+        // "ACTION DATA", as the device prints an intent that goes outside the app.
         public override string ToString()
         {
             var data = Data?.ToString() ?? new[] { ExtraStream, ExtraEmail, ExtraText }.Select(k => extras?.Value(k)).Where(v => v != null)
@@ -148,7 +149,7 @@ namespace Android.Content
 
     public partial class ContentResolver : Java.Lang.Object
     {
-        /// <summary>Only the contacts provider is here: its rows are the picked contact (see Host.Pick).</summary>
+        // Only the contacts provider is here: its rows are the picked contact (see Host.Pick).
         public Android.Database.ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) =>
             uri.ToString().StartsWith("content://com.android.contacts") ? new Android.Database.ContactCursor() : null;
     }

@@ -12,20 +12,20 @@ namespace Android.Runtime
 {
     public static partial class Host
     {
-        /// <summary>The activity stack, bottom first; the last one is on screen.</summary>
+        // The activity stack, bottom first; the last one is on screen.
         public static readonly List<Activity> Activities = new List<Activity>();
         public static Activity Top => Activities.LastOrDefault(a => !a.IsFinishing) ?? Activities.LastOrDefault();
         public static readonly Dictionary<Type, Service> Services = new Dictionary<Type, Service>();
-        /// <summary>Pending alarms (AlarmManager.Set*), fired by RunAlarms.</summary>
+        // Pending alarms (AlarmManager.Set*), fired by RunAlarms.
         public static readonly List<AlarmManager.Alarm> Alarms = new List<AlarmManager.Alarm>();
-        /// <summary>Notifications in the shade, by posting order; Tap(n) opens one.</summary>
+        // Notifications in the shade, by posting order; Tap(n) opens one.
         public static readonly List<Notification> Notifications = new List<Notification>();
-        /// <summary>StartActivityForResult calls that went to an outside app (contacts picker...), oldest first.</summary>
+        // StartActivityForResult calls that went to an outside app (contacts picker...), oldest first.
         public static readonly List<(Activity Caller, Java.Lang.Object Fragment, int RequestCode, Intent Intent)> AwaitingResult = new List<(Activity, Java.Lang.Object, int, Intent)>();
 
-        /// <summary>Start the app as the launcher does: call on the UI thread, then run the queue.
-        /// dataDir null: the parent of the Personal folder (Mono takes Personal from HOME at process start,
-        /// so the device sets HOME=DATADIR/files before it starts).</summary>
+        // Start the app as the launcher does: call on the UI thread, then run the queue.
+        // dataDir null: the parent of the Personal folder (Mono takes Personal from HOME at process start,
+        // so the device sets HOME=DATADIR/files before it starts).
         public static void Start(Assembly app, string dataDir = null)
         {
             UiThread = UiThread ?? System.Threading.Thread.CurrentThread;
@@ -41,14 +41,14 @@ namespace Android.Runtime
             Application.Context.OnCreate();
             var main = app.GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
                 ?? throw new InvalidOperationException("no activity with MainLauncher = true");
-            Application.Context.StartActivity(new Intent(Application.Context, main).SetAction(Intent.ActionMain).AddFlags(ActivityFlags.NewTask));
+            Application.Context.StartActivity(new Intent(Application.Context, main).AddFlags(ActivityFlags.NewTask));
         }
 
-        /// <summary>A class of the app by full or short name (activities, services, receivers).</summary>
+        // A class of the app by full or short name (activities, services, receivers).
         public static Type FindClass(string name) =>
             App.GetType(name) ?? App.GetTypes().FirstOrDefault(t => t.Name == name || t.FullName.EndsWith("." + name));
 
-        /// <summary>`am start`: an activity of the app by class name; extras are strings, string lists or ints.</summary>
+        // `am start`: an activity of the app by class name; extras are strings, string lists or ints.
         public static void StartActivity(string className, IDictionary<string, object> extras = null)
         {
             var type = FindClass(className) ?? throw new ArgumentException("no class " + className);
@@ -58,10 +58,10 @@ namespace Android.Runtime
                     if (kv.Value is int i) intent.PutExtra(kv.Key, i);
                     else if (kv.Value is IList<string> list) intent.PutStringArrayListExtra(kv.Key, list);
                     else intent.PutExtra(kv.Key, kv.Value?.ToString());
-            Post(() => Application.Context.StartActivity(intent));
+            Application.Context.StartActivity(intent);
         }
 
-        /// <summary>Thread-pool workers busy now (Task.Run work, timers' callbacks running); 0 when background work is done or waiting.</summary>
+        // Thread-pool workers busy now (Task.Run work, timers' callbacks running); 0 when background work is done or waiting.
         public static int BusyWorkers
         {
             get
@@ -72,10 +72,10 @@ namespace Android.Runtime
             }
         }
 
-        /// <summary>The back key: cancels an outside screen awaiting a result, else goes to the activity on screen.</summary>
+        // The back key: cancels an outside screen awaiting a result, else goes to the activity on screen.
         public static void Back() => Post(() => { if (!Answer(Result.Canceled, null)) Top?.PerformBack(); });
 
-        /// <summary>Tap notification n (0-based): sends its content intent, removes it when auto-cancel.</summary>
+        // Tap notification n (0-based): sends its content intent, removes it when auto-cancel.
         public static void Tap(int n)
         {
             Notification note;
@@ -83,7 +83,7 @@ namespace Android.Runtime
             Post(() => note.ContentIntent?.Send());
         }
 
-        /// <summary>Fire the alarms that are due by the given time (default now); true if any fired.</summary>
+        // Fire the alarms that are due by the given time (default now); true if any fired.
         public static bool RunAlarms(DateTime? now = null)
         {
             long t = (long)((now ?? DateTime.UtcNow).ToUniversalTime() - new DateTime(1970, 1, 1)).TotalMilliseconds;
@@ -99,7 +99,7 @@ namespace Android.Runtime
             return due.Count > 0;
         }
 
-        /// <summary>Answer the oldest outside StartActivityForResult (e.g. the contacts picker) with a result.</summary>
+        // Answer the oldest outside StartActivityForResult (e.g. the contacts picker) with a result.
         public static bool Answer(Result result, Intent data)
         {
             (Activity Caller, Java.Lang.Object Fragment, int RequestCode, Intent Intent) w;
@@ -108,7 +108,7 @@ namespace Android.Runtime
             return true;
         }
 
-        /// <summary>The contacts picker's answer: a phone number, or null to cancel.</summary>
+        // The contacts picker's answer: a phone number, or null to cancel.
         public static bool Pick(string number)
         {
             if (number == null) return Answer(Result.Canceled, null);
@@ -131,7 +131,6 @@ namespace Android.Runtime
                     if ((intent.Flags & ActivityFlags.SingleTop) != 0)
                     {
                         found.Intent = intent;
-                        found.PerformNewIntent(intent);
                         return found;
                     }
                     found.Finish();

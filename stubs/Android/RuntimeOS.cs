@@ -55,7 +55,7 @@ namespace Android.OS
 
     public partial class Environment : Java.Lang.Object
     {
-        /// <summary>External storage: the device's data folder / external.</summary>
+        // External storage: the device's data folder / external.
         public static Java.IO.File ExternalStorageDirectory => new Java.IO.File(Path.Combine(Host.DataDir, "external"));
     }
 }

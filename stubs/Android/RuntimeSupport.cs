@@ -65,7 +65,7 @@ namespace Android.Support.V4.Content
 
     public partial class FileProvider : Java.Lang.Object
     {
-        /// <summary>A content: URI for a file, as the provider with that authority hands it out.</summary>
+        // A content: URI for a file, as the provider with that authority hands it out.
         public static Android.Net.Uri GetUriForFile(Context context, string authority, Java.IO.File file) =>
             Android.Net.Uri.Parse("content://" + authority + "/" + Uri.EscapeDataString(file.Name));
     }

@@ -31,6 +31,7 @@ namespace RenreTix.Server
         public int Port { get; private set; }
         public string File { get; private set; }
         public TextWriter Out = Console.Out;
+        static readonly XmlSerializer xml = new XmlSerializer(typeof(State));
         readonly Random rnd = new Random();
         readonly object gate = new object();
         readonly Dictionary<string, Func<Fields, string>> handlers = new Dictionary<string, Func<Fields, string>>();
@@ -59,9 +60,8 @@ namespace RenreTix.Server
                         commands.Add(on.Key, (Func<string[], string>)Delegate.CreateDelegate(typeof(Func<string[], string>), this, m));
             Directory.CreateDirectory(dataDir);
             File = Path.Combine(dataDir, "state.xml");
-            var xs = new XmlSerializer(typeof(State));
             if (System.IO.File.Exists(File))
-                using (var r = System.IO.File.OpenRead(File)) S = (State)xs.Deserialize(r);
+                S = (State)xml.Deserialize(new StringReader(System.IO.File.ReadAllText(File)));
             else
             {
                 S = new State();
@@ -138,7 +138,7 @@ namespace RenreTix.Server
         void Save()
         {
             var w = new StringWriter();
-            new XmlSerializer(typeof(State)).Serialize(w, S);
+            xml.Serialize(w, S);
             if (w.ToString() == saved) return;
             System.IO.File.WriteAllText(File + ".tmp", saved = w.ToString());
             if (System.IO.File.Exists(File)) System.IO.File.Delete(File);
