@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
@@ -120,7 +119,7 @@ namespace Android.App
             if (ContentView != null) ContentView.IsAttachedToWindow = false;
         }
         // The back key: OnKeyDown, then OnBackPressed when the key went to the default handler.
-        public void PerformBack()
+        internal void PerformBack()
         {
             backTracking = false;
             OnKeyDown(Keycode.Back, new KeyEvent(KeyEventActions.Down, Keycode.Back));
@@ -187,20 +186,17 @@ namespace Android.App
         readonly FragmentManager manager;
         readonly List<FragmentEngine.Op> ops = new List<FragmentEngine.Op>();
         internal FragmentTransaction(FragmentManager manager) { this.manager = manager; }
-        FragmentTransaction With(char kind, int id, Fragment f, string tag) { ops.Add(new FragmentEngine.Op(kind, id, f, tag)); return this; }
-        public FragmentTransaction Add(int containerViewId, Fragment fragment) => With('a', containerViewId, fragment, null);
-        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) => With('a', containerViewId, fragment, tag);
-        public FragmentTransaction Add(Fragment fragment, string tag) => With('a', 0, fragment, tag);
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment) => With('r', containerViewId, fragment, null);
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) => With('r', containerViewId, fragment, tag);
-        public FragmentTransaction Remove(Fragment fragment) => With('d', 0, fragment, null);
+        FragmentTransaction With(char kind, int id, Fragment f) { ops.Add(new FragmentEngine.Op(kind, id, f)); return this; }
+        public FragmentTransaction Add(int containerViewId, Fragment fragment) => With('a', containerViewId, fragment);
+        public FragmentTransaction Add(Fragment fragment, string tag) => With('a', 0, fragment);
+        public FragmentTransaction Replace(int containerViewId, Fragment fragment) => With('r', containerViewId, fragment);
+        public FragmentTransaction Remove(Fragment fragment) => With('d', 0, fragment);
         public int Commit() { manager.Engine.Enqueue(ops); return 0; }
     }
 
     public partial class DialogFragment : Fragment, IDialogInterfaceOnDismissListener
     {
         public Dialog Dialog { get; private set; }
-        public bool Cancelable { get; set; } = true;
         public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(Activity);
         public void Show(FragmentManager manager, string tag) => manager.BeginTransaction().Add(this, tag).Commit();
         public void Dismiss() { if (IsAdded) FragmentManager.BeginTransaction().Remove(this).Commit(); }
@@ -208,7 +204,6 @@ namespace Android.App
         internal override View CreateView(ViewGroup container)
         {
             Dialog = OnCreateDialog(null);
-            Dialog.SetCancelable(Cancelable);
             Dialog.SetOnDismissListener(this);
             return base.CreateView(null);
         }
@@ -235,11 +230,10 @@ namespace Android.App
     {
         readonly bool broadcast;
         readonly int requestCode;
-        readonly Context context;
         public Intent Intent { get; }
-        PendingIntent(Context context, int requestCode, Intent intent, bool broadcast) { this.context = context; this.requestCode = requestCode; Intent = intent; this.broadcast = broadcast; }
-        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, [GeneratedEnum] PendingIntentFlags flags) => new PendingIntent(context, requestCode, intent, false);
-        public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, [GeneratedEnum] PendingIntentFlags flags) => new PendingIntent(context, requestCode, intent, true);
+        PendingIntent(int requestCode, Intent intent, bool broadcast) { this.requestCode = requestCode; Intent = intent; this.broadcast = broadcast; }
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, [GeneratedEnum] PendingIntentFlags flags) => new PendingIntent(requestCode, intent, false);
+        public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, [GeneratedEnum] PendingIntentFlags flags) => new PendingIntent(requestCode, intent, true);
         // Runs the intent as the system would: starts the activity (new task) or delivers the broadcast.
         public void Send()
         {
@@ -256,7 +250,6 @@ namespace Android.App
         // As on Android 5.1+, repeating alarms repeat at most once a minute.
         const long MinInterval = 60000;
         public sealed class Alarm { public long TriggerAt, Interval; public PendingIntent Operation; }
-        public void Set([GeneratedEnum] AlarmType type, long triggerAtMillis, PendingIntent operation) => Add(triggerAtMillis, 0, operation);
         public void SetRepeating([GeneratedEnum] AlarmType type, long triggerAtMillis, long intervalMillis, PendingIntent operation) =>
             Add(triggerAtMillis, Math.Max(MinInterval, intervalMillis), operation);
         public void Cancel(PendingIntent operation) { lock (Host.Alarms) Host.Alarms.RemoveAll(a => a.Operation.Equals(operation)); }
@@ -313,15 +306,14 @@ namespace Android.App
             }
             Host.Show("notification: " + notification);
         }
-        public void Cancel(int id) { lock (Host.Notifications) Host.Notifications.RemoveAll(x => x.Id == id); }
     }
 
     public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
     public enum StartCommandResult { StickyCompatibility = 0, Sticky = 1, NotSticky = 2, RedeliverIntent = 3 }
     [Flags] public enum StartCommandFlags { Redelivery = 1, Retry = 2 }
-    [Flags] public enum NotificationDefaults { All = -1, Sound = 1, Vibrate = 2, Lights = 4 }
-    public enum AlarmType { RtcWakeup = 0, Rtc = 1, ElapsedRealtimeWakeup = 2, ElapsedRealtime = 3 }
-    [Flags] public enum PendingIntentFlags { OneShot = 1073741824, NoCreate = 536870912, CancelCurrent = 268435456, UpdateCurrent = 134217728, Immutable = 67108864 }
+    [Flags] public enum NotificationDefaults { Sound = 1, Vibrate = 2 }
+    public enum AlarmType { RtcWakeup = 0, Rtc = 1 }
+    [Flags] public enum PendingIntentFlags { OneShot = 1073741824, UpdateCurrent = 134217728 }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed partial class ActivityAttribute : Attribute
@@ -371,7 +363,6 @@ namespace Android.Runtime
         internal int ContainerId;
         public Context Context => HostActivity;
         public View View { get; private set; }
-        internal string Tag;
         public bool IsAdded => Engine != null;
 
         public virtual void OnCreate(Bundle savedInstanceState) { }
@@ -430,8 +421,8 @@ namespace Android.Runtime
     {
         internal readonly struct Op
         {
-            public readonly char Kind; public readonly int Id; public readonly FragmentBase Fragment; public readonly string Tag;
-            public Op(char kind, int id, FragmentBase fragment, string tag) { Kind = kind; Id = id; Fragment = fragment; Tag = tag; }
+            public readonly char Kind; public readonly int Id; public readonly FragmentBase Fragment;
+            public Op(char kind, int id, FragmentBase fragment) { Kind = kind; Id = id; Fragment = fragment; }
         }
         readonly Activity activity;
         readonly Java.Lang.Object manager;
@@ -468,7 +459,6 @@ namespace Android.Runtime
                 f2.Engine = this;
                 f2.HostActivity = activity;
                 f2.ContainerId = op.Id;
-                f2.Tag = op.Tag ?? f2.Tag;
                 f2.Container = op.Id == 0 ? null : FindContainer(op.Id) ?? throw new ArgumentException("No view found for id 0x" + op.Id.ToString("x") + " for fragment " + f2.GetType().Name);
                 if (f2 is Android.App.Fragment a) a.FragmentManager = (Android.App.FragmentManager)manager;
                 if (f2 is Android.Support.V4.App.Fragment s) s.FragmentManager = (Android.Support.V4.App.FragmentManager)manager;
@@ -496,7 +486,7 @@ namespace Android.Runtime
             if (found == null && type != null && !type.IsAbstract && FindContainer(id) != null)
             {
                 found = (FragmentBase)Activator.CreateInstance(type, true);
-                Run(new List<Op> { new Op('a', id, found, null) });
+                Run(new List<Op> { new Op('a', id, found) });
             }
             return found;
         }

@@ -72,8 +72,15 @@ namespace Android.Runtime
             }
         }
 
-        // The back key: cancels an outside screen awaiting a result, else goes to the activity on screen.
-        public static void Back() => Post(() => { if (!Answer(Result.Canceled, null)) Top?.PerformBack(); });
+        // The back key: goes to the open dialog (cancels it if cancelable), else cancels an outside screen
+        // awaiting a result, else goes to the activity on screen.
+        public static void Back() => Post(() =>
+        {
+            Dialog dialog;
+            lock (Dialog.Showing) dialog = Dialog.Showing.LastOrDefault();
+            if (dialog != null) { if (dialog.Cancelable) dialog.Cancel(); }
+            else if (!Answer(Result.Canceled, null)) Top?.PerformBack();
+        });
 
         // Tap notification n (0-based): sends its content intent, removes it when auto-cancel.
         public static void Tap(int n)

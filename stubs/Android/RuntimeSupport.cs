@@ -35,13 +35,11 @@ namespace Android.Support.V4.App
         readonly FragmentManager manager;
         readonly List<FragmentEngine.Op> ops = new List<FragmentEngine.Op>();
         internal FragmentTransaction(FragmentManager manager) { this.manager = manager; }
-        FragmentTransaction With(char kind, int id, Fragment f, string tag) { ops.Add(new FragmentEngine.Op(kind, id, f, tag)); return this; }
-        public FragmentTransaction Add(int containerViewId, Fragment fragment) => With('a', containerViewId, fragment, null);
-        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) => With('a', containerViewId, fragment, tag);
-        public FragmentTransaction Add(Fragment fragment, string tag) => With('a', 0, fragment, tag);
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment) => With('r', containerViewId, fragment, null);
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) => With('r', containerViewId, fragment, tag);
-        public FragmentTransaction Remove(Fragment fragment) => With('d', 0, fragment, null);
+        FragmentTransaction With(char kind, int id, Fragment f) { ops.Add(new FragmentEngine.Op(kind, id, f)); return this; }
+        public FragmentTransaction Add(int containerViewId, Fragment fragment) => With('a', containerViewId, fragment);
+        public FragmentTransaction Add(Fragment fragment, string tag) => With('a', 0, fragment);
+        public FragmentTransaction Replace(int containerViewId, Fragment fragment) => With('r', containerViewId, fragment);
+        public FragmentTransaction Remove(Fragment fragment) => With('d', 0, fragment);
         public int Commit() { manager.Engine.Enqueue(ops); return 0; }
         public void CommitNow() => manager.Engine.Run(ops);
     }

@@ -88,6 +88,7 @@ namespace Android.Views
                 if ((a = Attr(e, "hint")) != null) t.Hint = a;
             }
             if (v is CompoundButton cb && Attr(e, "checked") == "true") cb.Checked = true;
+            if (v is Android.Support.Design.Widget.BottomNavigationView bn && (a = Attr(e, "menu")) != null) bn.InflateMenu(a.Split('/').Last());
             if (v is ImageView iv && (a = Attr(e, "src")) != null && a.StartsWith("@drawable/")) iv.SetImageResource(ResourceValue("Drawable", a.Substring(10)));
         }
 
