@@ -41,7 +41,6 @@ namespace Android.App
         protected virtual void OnStart() { }
         protected virtual void OnResume() { }
         protected virtual void OnPause() { }
-        protected virtual void OnDestroy() { }
         protected virtual void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data) { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
         public virtual void OnBackPressed() => Finish();
@@ -114,7 +113,6 @@ namespace Android.App
         internal void PerformDestroy()
         {
             foreach (var e in Engines.ToList()) e.MoveAll(FragmentBase.None);
-            OnDestroy();
             IsDestroyed = true;
             if (ContentView != null) ContentView.IsAttachedToWindow = false;
         }
@@ -370,8 +368,6 @@ namespace Android.Runtime
         public virtual void OnStart() { }
         public virtual void OnResume() { }
         public virtual void OnPause() { }
-        public virtual void OnStop() { }
-        public virtual void OnDestroy() { }
         public virtual void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data) { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
 
@@ -403,13 +399,11 @@ namespace Android.Runtime
             while (State > target)
             {
                 if (State == Resumed) OnPause();
-                else if (State == Started) OnStop();
-                else
+                else if (State == Created)
                 {
                     if (View != null) Container?.RemoveView(View);
                     View = null;
                     DestroyHook();
-                    OnDestroy();
                 }
                 State--;
             }
