@@ -26,7 +26,10 @@ namespace RenreTix.DB
             {
                 m_items.Clear();
                 if (!File.Exists(m_filename))
+                {
+                    File.WriteAllBytes(m_filename, new byte[0]);
                     return;
+                }
                 byte[] data = File.ReadAllBytes(m_filename);
                 Deserializer d = new Deserializer(data);
                 while (data.Length - d.Index >= 4)

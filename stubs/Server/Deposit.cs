@@ -20,7 +20,7 @@ namespace RenreTix.Server
             ["100"] = new[] { "Bca", "39358", "4000" }, ["103"] = new[] { "Mandiri", "88908", "4000" }, ["107"] = new[] { "AlfaGroup", "ALF", "5000" },
             ["009"] = new[] { "Bni", "", "" }, ["002"] = new[] { "Bri", "", "" } };
 
-        static string[] DepositRows(string name) => System.IO.File.ReadAllLines(Path.Combine(Path.GetDirectoryName(typeof(TransactionServer).Assembly.Location), "data", name))
+        static string[] DepositRows(string name) => System.IO.File.ReadAllLines(DataFile(name))
             .Where(l => l.Trim() != "" && !l.StartsWith("#")).ToArray();
 
         // Replaces the prizes seeded in code with data/hadiah.txt (`Kode|Poin|Nama|Url`).

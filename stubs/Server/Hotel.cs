@@ -11,10 +11,10 @@ namespace RenreTix.Server
 {
     public partial class State { public List<HotelBooking> HotelBookings = new List<HotelBooking>(); }
 
-    // Flow "A": Ref is the RefFM the app pays with; flow "B": Ref is the order id. Status: Booked, Paid or Batal. Dates yyyy-MM-dd.
+    // Flow "A": Ref is the RefFM the app pays with; flow "B": Ref is the Order id (Order.cs keeps its state). Status: Booked or Paid. Dates yyyy-MM-dd.
     public partial class HotelBooking
     {
-        public string Flow, Ref, KodeAgen, IdHotel, IdKamar, Hotel, Kamar, CekIn, CekOut, Pemesan = "", NoHp = "", Email = "", Tamu = "", KamarTidur = "", Status = "Booked", TrxId = "", Voucher = "";
+        public string Flow, Ref, KodeAgen, IdHotel, IdKamar, Hotel, Kamar, CekIn, CekOut, Pemesan = "", NoHp = "", Tamu = "", KamarTidur = "", Status = "Booked", TrxId = "", Voucher = "";
         public int Malam, JmlKamar, Total;
     }
 
@@ -146,22 +146,37 @@ namespace RenreTix.Server
             return "SUKSES\\" + f["RefFM"] + "\\Pesanan tersimpan, silakan lakukan pembayaran";
         }
 
-        [Pay("HOTDI")] string PayHotelA(Agent a, Fields f) => PayHotel(a, f, "A");
-        [Pay("htl")] string PayHotelB(Agent a, Fields f) => PayHotel(a, f, "B");
-
-        // Pays the agent's booking whose Ref is Tujuan. A: `SUKSES\voucher\text` (history shows field 1 as the QR); B: `SUKSES\Voucher: code\TrxId\order id`. Refusals are one line.
-        string PayHotel(Agent a, Fields f, string flow)
+        // Recharges "HOTDI": Tujuan is the RefFM of the saved booking. `SUKSES\voucher\text` (history shows field 1 as the voucher's QR); refusals are one line.
+        [Pay("HOTDI")]
+        string PayHotelA(Agent a, Fields f)
         {
-            var b = S.HotelBookings.LastOrDefault(x => x.Flow == flow && x.Ref == f["Tujuan"] && x.KodeAgen == a.KodeAgen);
-            if (b == null || b.Status != "Booked") return b == null ? "Pesanan hotel tidak ditemukan" : b.Status == "Paid" ? "Pesanan hotel sudah dibayar" : "Pesanan hotel sudah dibatalkan";
-            if (f["TotalHargaTiket"] != b.Total.ToString()) return "Nominal pembayaran tidak sesuai";
-            if (Sisa(Rooms(b.IdHotel).First(x => x[2] == b.IdKamar), D(b.CekIn), D(b.CekOut)) < b.JmlKamar) return "Maaf, kamar sudah habis terjual";
-            var err = Charge(a, b.Total, "Hotel " + b.Hotel, f["TrxId"]);
-            if (err != null) return err;
+            var b = S.HotelBookings.LastOrDefault(x => x.Flow == "A" && x.Ref == f["Tujuan"] && x.KodeAgen == a.KodeAgen);
+            var err = b == null ? "Pesanan hotel tidak ditemukan" : b.Status == "Paid" ? "Pesanan hotel sudah dibayar" : f["TotalHargaTiket"] != b.Total + "" ? "Nominal pembayaran tidak sesuai"
+                : Habis(b) ?? Charge(a, b.Total, "Hotel " + b.Hotel, f["TrxId"]);
+            return err ?? "SUKSES\\" + Lunas(a, b, f["TrxId"]) + "\\Booking " + b.Hotel + " lunas, saldo Rp " + a.Saldo;
+        }
+
+        // Recharges "htl": Tujuan is the destination Order.Confirmation gave. `SUKSES\Voucher: code\TrxId\Tujuan` (the app keeps the ticket under field 3).
+        [Pay("htl")]
+        string PayHotelB(Agent a, Fields f)
+        {
+            var o = S.Orders.FirstOrDefault(x => x.PayTo != "" && x.PayTo == f["Tujuan"] && x.KodeTiket == "1");
+            var b = S.HotelBookings.FirstOrDefault(x => x.Flow == "B" && x.Ref == o?.Id);
+            var err = b?.Status == "Booked" ? Habis(b) : null;
+            o = err == null ? PayOrder(a, "1", f, out err) : null;
+            return o == null ? err : string.Join("\\", "SUKSES", "Voucher: " + Lunas(a, b, o.TrxId), o.TrxId, o.PayTo);
+        }
+
+        string Habis(HotelBooking b) => Sisa(Rooms(b.IdHotel).First(x => x[2] == b.IdKamar), D(b.CekIn), D(b.CekOut)) < b.JmlKamar ? "Maaf, kamar sudah habis terjual" : null;
+
+        // Marks the booking paid (its rooms now held) and gives its voucher code.
+        string Lunas(Agent a, HotelBooking b, string trxId)
+        {
             b.Status = "Paid";
-            b.TrxId = f["TrxId"];
+            b.TrxId = trxId;
             b.Voucher = "HV" + Random("ABCDEFGHJKLMNPQRSTUVWXYZ23456789", 8);
-            return flow == "A" ? "SUKSES\\" + b.Voucher + "\\Booking " + b.Hotel + " lunas" : string.Join("\\", "SUKSES", "Voucher: " + b.Voucher, b.TrxId, b.Ref);
+            Notify(a, "Hotel " + b.Hotel + " " + b.CekIn + " voucher " + b.Voucher + "#" + trxId + "##Sukses", trxId);
+            return b.Voucher;
         }
 
         // ---- Flow B: the search travels inside UrlBisnis; photos and order URLs point at this server.
@@ -260,8 +275,9 @@ namespace RenreTix.Server
                     string.Join("#", Beds(r).Select(b => b.Split('|')[1]).Concat(new[] { r[4], "Wi-Fi" })), h[9] == "0" ? "0" : r[5], HargaB(r), Pesan(h[2], r[2], cin, n, k, t), promo))));
         }
 
-        // Order.Add with KodeTiket 1: `SUKSES\Token\RefFM\Id|Detail|Hotel|Room|In|Out|Nights|Rooms|TotalBayar|UrlCekOut|UrlDelete|PerNight|Total|Tax|Fee`.
-        public string HotelOrderAdd(Fields f)
+        // Order.Add with KodeTiket 1 (Order.cs confirms, deletes and pays it): `SUKSES\Token\RefFM\Id|Detail|Hotel|Room|In|Out|Nights|Rooms|TotalBayar|UrlCekOut|UrlDelete|PerNight|Total|Tax|Fee`.
+        [On("Order.Add#1")]
+        string HotelOrderAdd(Fields f)
         {
             var a = TokenAgent(f["Token"]);
             var q = Query(f["UrlBisnis"]);
@@ -270,47 +286,24 @@ namespace RenreTix.Server
             var err = a == null ? "Sesi habis" : r == null ? "Kamar tidak ditemukan" : CariB(q["in"], q["n"], q["k"], q["t"], out cin, out n, out k, out t);
             if (err != null || !OfferB(r[1], k, t, cin, n).Contains(r)) return "GAGAL\\" + (err ?? "Kamar habis");
             int harga = HargaB(r), total = harga * k * n, pajak = total / 10, biaya = HotelRec(r[1])[9] == "0" ? 5000 : 0;
-            var b = new HotelBooking { Flow = "B", Ref = (800000 + Next()).ToString(), KodeAgen = a.KodeAgen, IdHotel = r[1], IdKamar = r[2], Hotel = HotelRec(r[1])[3], Kamar = r[3],
+            var b = new HotelBooking { Flow = "B", KodeAgen = a.KodeAgen, IdHotel = r[1], IdKamar = r[2], Hotel = HotelRec(r[1])[3], Kamar = r[3],
                 CekIn = cin.ToString("yyyy-MM-dd"), CekOut = cin.AddDays(n).ToString("yyyy-MM-dd"), Malam = n, JmlKamar = k, Total = total + pajak + biaya };
+            var o = NewOrder(a, "1", f["RefFM"], "Hotel " + b.Hotel + " " + b.CekIn, b.Total);
             S.HotelBookings.Add(b);
-            return string.Join("\\", "SUKSES", f["Token"], f["RefFM"], string.Join("|", b.Ref, b.Ref + "-1", b.Hotel, b.Kamar, cin.ToString("dd-MM-yyyy"), cin.AddDays(n).ToString("dd-MM-yyyy"),
-                n, k, b.Total, HotelUrl("order/" + b.Ref + "/checkout"), HotelUrl("order/" + b.Ref + "/delete"), harga, total, pajak, biaya));
+            b.Ref = o.Id;
+            return string.Join("\\", "SUKSES", f["Token"], f["RefFM"], string.Join("|", o.Id, o.Items[0].Id, b.Hotel, b.Kamar, cin.ToString("dd-MM-yyyy"), cin.AddDays(n).ToString("dd-MM-yyyy"),
+                n, k, b.Total, o.UrlCekOut, o.Items[0].UrlDelete, harga, total, pajak, biaya));
         }
 
-        // Order.Confirmation with KodeTiket 1: keeps the booker; `SUKSES\Token\RefFM\order id` (the id Recharges "htl" pays).
-        public string HotelOrderConfirm(Fields f)
-        {
-            var a = TokenAgent(f["Token"]);
-            var b = S.HotelBookings.FirstOrDefault(x => x.Flow == "B" && x.Ref == f["OrderId"] && x.KodeAgen == a?.KodeAgen && x.Status == "Booked");
-            if (a == null || a != Find(f["KodeAgen"])) return "GAGAL\\Sesi habis, silakan ulangi";
-            if (b == null || !f["UrlCekOut"].EndsWith("/hotel/order/" + b.Ref + "/checkout")) return "GAGAL\\Pesanan tidak ditemukan atau sudah dibatalkan";
-            if (f["GrandTotal"] != b.Total.ToString()) return "GAGAL\\Total pembayaran tidak sesuai";
-            if (f["FirstNamePemesan"].Trim() == "" || f["NoHpPemesan"].Trim() == "" || !Email(f["EmailPemesan"])) return "GAGAL\\Data pemesan belum lengkap";
-            b.Pemesan = Clean((f["Title"] + " " + f["FirstNamePemesan"] + " " + f["LastNamePemesan"]).Trim());
-            b.NoHp = Clean(f["NoHpPemesan"]);
-            b.Email = Clean(f["EmailPemesan"]);
-            return string.Join("\\", "SUKSES", f["Token"], f["RefFM"], b.Ref);
-        }
-
-        // Order.Delete of a hotel order (UrlDelete contains "/hotel/order/"): cancels it while unpaid.
-        public string HotelOrderDelete(Fields f)
-        {
-            var b = S.HotelBookings.FirstOrDefault(x => x.Flow == "B" && f["UrlDelete"].EndsWith("/hotel/order/" + x.Ref + "/delete"));
-            if (b == null || TokenAgent(f["Token"])?.KodeAgen != b.KodeAgen) return "GAGAL\\Pesanan tidak ditemukan";
-            if (b.Status != "Booked") return "GAGAL\\Pesanan sudah " + (b.Status == "Paid" ? "dibayar" : "dibatalkan");
-            b.Status = "Batal";
-            return "SUKSES\\Pesanan " + b.Ref + " dibatalkan";
-        }
-
+        // The voucher mail of a paid flow B order: printed.
         [On("Alderix.Client.Ticket.Hotel.SendVoucherHotel")]
         string HotelVoucher(Fields f)
         {
             var b = S.HotelBookings.FirstOrDefault(x => x.Flow == "B" && x.Ref == f["OrderId"] && x.Status == "Paid");
             if (b == null) return "GAGAL\\Pesanan belum dibayar";
             if (!Email(f["Email"])) return "GAGAL\\Alamat email tidak valid";
-            Say("E-mail to " + f["Email"] + ": voucher hotel " + b.Voucher + ", order " + b.Ref + ", " + b.Hotel + ", " + b.Kamar + ", " + b.JmlKamar + " kamar, "
-                + b.CekIn + " s/d " + b.CekOut + ", atas nama " + b.Pemesan + ", lunas Rp " + b.Total);
-            return "SUKSES\\Voucher dikirim ke " + f["Email"];
+            return "SUKSES\\" + Say("voucher hotel " + b.Voucher + " (order " + b.Ref + ", " + b.Hotel + ", " + b.Kamar + ", " + b.JmlKamar + " kamar, " + b.CekIn + " s/d " + b.CekOut
+                + ", atas nama " + f["NamaPemesan"] + ", Rp " + f["TotalBayar"] + ") dikirim ke " + f["Email"]);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace RenreTix.Server
         List<string[]> Kai(string kind)
         {
             if (kaiData == null)
-                kaiData = System.IO.File.ReadAllLines(Path.Combine(Path.GetDirectoryName(typeof(TransactionServer).Assembly.Location), "data", "kai.txt"))
+                kaiData = System.IO.File.ReadAllLines(DataFile("kai.txt"))
                     .Where(l => l.Trim() != "" && !l.StartsWith("#")).Select(l => l.Trim().Split('|')).ToList();
             return kaiData.Where(r => r[0] == kind).ToList();
         }

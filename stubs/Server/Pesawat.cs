@@ -20,8 +20,7 @@ namespace RenreTix.Server
         class Leg { public string[] F, Al; public DateTime Dep; public DateTime Arr => Dep.AddMinutes(int.Parse(F[6])); }
 
         static List<string[]> pstRows;
-        static IEnumerable<string[]> PstRows(string kind) => (pstRows ?? (pstRows = System.IO.File.ReadAllLines(Path.Combine(
-            Path.GetDirectoryName(typeof(TransactionServer).Assembly.Location), "data", "pesawat.txt")).Select(l => l.Split('|')).ToList())).Where(r => r[0] == kind);
+        static IEnumerable<string[]> PstRows(string kind) => (pstRows ?? (pstRows = System.IO.File.ReadAllLines(DataFile("pesawat.txt")).Select(l => l.Split('|')).ToList())).Where(r => r[0] == kind);
 
         static string[] Airport(string kode) => PstRows("A").FirstOrDefault(r => r[1] == kode);
         static string Place(string kode) => Airport(kode)[4] + ", " + Airport(kode)[3] + " (" + kode + ")";
@@ -57,14 +56,15 @@ namespace RenreTix.Server
         [On("Alderix.Client.Ticket.Pesawat.Bandara")]
         string PstBandara(Fields f) => string.Join("\\", PstRows("A").Select(r => string.Join("|", r.Skip(1))));
 
-        // One-way: `SUKSES\token\refFM\flight\...` or `GAGAL\message`; return: the two legs' replies joined by `&amp;`.
+        // One-way: `SUKSES\token\refFM\flight\...` or `GAGAL\message`; return: the two legs' replies joined by `&amp;`
+        // (the app takes Substring(0, 4) of every field of a leg, so each field is at least 4 long).
         [On("Alderix.Client.Ticket.Pesawat.Jadwal")]
         string PstJadwal(Fields f)
         {
-            var s = new PstSearch { Ref = "FM" + Next(), Token = f["Token"], Awal = f["KodeAwal"], Tujuan = f["KodeTujuan"], Tgl = f["TglBerangkatddMMyyy"],
+            var s = new PstSearch { Ref = "FM" + Next().ToString("D6"), Token = f["Token"], Awal = f["KodeAwal"], Tujuan = f["KodeTujuan"], Tgl = f["TglBerangkatddMMyyy"],
                 TglPulang = f["TglPulangddMMyyyy"], Tipe = int.Parse(f["TipePerjalanan"]), Dewasa = int.Parse(f["Dewasa"]), Anak = int.Parse(f["Anak"]), Bayi = int.Parse(f["Bayi"]) };
             var err = TokenAgent(s.Token) == null ? "Sesi habis, silakan ulangi" : Airport(s.Awal) == null || Airport(s.Tujuan) == null || s.Awal == s.Tujuan ? "Rute tidak tersedia"
-                : s.Dewasa < 1 || s.Anak < 0 || s.Bayi < 0 || s.Bayi > s.Dewasa || s.Dewasa + s.Anak > 7 ? "Jumlah penumpang tidak valid" : null;
+                : s.Dewasa < 1 || s.Anak < 0 || s.Bayi < 0 || s.Bayi > s.Dewasa ? "Jumlah penumpang tidak valid" : null;
             var go = Schedule(s, s.Awal, s.Tujuan, s.Tgl, DateTime.Today, err);
             var back = s.Tipe == 0 ? null : Schedule(s, s.Tujuan, s.Awal, s.TglPulang, go.StartsWith("SUKSES") ? Day(s.Tgl) : DateTime.Today, err);
             S.PstSearches.RemoveAll(x => x.Token == s.Token || TokenAgent(x.Token) == null);

@@ -8,7 +8,7 @@ namespace RenreTix.Server
     {
         // The records of data/NAME, fields split on '|'; blank lines and lines starting with '#' are skipped.
         public static string[][] Data(string name) =>
-            System.IO.File.ReadAllLines(Path.Combine(Path.GetDirectoryName(typeof(TransactionServer).Assembly.Location), "data", name))
+            System.IO.File.ReadAllLines(DataFile(name))
                 .Where(l => l.Trim() != "" && !l.StartsWith("#")).Select(l => l.Trim().Split('|')).ToArray();
 
         // Records `operator|code|name|price|nominal|promo|status`, separated by '\', for everyone (the PLN and game

@@ -24,10 +24,11 @@ namespace RenreTix.Server
         {
             if (pays == null)
             {
-                pays = new Dictionary<string, Func<Agent, Fields, string>>(StringComparer.OrdinalIgnoreCase);
+                var d = new Dictionary<string, Func<Agent, Fields, string>>(StringComparer.OrdinalIgnoreCase);
                 foreach (var m in GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                     foreach (PayAttribute p in m.GetCustomAttributes(typeof(PayAttribute), false))
-                        pays.Add(p.Code, (Func<Agent, Fields, string>)Delegate.CreateDelegate(typeof(Func<Agent, Fields, string>), this, m));
+                        d.Add(p.Code, (Func<Agent, Fields, string>)Delegate.CreateDelegate(typeof(Func<Agent, Fields, string>), this, m));
+                pays = d;
             }
             var pay = pays.TryGetValue(f["KodeProduk"], out var h);
             var a = Auth(f["KodeAgen"], f["Pin"], out var err);

@@ -39,6 +39,9 @@ namespace RenreTix.Server
         HttpListener http;
         string saved;
 
+        /// <summary>A data file shipped beside the server (tests shadow-copy assemblies, so not beside Assembly.Location).</summary>
+        static string DataFile(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", name);
+
         public static void Main(string[] args)
         {
             var s = new TransactionServer();

@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using RenreTix.Device;
+using RenreTix.Server;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace RenreTix.Tests
+{
+    /// <summary>The server stand-in on a free port with its own state folder, and a fresh phone pointed at it.</summary>
+    public class AppSession : IDisposable
+    {
+        public readonly TransactionServer Server = new TransactionServer();
+        public readonly StringWriter ServerOut = new StringWriter();
+        public static readonly string Data = Path.GetDirectoryName(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+        public Phone Phone;
+
+        public AppSession()
+        {
+            var state = Path.Combine(Path.GetTempPath(), "renretix-tests", "server-" + Guid.NewGuid().ToString("N"));
+            Server.Out = ServerOut;
+            Server.Start(0, state);
+            Environment.SetEnvironmentVariable("TRANSACTION_URL", "http://127.0.0.1:" + Server.Port + "/");
+            Phone = Phone.Open(Data, true);
+        }
+
+        /// <summary>Runs each command on the phone; returns what the last one printed.</summary>
+        public string Run(params string[] commands)
+        {
+            string shown = null;
+            foreach (var c in commands) shown = Phone.Run(c);
+            return shown;
+        }
+
+        public void Restart() => Phone = Phone.Open(Data, false);
+
+        public void Dispose() => Server.Stop();
+    }
+}
