@@ -19,13 +19,6 @@ namespace RenreTix.Server
             return err == null ? a : null;
         }
 
-        void SeedHadiah()
-        {
-            S.Hadiah.Add(new Hadiah { Kode = "H01", Poin = 50, Nama = "Payung", Url = "https://hadiah.example/payung.png" });
-            S.Hadiah.Add(new Hadiah { Kode = "H02", Poin = 150, Nama = "Kaos", Url = "https://hadiah.example/kaos.png" });
-            S.Hadiah.Add(new Hadiah { Kode = "H03", Poin = 500, Nama = "Voucher Pulsa 50rb", Url = "https://hadiah.example/pulsa.png" });
-        }
-
         [On("Jos.Client.AppJos.OtpRequest")]
         string OtpRequest(Fields f)
         {

@@ -24,9 +24,8 @@ namespace RenreTix.Server
     {
         static readonly string[] KindsA = { "Single", "Twin", "Double" };
         List<string[]> hotelRecs;
-        HttpListener hotelImg;
 
-        IEnumerable<string[]> Hd(string kind) => (hotelRecs ??= System.IO.File.ReadAllLines(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(TransactionServer).Assembly.Location), "data", "hotel.txt"))
+        IEnumerable<string[]> Hd(string kind) => (hotelRecs ??= System.IO.File.ReadAllLines(DataFile("hotel.txt"))
             .Where(l => l.Trim() != "" && !l.StartsWith("#")).Select(l => l.Split('|')).ToList()).Where(r => r[0] == kind);
 
         string[] HotelRec(string id) => Hd("H").FirstOrDefault(h => h[2] == id);
@@ -180,18 +179,7 @@ namespace RenreTix.Server
         }
 
         // ---- Flow B: the search travels inside UrlBisnis; photos and order URLs point at this server.
-        string HotelUrl(string path)
-        {
-            if (hotelImg == null)
-            {
-                hotelImg = new HttpListener();
-                hotelImg.Prefixes.Add("http://127.0.0.1:" + Port + "/hotel/");
-                hotelImg.Start();
-                var h = hotelImg;
-                new Thread(() => { while (true) { HttpListenerContext c; try { c = h.GetContext(); } catch { return; } HotelImage(c); } }) { IsBackground = true }.Start();
-            }
-            return "http://127.0.0.1:" + Port + "/hotel/" + path;
-        }
+        string HotelUrl(string path) => "http://127.0.0.1:" + Port + "/hotel/" + path;
 
         // GET /hotel/img/NAME.png: the data file's image.
         void HotelImage(HttpListenerContext c)

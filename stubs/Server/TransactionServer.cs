@@ -90,6 +90,7 @@ namespace RenreTix.Server
                 try { c = h.GetContext(); } catch { return; }
                 ThreadPool.QueueUserWorkItem(_ =>
                 {
+                    if (c.Request.HttpMethod == "GET") { HotelImage(c); return; }
                     string body;
                     using (var r = new StreamReader(c.Request.InputStream, Encoding.UTF8)) body = r.ReadToEnd();
                     var b = Encoding.UTF8.GetBytes(Handle(body));
