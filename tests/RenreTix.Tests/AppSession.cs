@@ -35,6 +35,19 @@ namespace RenreTix.Tests
 
         public void Restart() => Phone = Phone.Open(Data, false);
 
+        /// <summary>The latest OTP code the server "sent".</summary>
+        public string Otp() => System.Text.RegularExpressions.Regex.Match(ServerOut.ToString(), @"kode OTP (\d+)", System.Text.RegularExpressions.RegexOptions.RightToLeft).Groups[1].Value;
+
+        /// <summary>A new member as a user makes one: OTP, activation, registration, log in; then MainActivity.</summary>
+        public string LogIn(string hp = "081234567890", string pin = "123456", int balance = 0)
+        {
+            Run("tab viewpager 2", "click txtRegister", "type txtHp " + hp, "click lnSms");
+            Run("type OTP " + Otp(), "click submit", "click btnDaftarDKM", "type txtNama Budi", "type txtAlamat Jl Mawar 1",
+                "type txtPIN " + pin, "type txtKonfirmPIN " + pin, "click btnRegis", "click OK");
+            if (balance > 0) Server.Command("credit " + hp + " " + balance);
+            return Run("type txtPIN " + pin, "click btnLogIn");
+        }
+
         public void Dispose() => Server.Stop();
     }
 }
