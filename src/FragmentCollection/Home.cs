@@ -393,6 +393,14 @@ namespace RenreTix.FragmentCollection
                 AlderixUtils.setPasca(6);
                 StartActPospaid(6);
             }
+            if (e.Position == 19)
+            {
+                var ProgressDialog = Utils.SetProgressDialog(Activity, "", "Mohon Tunggu...", true, false);
+                Task.Run(() =>
+                {
+                    HelperALDERIX.DKMGetData(ProgressDialog, Activity, 1);
+                });
+            }
             #endregion
 
 
@@ -594,7 +602,7 @@ namespace RenreTix.FragmentCollection
 
         /// <summary>
         /// The order of ListMenu sets the grid positions handled in Gridview_ItemClick. Positions 0
-        /// to 18 must stay in step with that method.
+        /// to 19 must stay in step with that method.
         /// </summary>
         private void SetMenu()
         {
@@ -619,6 +627,7 @@ namespace RenreTix.FragmentCollection
             ListMenu.Add(new Menu() { NamaMenu = "PDAM", Image = Resource.Drawable.PDAM });
             ListMenu.Add(new Menu() { NamaMenu = "Finance", Image = Resource.Drawable.Finance });
             ListMenu.Add(new Menu() { NamaMenu = "BPJS", Image = Resource.Drawable.BPJS });
+            ListMenu.Add(new Menu() { NamaMenu = "Sedekah", Image = Resource.Drawable.Sedekah });
 
             // The static bank lists are cleared and refilled on every call. Entries added
             // elsewhere before this call are lost.

@@ -381,10 +381,10 @@ namespace RenreTix.Helper {
                        )
                 {
 
-                    HelperALDERIX.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Sukses", cek, "Pembayaran " + List.ListDataTrx.Items[position].NamaProduk + " Ke Nomor " + List.ListDataTrx.Items[position].IDPelanggan + " Berhasil", List.ListDataTrx.Items[position].TrxID);
+                    HelperALDERIX.EditDataTrx(null, null, List.ListDataTrx.Items[position].ID, List.ListDataTrx.Items[position].IDPelanggan, "Sukses", cek, "Pembayaran " + TransactionID[0] + " Ke Nomor " + List.ListDataTrx.Items[position].IDPelanggan + " Berhasil", List.ListDataTrx.Items[position].TrxID);
                     HelperALDERIX.GetSaldo(List.ListAgent.Items[0].KodeAgent, dbAgent[0].Pin);
                     List.ListDataTrx.Items[position].Status = "Sukses";
-                    List.ListDataTrx.Items[position].PesanTampilan = "Pembayaran " + List.ListDataTrx.Items[position].NamaProduk + " Ke Nomor " + List.ListDataTrx.Items[position].IDPelanggan + " Berhasil";
+                    List.ListDataTrx.Items[position].PesanTampilan = "Pembayaran " + TransactionID[0] + " Ke Nomor " + List.ListDataTrx.Items[position].IDPelanggan + " Berhasil";
                     List.ListDataTrx.Items[position].PesanReplay = cek;
 
                 } else if (List.ListDataTrx.Items[position].Tipe.Equals("pst", StringComparison.InvariantCultureIgnoreCase)) {
@@ -1167,7 +1167,7 @@ namespace RenreTix.Helper {
                 HelperALDERIX.GetHistoryPoin(ProgressDialog, activity,DateTime.Now.ToString("yyyy-MM-dd"));
             } else {
 
-                FragmentCollection.KomisiPage.Instance.NotifDataChange();
+                FragmentCollection.KomisiPage.Instance?.NotifDataChange();
                 Utils.CloseProgressDialog(ProgressDialog);
                 return;
             }
@@ -1501,8 +1501,8 @@ namespace RenreTix.Helper {
                 }
             }
 
-            FragmentCollection.KomisiPage.Instance.NotifDataChange();
-            FragmentCollection.PoinPage.Instance.NotifDataChange();
+            FragmentCollection.KomisiPage.Instance?.NotifDataChange();
+            FragmentCollection.PoinPage.Instance?.NotifDataChange();
 
             Utils.CloseProgressDialog(ProgressDialog);
 
@@ -1555,8 +1555,8 @@ namespace RenreTix.Helper {
             dbAgent = new data_agent(PathDB.PathDBAgen());
             string results = new Jos.Client.Agen.TukarKomisi {
                 KodeAgen = ListAgent.Items[0].KodeAgent,
-                Pin = dbAgent[0].Pin,
-                Nominal = 10,
+                Pin = PIN,
+                Nominal = Convert.ToInt32(Nominal),
                 DeviceId = dbAgent[0].DeviceID,
                 Key = dbAgent[0].Keys
             }.Send();

@@ -692,9 +692,9 @@ namespace RenreTix.Helper
                         db = new data_agent(PathDB.PathDBAgen());
                         HelperALDERIX.GetSaldo(ListAgent.Items[0].KodeAgent, db[0].Pin);
 
-                        // The three guest values are handed to the ticket screen as one '|'-joined
-                        // string.
-                        string DatafromAct = ID[0] + "|" + ID[1] + "|" + ID[2];
+                        // Ticket number, booking code (reply field 1) and the booker's phone are
+                        // handed to the ticket screen as one '|'-joined string.
+                        string DatafromAct = TrxId + "|" + fm.Split('\\')[1] + "|" + ID[1];
                         data_tiket db1 = new data_tiket(PathDB.PathDBTiket());
 
                         Intent intent = new Intent(Application.Context, typeof(HotelRaldania.HotelTicketActivity));

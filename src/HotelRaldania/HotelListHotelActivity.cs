@@ -122,8 +122,8 @@ namespace RenreTix.HotelRaldania
             // can be closed after the call.
             Task.Run(() =>
             {
-                // The row position as shown, not the mapped index, is passed as the position text.
-                HelperHotel.GetRoom(ProgressDialog, this, List.ListDataHotelRaldania.Items[position].ID, List.ListDataHotelRaldania.Items[position].RefFM, e.Position.ToString(), List.ListDataHotelRaldania.Items[position].InternalCode, List.ListDataHotelRaldania.Items[position].Nama, List.ListDataHotelRaldania.Items[position].Alamat);
+                // The mapped index into the full list is passed as the position text.
+                HelperHotel.GetRoom(ProgressDialog, this, List.ListDataHotelRaldania.Items[position].ID, List.ListDataHotelRaldania.Items[position].RefFM, position.ToString(), List.ListDataHotelRaldania.Items[position].InternalCode, List.ListDataHotelRaldania.Items[position].Nama, List.ListDataHotelRaldania.Items[position].Alamat);
             });
         }
 

@@ -76,6 +76,7 @@ namespace RenreTix.HotelRaldania
                 var details = Value.Split('|');
                 TvNoTiket.Text = details[0];
                 TvKodeBook1.Text = details[1];
+                TvKodeBook.Text = details[1];
                 TvNamaHotel.Text = ListDataDetailHotelRaldania.Items[0].NamaHotel;
                 TvAlamatHotel.Text = ListDataDetailHotelRaldania.Items[0].Alamat;
                 TvTelp.Text = details[2];
@@ -154,8 +155,7 @@ namespace RenreTix.HotelRaldania
             // adapter the divider term goes negative.
             tiketlist.LayoutParameters.Height = Height + (tiketlist.DividerHeight * (this.adapter.Count - 1) + 5);
             Utils.ChangeColorStatusBar(this);
-            // The QR code encodes the text of tvNoBook. On the "0" path that view is not assigned
-            // here, so it keeps whatever text the layout gives it.
+            // The QR code encodes the text of tvNoBook, the booking code on both paths.
             QrCode(TvKodeBook.Text);
             ImgBack.Click += ImgArrow_Click;
             BtnSimpanTiket.Click += BtnSimpanTiket_ClickAsync;

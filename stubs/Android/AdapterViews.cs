@@ -176,11 +176,12 @@ namespace Android.Widget
                 return rows.Count;
             }
         }
+        // Android recycles group and child views apart; here rows are simply not recycled (convertView null).
         protected override View RowView(int position, View convertView)
         {
             var (g, c) = rows[position];
-            if (c < 0) return expAdapter.GetGroupView(g, expanded.Contains(g), convertView, this);
-            return expAdapter.GetChildView(g, c, c == expAdapter.GetChildrenCount(g) - 1, convertView, this);
+            if (c < 0) return expAdapter.GetGroupView(g, expanded.Contains(g), null, this);
+            return expAdapter.GetChildView(g, c, c == expAdapter.GetChildrenCount(g) - 1, null, this);
         }
         protected override long RowId(int position)
         {

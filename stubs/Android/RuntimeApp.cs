@@ -115,6 +115,10 @@ namespace Android.App
             foreach (var e in Engines.ToList()) e.MoveAll(FragmentBase.None);
             IsDestroyed = true;
             if (ContentView != null) ContentView.IsAttachedToWindow = false;
+            // Its windows go with it: a dialog left open on a finished activity is closed (Android logs a leaked window).
+            List<Dialog> left;
+            lock (Dialog.Showing) left = Dialog.Showing.Where(d => d.Context == this).ToList();
+            foreach (var d in left) d.Dismiss();
         }
         // The back key: OnKeyDown, then OnBackPressed when the key went to the default handler.
         internal void PerformBack()

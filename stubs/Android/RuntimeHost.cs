@@ -72,12 +72,12 @@ namespace Android.Runtime
             }
         }
 
-        // The back key: goes to the open dialog (cancels it if cancelable), else cancels an outside screen
-        // awaiting a result, else goes to the activity on screen.
+        // The back key: goes to the open dialog on screen (cancels it if cancelable), else cancels an outside
+        // screen awaiting a result, else goes to the activity on screen.
         public static void Back() => Post(() =>
         {
             Dialog dialog;
-            lock (Dialog.Showing) dialog = Dialog.Showing.LastOrDefault();
+            lock (Dialog.Showing) dialog = Dialog.Showing.LastOrDefault(d => !(d.Context is Activity a) || a == Top);
             if (dialog != null) { if (dialog.Cancelable) dialog.Cancel(); }
             else if (!Answer(Result.Canceled, null)) Top?.PerformBack();
         });
@@ -168,7 +168,8 @@ namespace Android.Runtime
             if (act.ResultTo != null && act.RequestCode >= 0 && Activities.Contains(act.ResultTo))
                 act.ResultTo.DeliverResult(act.ResultFragment, act.RequestCode, act.ResultCode, act.ResultData);
             var below = Top;
-            if (below != null && !below.IsFinishing && !below.IsResumed && !Activities.Any(a => a.IsResumed)) below.PerformRestart();
+            // After the work already queued: a finish followed by a start (e.g. back to main with ClearTop) resumes only the new one, as on Android.
+            if (below != null) Post(() => { if (Top == below && !below.IsFinishing && !below.IsResumed && !Activities.Any(a => a.IsResumed)) below.PerformRestart(); });
             act.PerformStop();
             act.PerformDestroy();
         }

@@ -219,7 +219,7 @@ namespace RenreTix.Device
 
         string Click(string arg)
         {
-            var view = LayoutInflater.IdValue(arg) != 0 || arg.Contains(':') ? Find(arg) : null;
+            var view = LayoutInflater.IdValue(arg) != 0 || arg.Contains(':') || int.TryParse(arg, out _) ? Find(arg) : null;
             if (view != null) return Tap(view);
             foreach (var d in Dialogs().AsEnumerable().Reverse())
                 if (d.PressButton(arg)) return null;
@@ -295,10 +295,12 @@ namespace RenreTix.Device
                 scope = row == null ? new View[0] : new[] { row };
             }
             int id = LayoutInflater.IdValue(parts.Last());
+            if (id == 0) int.TryParse(parts.Last(), out id);
             return id == 0 ? null : scope.SelectMany(Visible).FirstOrDefault(v => v.Id == id);
         }
 
-        static string Name(View v) => (v.Id != 0 && v.Id != -1 ? LayoutInflater.IdName(v.Id) : null) ?? "-";
+        // A layout's id by name; an id the app sets in code (a number) as that number.
+        static string Name(View v) => (v.Id != 0 && v.Id != -1 ? LayoutInflater.IdName(v.Id) ?? v.Id.ToString() : null) ?? "-";
 
         string Screen()
         {
@@ -332,6 +334,7 @@ namespace RenreTix.Device
             }
             if (v is ImageView iv && (iv.ImageUrl != null || iv.ImageBitmap != null)) about.Append(" " + (iv.ImageUrl ?? "[bitmap]"));
             if (v is WebView web) about.Append(" " + web.Url);
+            if (v is RatingBar rating) about.Append(" rating " + rating.Rating);
             if (v is ViewPager pager) about.Append(" page " + pager.CurrentItem + "/" + (pager.Adapter?.Count ?? 0));
             if (v is AdapterView list) about.Append(" (" + list.Count + ")");
             if (!v.Enabled) about.Append(" [disabled]");
