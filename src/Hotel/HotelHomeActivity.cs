@@ -66,6 +66,7 @@ namespace RenreTix.Hotel
 
             Utils.ChangeColorStatusBar(this);
 
+            if (ListDataCoreHotel.Items.Count == 0) ListDataCoreHotel.Items.Add(new CoreHotel { Token = "", RefFM = "" });
             Token = ListDataCoreHotel.Items[0].Token;
 
             txtTujuan.Text = "Cari Kota/Hotel";

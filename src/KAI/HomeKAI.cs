@@ -80,12 +80,14 @@ namespace RenreTix.KAI
                 {
                     List.ListDataKeretaFIX.Items[0].KodeStation = List.ListDataKereta.Items[i].KodeStation;
                     List.ListDataKeretaFIX.Items[0].NamaStation = List.ListDataKereta.Items[i].NamaStation;
+                    List.ListDataKeretaFIX.Items[0].KotaStation = List.ListDataKereta.Items[i].KotaStation;
                 }
 
                 if (List.ListDataKereta.Items[i].KodeStation.Equals("BD"))
                 {
                     List.ListDataKeretaFIX.Items[1].KodeStation = List.ListDataKereta.Items[i].KodeStation;
                     List.ListDataKeretaFIX.Items[1].NamaStation = List.ListDataKereta.Items[i].NamaStation;
+                    List.ListDataKeretaFIX.Items[1].KotaStation = List.ListDataKereta.Items[i].KotaStation;
                 }
             }
 

@@ -67,6 +67,9 @@ namespace RenreTix.Device
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = phoneCulture;
             Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = phoneCulture;
             var app = Assembly.Load("RenreTix");
+            // The app's tasks (and the tests' in-process server) share the pool: threads start at once, so a
+            // request waiting for one never looks like a settled app.
+            ThreadPool.SetMinThreads(64, 64);
             int busy = Host.BusyWorkers;
             Host.UiThread = new Thread(Loop) { IsBackground = true, Name = "ui" };
             Host.Post(() => Host.Start(app, dataDir));

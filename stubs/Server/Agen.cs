@@ -66,6 +66,7 @@ namespace RenreTix.Server
         [On("Jos.Client.Agen.Login")]
         string Login(Fields f)
         {
+            if (S.Update != "") return "GAGAL\\Pembaharuan aplikasi versi " + S.Update + " tersedia, silakan perbarui aplikasi anda";
             var a = ByHp(f["NoHp"]);
             if (a == null || a.Key == "" || a.Key != f["Key"]) return "GAGAL\\Unautorized";
             if (a.KodeAgen == "") return "GAGAL\\Nomor belum terdaftar, silakan daftar";
@@ -162,6 +163,14 @@ namespace RenreTix.Server
             var w = new WebCode { Code = "WEB-" + Random("ABCDEFGHJKLMNPQRSTUVWXYZ23456789", 8) };
             S.WebCodes.Add(w);
             return "web report code " + w.Code + " (on the device: scan " + w.Code + ")";
+        }
+
+        // `update VERSION` makes every log in ask for the new version; `update` alone lifts it.
+        [On("update")]
+        string UpdateCmd(string[] a)
+        {
+            S.Update = a.Length > 1 ? a[1] : "";
+            return S.Update == "" ? "log in open" : "log in asks for version " + S.Update;
         }
 
         [On("credit")]

@@ -7,6 +7,7 @@ namespace RenreTix.Server
     {
         public int Seq;
         public string SupportWa = "6281122334455";
+        public string Update = "";
         public List<Agent> Agents = new List<Agent>();
         public List<Mutasi> Mutasi = new List<Mutasi>();
         public List<Pesan> Pesan = new List<Pesan>();
