@@ -349,7 +349,7 @@ namespace RenreTix.PrepaidActivity
                 txtHintProduk.Text = "No Pelanggan";
                 if (ListAgent.Items.Count > 0) { txtNoProduk.Hint = ListAgent.Items[0].NoHandphone; }
                 else { txtNoProduk.Hint = "081238XXXXXX"; }
-                type = "VDBK";
+                type = "VDKB";
             }
             else if (ListGlobalPembelian.Items[0].KodeOperator.Equals("OVO", StringComparison.CurrentCultureIgnoreCase))
             {

@@ -18,7 +18,7 @@ namespace RenreTix.Server
         public int Malam, JmlKamar, Total;
     }
 
-    // Data records (field 0 the kind): H hotel [1 city, 2 id, 3 name, 4 stars, 5 address, 6 phone, 7 lat, 8 lon, 9 promo %, 10 logo, 11 photos, 12 facilities, 13 description];
+    // Data records (field 0 the kind): H hotel [1 city, 2 id, 3 name, 4 stars, 5 address, 6 phone, 7 lat, 8 lon, 9 promo %, 10 logo, 11 photos, 12 facilities, 13 description, 14 "A" when only flow A sells it];
     // R room type [1 hotel, 2 id, 3 name, 4 breakfast, 5 price a room a night, 6 kinds, 7 rooms, 8 free-cancel days, 9 package, 10 beds].
     public partial class TransactionServer
     {
@@ -29,6 +29,7 @@ namespace RenreTix.Server
             .Where(l => l.Trim() != "" && !l.StartsWith("#")).Select(l => l.Split('|')).ToList()).Where(r => r[0] == kind);
 
         string[] HotelRec(string id) => Hd("H").FirstOrDefault(h => h[2] == id);
+        IEnumerable<string[]> HotelsB => Hd("H").Where(h => h.Length < 15 || h[14] != "A");
         IEnumerable<string[]> Rooms(string idHotel) => Hd("R").Where(r => r[1] == idHotel);
         string Img(string name) => Hd("I").First(i => i[1] == name)[2];
         static IEnumerable<string> Beds(string[] r) => r[10].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(b => b.Replace('=', '|'));
@@ -222,7 +223,7 @@ namespace RenreTix.Server
         {
             var q = f["Destinasi"].Trim();
             if (TokenAgent(f["Token"]) == null || q.Length < 2) return "";
-            return string.Join("|", Hd("C").Select(c => c[2]).Concat(Hd("H").Select(h => h[3])).Where(x => x.IndexOf(q, StringComparison.OrdinalIgnoreCase) >= 0));
+            return string.Join("|", Hd("C").Select(c => c[2]).Concat(HotelsB.Select(h => h[3])).Where(x => x.IndexOf(q, StringComparison.OrdinalIgnoreCase) >= 0));
         }
 
         // A city's hotels (or one hotel by name): `SUKSES\Token\RefFM\Name|Stars|Region|Promo|OldPrice|Price|Photo URL|UrlBisnis...`, prices a room a night.
@@ -234,7 +235,7 @@ namespace RenreTix.Server
             if (err != null) return "GAGAL\\" + err;
             var q = f["Destinasi"].Trim();
             var city = Hd("C").FirstOrDefault(c => c[2].Equals(q, StringComparison.OrdinalIgnoreCase));
-            var hotels = Hd("H").Where(h => city != null ? h[1] == city[3] : h[3].Equals(q, StringComparison.OrdinalIgnoreCase)).ToList();
+            var hotels = HotelsB.Where(h => city != null ? h[1] == city[3] : h[3].Equals(q, StringComparison.OrdinalIgnoreCase)).ToList();
             if (hotels.Count == 0) return "GAGAL\\Kota atau hotel tidak ditemukan";
             var rows = hotels.Select(h => (h, r: OfferB(h[2], k, t, cin, n).OrderBy(r => int.Parse(r[5])).FirstOrDefault())).Where(x => x.r != null)
                 .Select(x => string.Join("|", x.h[3], x.h[4], Regional(x.h), x.h[9] == "0" ? "" : "Hemat " + x.h[9] + "%", x.h[9] == "0" ? "" : x.r[5], HargaB(x.r),
