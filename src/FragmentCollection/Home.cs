@@ -548,7 +548,7 @@ namespace RenreTix.FragmentCollection
         {
             while (true)
             {
-                if (ListAgent.Items.Count != 0)
+                if (ListAgent.Items.Count != 0 && ListAgent.Items[0] != null)
                 {
                     // Any failure to post is swallowed, such as a missing Activity or a balance
                     // that does not parse, so the loop keeps going.
