@@ -14,7 +14,7 @@ namespace RenreTix.Tests
     // Issue 4: prepaid purchases (pulsa, data, PLN token, vouchers, e-money...), receipts and the transaction history.
     public class Issue4Tests
     {
-        static long Saldo(AppSession app) => app.Server.S.Agents.Find(a => a.KodeAgen != "").Saldo;
+        static long Saldo(AppSession app) => app.Server.Find("081234567890").Saldo;
 
         // Taps product `row` of `list`, types the PIN and sends it.
         static string Beli(AppSession app, string list, int row, string pin = "123456") =>
@@ -28,7 +28,8 @@ namespace RenreTix.Tests
             if (to != null) app.Run("type txt_input " + to);
             var s = Beli(app, "lv_list_produk", row);
             Assert.StartsWith("activity StrukPembelianActivity", s);
-            return s + app.Run("click btnBack");
+            Assert.StartsWith("activity MainActivity", app.Run(entry >= 0 ? new[] { "back", "back", "back" } : new[] { "back", "back" }));
+            return s;
         }
 
         [Fact]
@@ -146,7 +147,7 @@ namespace RenreTix.Tests
                 app.LogIn(balance: 200000);
                 app.Run("item gridView 0", "type txtNoTelepon 081234567890");
                 Beli(app, "LvProduk", 0);
-                var s = app.Run("click btnBack", "item gridView 0", "type txtNoTelepon 081234567890") + Beli(app, "LvProduk", 4);
+                var s = app.Run("back", "type txtNoTelepon 081234567890") + Beli(app, "LvProduk", 4);
                 Assert.Contains("\"Transaksi Telkomsel 100.000 ke 081234567890 sedang diproses, silahkan cek status transaksi\"", s);
                 Assert.StartsWith("activity MainActivity", app.Run("click OK"));
                 Assert.Equal(200000 - 5800 - 98500, Saldo(app));
