@@ -401,7 +401,7 @@ namespace RenreTix.Helper
                 DateTime date =
                 DateTime.ParseExact(ListDataCorePesawat.Items[0].TglPulang, "dd-MM-yyyy", CultureInfo.InvariantCulture);
 
-                DataOrderPulang = ListDataBookingTiketPesawat.Items[0].DetailBooking.Split('|')[0];
+                DataOrderPulang = ListDataBookingTiketPesawat.Items[0].DetailBooking.Split('#').Last().Split('|')[0];
             }
 
             string DataPenumpang = string.Empty;

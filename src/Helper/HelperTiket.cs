@@ -203,9 +203,9 @@ namespace RenreTix.Helper
                         // '|' into fields: 0 id, 1 type, 2 name, 8 baggage.
                         string[] SplitB = SplitA[8].Split('#');
                         int diInt = 0;
-                        // The loop bound is the local passenger count, so the reply must contain
-                        // at least that many '#' groups.
-                        for (int i = 0; i < ListDataDetailPenumpangPesawat.Items.Count; i++)
+                        // The loop stops at the last group or the local passenger count,
+                        // whichever comes first.
+                        for (int i = 0; i < SplitB.Length && i < ListDataDetailPenumpangPesawat.Items.Count; i++)
                         {
                             // A group whose first field is empty is skipped. diInt does not
                             // advance for it.
@@ -873,7 +873,7 @@ namespace RenreTix.Helper
                     // Shows the service message and then navigates away at once, without waiting
                     // for the popup to be dismissed.
                     Utils.PopUpReplay(SplitA[1], Act);
-                    Utils.BackToMain(Act, 1);
+                    Utils.BackToMain(Act, kodeTiket == "2" ? 2 : 1);
                 }
             }
             else
