@@ -54,7 +54,7 @@ namespace RenreTix.Tests
                 else if (cmd == "DATA")
                 {
                     w.WriteLine("354 go on");
-                    while ((line = r.ReadLine()) != ".") mail.AppendLine(line);
+                    while ((line = r.ReadLine()) != null && line != ".") mail.AppendLine(line);
                     w.WriteLine("250 queued");
                 }
                 else

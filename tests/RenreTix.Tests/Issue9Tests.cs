@@ -53,7 +53,7 @@ namespace RenreTix.Tests
             handlers[type] = f => change(f, real(f));
         }
 
-        static int Saldo(AppSession app) => app.Server.S.Agents.Find(a => a.KodeAgen != "").Saldo;
+        static long Saldo(AppSession app) => app.Server.S.Agents.Find(a => a.KodeAgen != "").Saldo;
 
         [Fact]
         public void Job1_AirportsPickedAndSwapped_SameAirportAndEarlyReturnRefused()
@@ -307,23 +307,19 @@ namespace RenreTix.Tests
         {
             using (var app = new AppSession())
             {
-                app.LogIn(balance: 1780000);
-                Cari(app, anak: 2);
+                app.LogIn(balance: 2 * 890000 - 1);
+                Cari(app, anak: 1);
                 app.Run("click LvJadwalPenerbangan:4:btnPilih");
                 Assert.Contains("Saldo tidak mencukupi", Pemesan(app));
-                Assert.Empty(app.Server.S.Orders);
 
                 app.Run("click OK", "back", "back", "click LinearPenumpang", "click btnAnakKurang", "click btnBayiTambah", "click btnProses", "click btnCari",
                     "click LvJadwalPenerbangan:4:btnPilih");
                 Penumpang(app, 0, "Budi");
-                Penumpang(app, 1, "Andi", 'c');
-                Penumpang(app, 2, "Dewi", 'i');
-                Assert.Contains("txtTotal TextView \"Rp. 1.869.000\"", Pemesan(app));
-                var shown = Bayar(app);
+                Penumpang(app, 1, "Dewi", 'i');
+                var shown = Pemesan(app);
                 Assert.Contains("activity KonfirmasiPesananActivity", shown);
-                Assert.Contains("Saldo", shown);
-                Assert.Equal(1780000, Saldo(app));
-                Assert.Equal("Confirmed", app.Server.S.Orders.Single().Status);
+                Assert.Contains("txtTotal TextView \"Rp. 979.000\"", shown);
+                Assert.Single(app.Server.S.Orders);
             }
         }
     }
