@@ -35,6 +35,15 @@ namespace RenreTix.Tests
 
         public void Restart() => Phone = Phone.Open(Data, false);
 
+        /// <summary>Replaces the server's reply to one request type with change(request, reply).</summary>
+        public void Rewrite(string type, Func<Fields, string, string> change)
+        {
+            var handlers = (System.Collections.Generic.Dictionary<string, Func<Fields, string>>)typeof(TransactionServer)
+                .GetField("handlers", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Server);
+            var real = handlers[type];
+            handlers[type] = f => change(f, real(f));
+        }
+
         /// <summary>The latest OTP code the server "sent".</summary>
         public string Otp() => System.Text.RegularExpressions.Regex.Match(ServerOut.ToString(), @"kode OTP (\d+)", System.Text.RegularExpressions.RegexOptions.RightToLeft).Groups[1].Value;
 

@@ -2,11 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading.Tasks;
 using Xunit;
 
 namespace RenreTix.Tests
@@ -198,29 +194,10 @@ namespace RenreTix.Tests
         public void ASuccessReplyOfThreeFieldsIsTakenForAFailureAndLeavesNoReceiptNorHistoryRow()
         {
             using (var app = new AppSession())
-            using (var proxy = new HttpListener())
             {
                 app.LogIn(balance: 50000);
-                var t = new TcpListener(IPAddress.Loopback, 0);
-                t.Start();
-                var url = "http://127.0.0.1:" + ((IPEndPoint)t.LocalEndpoint).Port + "/";
-                t.Stop();
-                proxy.Prefixes.Add(url);
-                proxy.Start();
-                // The server's replies, a purchase's cut to `SUKSES\SN\name`.
-                Task.Run(() =>
-                {
-                    for (HttpListenerContext c; (c = proxy.GetContext()) != null;)
-                    {
-                        var body = new StreamReader(c.Request.InputStream).ReadToEnd();
-                        var r = app.Server.Handle(body);
-                        if (body.Contains("Prepaid.Recharges")) r = string.Join("\\", r.Split('\\').Take(3));
-                        var b = Encoding.UTF8.GetBytes(r);
-                        c.Response.OutputStream.Write(b, 0, b.Length);
-                        c.Response.Close();
-                    }
-                });
-                Environment.SetEnvironmentVariable("TRANSACTION_URL", url);
+                // The server's reply to a purchase, cut to `SUKSES\SN\name`.
+                app.Rewrite("Jos.Client.Trx.Prepaid.Recharges", (f, r) => string.Join("\\", r.Split('\\').Take(3)));
                 app.Run("item gridView 0", "type txtNoTelepon 081234567890");
                 var s = Beli(app, "LvProduk", 1);
                 Assert.StartsWith("activity PulsaDataActivity", s);

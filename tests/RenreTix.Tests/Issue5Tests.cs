@@ -1,9 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading.Tasks;
 using Xunit;
 
 namespace RenreTix.Tests
@@ -212,32 +208,16 @@ namespace RenreTix.Tests
         public void InquiryReplyOfAnotherFieldCountIsNotTakenForABill()
         {
             using (var app = new AppSession())
-            using (var proxy = new HttpListener())
             {
                 app.LogIn(balance: 500000);
-                var t = new TcpListener(IPAddress.Loopback, 0);
-                t.Start();
-                var url = "http://127.0.0.1:" + ((IPEndPoint)t.LocalEndpoint).Port + "/";
-                t.Stop();
-                proxy.Prefixes.Add(url);
-                proxy.Start();
-                // The server's replies, one field added to each HP bill.
-                Task.Run(() =>
-                {
-                    for (HttpListenerContext c; (c = proxy.GetContext()) != null;)
-                    {
-                        var body = new StreamReader(c.Request.InputStream).ReadToEnd();
-                        var b = Encoding.UTF8.GetBytes(app.Server.Handle(body) + (body.Contains("Postpaid.HpPaska") ? "\\x" : ""));
-                        c.Response.OutputStream.Write(b, 0, b.Length);
-                        c.Response.Close();
-                    }
-                });
-                Environment.SetEnvironmentVariable("TRANSACTION_URL", url);
+                // The server's reply to an HP bill inquiry, one field added.
+                bool extra = true;
+                app.Rewrite("Alderix.Client.Trx.Postpaid.HpPaska", (f, r) => extra ? r + "\\x" : r);
                 var s = CekTagihan(app, 12, -1, "081234567890");
                 Assert.StartsWith("activity ProdukPascaActivity", s);
                 Assert.Contains("dialog AlertDialog", s);
 
-                Environment.SetEnvironmentVariable("TRANSACTION_URL", "http://127.0.0.1:" + app.Server.Port + "/");
+                extra = false;
                 Assert.StartsWith("activity DetailTagihanActivity", app.Run("click OK", "click BtnCekTagihan", "type txtPIN 123456", "click btnProses"));
             }
         }

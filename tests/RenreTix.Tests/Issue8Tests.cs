@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using RenreTix.Server;
 using Xunit;
 
@@ -42,13 +41,6 @@ namespace RenreTix.Tests
                 + "&KodeAwal=GMR&KodeTujuan=BD&TotalPenumpangDewasa=" + n + "&TotalPenumpangBayi=0&NamaPemesan=Lain&NoHpPemesan=0811&NoKA=P20&Kelas=PRIORITY&SubKelas=P&Penumpang=" + Uri.EscapeDataString(pax)));
         }
 
-        // Replaces the server's reply to one request with change(request, reply).
-        static void Ubah(AppSession app, string type, Func<Fields, string, string> change)
-        {
-            var handlers = (Dictionary<string, Func<Fields, string>>)typeof(TransactionServer).GetField("handlers", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(app.Server);
-            var real = handlers[type];
-            handlers[type] = f => change(f, real(f));
-        }
 
         [Fact]
         public void Job1_StationsPickedByCityOrNameWithDateAndPassengers()
@@ -105,7 +97,7 @@ namespace RenreTix.Tests
         {
             using (var app = new AppSession())
             {
-                Ubah(app, "Alderix.Client.Ticket.KAI.Jadwal", (f, r) => r + "\\99|KURANG|EKONOMI|C|07:00|10:00|3j 0m|50000\\98|LEBIH|EKONOMI|C|07:00|10:00|3j 0m|50000|9|x");
+                app.Rewrite("Alderix.Client.Ticket.KAI.Jadwal", (f, r) => r + "\\99|KURANG|EKONOMI|C|07:00|10:00|3j 0m|50000\\98|LEBIH|EKONOMI|C|07:00|10:00|3j 0m|50000|9|x");
                 app.LogIn();
                 var shown = Cari(app, 1);
                 Assert.Contains("LvJadwalKereta ListView (3)", shown);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using RenreTix.Server;
 using Xunit;
 
@@ -45,13 +44,6 @@ namespace RenreTix.Tests
 
         static string Bayar(AppSession app) => app.Run("click btnBayar", "type txtPIN 123456", "click btnProses");
 
-        // Replaces the server's reply to one request with change(request, reply).
-        static void Ubah(AppSession app, string type, Func<Fields, string, string> change)
-        {
-            var handlers = (Dictionary<string, Func<Fields, string>>)typeof(TransactionServer).GetField("handlers", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(app.Server);
-            var real = handlers[type];
-            handlers[type] = f => change(f, real(f));
-        }
 
         static long Saldo(AppSession app) => app.Server.S.Agents.Find(a => a.KodeAgen != "").Saldo;
 
@@ -279,7 +271,7 @@ namespace RenreTix.Tests
         {
             using (var app = new AppSession())
             {
-                Ubah(app, "Order.Add#2", (f, r) =>
+                app.Rewrite("Order.Add#2", (f, r) =>
                 {
                     var p = r.Split('\\');
                     p[8] = p[8].Replace('#', '*');
