@@ -30,29 +30,17 @@ namespace RenreTix.Device
 
         public override object InitializeLifetimeService() => null;
 
-        /// <summary>A fresh app in a new AppDomain (the previous one is unloaded), its data in dataDir.
-        /// The app's files go to the parent of the process's Personal folder (HOME, read once at process
-        /// start): it must be dataDir, or a symlink or new path (see the message below) that is pointed at dataDir here.</summary>
+        /// <summary>A fresh app in a new AppDomain (the previous one is unloaded), its data in dataDir, which must be
+        /// the parent of the process's Personal folder (Mono reads HOME once, at process start).</summary>
         public static Phone Open(string dataDir, bool fresh)
         {
             if (domain != null) AppDomain.Unload(domain);
             domain = null;
             var data = Path.GetFullPath(dataDir).TrimEnd('/');
+            if (data != Path.GetDirectoryName(Environment.GetFolderPath(Environment.SpecialFolder.Personal).TrimEnd('/')))
+                throw new InvalidOperationException("start the process with HOME=" + data + "/files");
             if (fresh && Directory.Exists(data)) Directory.Delete(data, true);
             Directory.CreateDirectory(data);
-            var home = Path.GetDirectoryName(Environment.GetFolderPath(Environment.SpecialFolder.Personal).TrimEnd('/'));
-            if (home != data)
-            {
-                if (Directory.Exists(home) && (File.GetAttributes(home) & FileAttributes.ReparsePoint) == 0)
-                {
-                    // Only what Mono made there at start (HOME/.config) may go.
-                    if (Directory.GetFileSystemEntries(home).Any(e => Path.GetFileName(e) != "files"))
-                        throw new InvalidOperationException("the app's files go to " + home + " (the parent of HOME); start the process with HOME=LINK/files, LINK a symlink or a new path");
-                    Directory.Delete(home, true);
-                }
-                Directory.CreateDirectory(Path.GetDirectoryName(home));
-                Process.Start(new ProcessStartInfo("ln", "-sfn \"" + data + "\" \"" + home + "\"") { UseShellExecute = false }).WaitForExit();
-            }
             var dir = Path.GetDirectoryName(new Uri(typeof(Phone).Assembly.CodeBase).LocalPath);
             domain = AppDomain.CreateDomain("phone", null, new AppDomainSetup { ApplicationBase = dir });
             var phone = (Phone)domain.CreateInstanceFromAndUnwrap(Path.Combine(dir, "Device.exe"), typeof(Phone).FullName);
