@@ -35,6 +35,9 @@ namespace RenreTix.Tests
 
         public void Restart() => Phone = Phone.Open(Data, false);
 
+        /// <summary>An agent's balance on the server.</summary>
+        public long Saldo(string hp = "081234567890") => Server.Find(hp).Saldo;
+
         /// <summary>Replaces the server's reply to one request type with change(request, reply).</summary>
         public void Rewrite(string type, Func<Fields, string, string> change)
         {

@@ -7,8 +7,6 @@ namespace RenreTix.Tests
     public class Issue10Tests
     {
         static string Day(DateTime d) => d.ToString("dddd", new System.Globalization.CultureInfo("id-ID")).Remove(3) + ", " + d.ToString("dd/MM/yyyy") + "\"";
-        static long Saldo(AppSession app) => app.Server.S.Agents.Find(a => a.NoHp == "081234567890").Saldo;
-
         // Flow A from Home with the default search (Jakarta, today, 1 night, 1 Double): Hotel Menteng Asri's Superior King, guest Ani Wijaya.
         static string BookMenteng(AppSession app) =>
             app.Run("item gridView 3", "click btnCari", "item LvListHotel 0", "click lvListKamarHotel:0:btnpilih", "type txtFNama Budi Santoso", "type txtNoHp 081234567890",
@@ -144,7 +142,7 @@ namespace RenreTix.Tests
                 Assert.Equal(1, app.Server.S.HotelBookings.Count);
                 var b = app.Server.S.HotelBookings[0];
                 Assert.Equal("Paid", b.Status);
-                Assert.Equal(350000, Saldo(app));
+                Assert.Equal(350000, app.Saldo());
                 Assert.Contains("activity HotelTicketActivity", s);
                 Assert.Contains("ivQrCode ImageView [bitmap]\n    tvNoBook TextView \"" + b.Voucher + "\"", s);
                 Assert.Contains("tvNoTiket TextView \"" + b.TrxId + "\"", s);
@@ -208,7 +206,7 @@ namespace RenreTix.Tests
                 Assert.Contains("activity TiketActivity", s);
                 Assert.Contains("txtNamaHotelTiket TextView \"Kuta Sunset Beach Hotel\"", s);
                 Assert.Contains("txtTotalKeseluruhanTiket TextView \"IDR 888.250\"", s);
-                Assert.Equal(2000000 - 888250, Saldo(app));
+                Assert.Equal(2000000 - 888250, app.Saldo());
                 Assert.Contains("voucher hotel " + b.Voucher + " (order " + b.Ref + ", Kuta Sunset Beach Hotel", app.ServerOut.ToString());
                 Assert.Contains("dikirim ke budi@mail.com", app.ServerOut.ToString());
 

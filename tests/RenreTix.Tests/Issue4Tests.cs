@@ -10,8 +10,6 @@ namespace RenreTix.Tests
     // Issue 4: prepaid purchases (pulsa, data, PLN token, vouchers, e-money...), receipts and the transaction history.
     public class Issue4Tests
     {
-        static long Saldo(AppSession app) => app.Server.Find("081234567890").Saldo;
-
         // Taps product `row` of `list`, types the PIN and sends it.
         static string Beli(AppSession app, string list, int row, string pin = "123456") =>
             app.Run("item " + list + " " + row, "type txtPIN " + pin, "click btnYes");
@@ -44,7 +42,7 @@ namespace RenreTix.Tests
                 app.Run("type txtNoTelepon 081234567890");
                 Assert.Contains("\"Saldo Tidak Mencukupi\"", app.Run("item LvProduk 3"));
                 Assert.Contains("\"GAGAL PIN salah\"", app.Run("click OK") + Beli(app, "LvProduk", 1, "111111"));
-                Assert.Equal(30000, Saldo(app));
+                Assert.Equal(30000, app.Saldo());
 
                 s = app.Run("click OK") + Beli(app, "LvProduk", 1);
                 Assert.Contains("activity StrukPembelianActivity", s);
@@ -53,7 +51,7 @@ namespace RenreTix.Tests
                 Assert.Contains("txtHarga TextView \"Rp. 10.500\"", s);
                 Assert.True(Regex.IsMatch(s, "txtSN TextView \"\\d{16}\""));
                 Assert.Contains("txtTujuan TextView \"081234567890\"", s);
-                Assert.Equal(19500, Saldo(app));
+                Assert.Equal(19500, app.Saldo());
                 Assert.Contains("txtHomeSaldo TextView \"19.500\"", app.Run("click btnBack"));
             }
         }
@@ -84,7 +82,7 @@ namespace RenreTix.Tests
                 Assert.Contains("txtProduk TextView \"Pengisian XL Data 3 GB 30 Hari\"", r);
                 Assert.Contains("txtTujuan TextView \"081787654321\"", r);
                 Assert.Contains("txtHarga TextView \"Rp. 30.000\"", r);
-                Assert.Equal(70000, Saldo(app));
+                Assert.Equal(70000, app.Saldo());
                 Assert.Equal("data", app.Server.S.Trx.Single().Tipe);
             }
         }
@@ -111,7 +109,7 @@ namespace RenreTix.Tests
                 Assert.Contains("\"Pengisian Go-Jek Driver 20.000\"", s);
                 Assert.Contains("\"Pengisian Grab Customer 20.000\"", BeliLain(app, 10, 0, "081234567890", 0));
                 Assert.Contains("\"Pengisian Tix.id 50.000\"", BeliLain(app, 11, 0, "081234567890", 0));
-                Assert.Equal(1000000 - 21500 - 10000 - 21000 - 48500 - 80000 - 21000 - 21000 - 51000, Saldo(app));
+                Assert.Equal(1000000 - 21500 - 10000 - 21000 - 48500 - 80000 - 21000 - 21000 - 51000, app.Saldo());
 
                 // The Burger King row, saved under the type the history knows, offers its receipt.
                 s = app.Run("nav iv_history", "click listView1:3:btnMenu");
@@ -146,7 +144,7 @@ namespace RenreTix.Tests
                 var s = app.Run("back", "type txtNoTelepon 081234567890") + Beli(app, "LvProduk", 4);
                 Assert.Contains("\"Transaksi Telkomsel 100.000 ke 081234567890 sedang diproses, silahkan cek status transaksi\"", s);
                 Assert.StartsWith("activity MainActivity", app.Run("click OK"));
-                Assert.Equal(200000 - 5800 - 98500, Saldo(app));
+                Assert.Equal(200000 - 5800 - 98500, app.Saldo());
 
                 s = app.Run("nav iv_history");
                 Assert.Contains("listView1 ListView (2)", s);
@@ -179,9 +177,9 @@ namespace RenreTix.Tests
                 app.LogIn(balance: 300000);
                 app.Run("item gridView 6", "type txt_input 531234567890");
                 Assert.Contains("sedang diproses", Beli(app, "lv_list_produk", 3));
-                Assert.Equal(98500, Saldo(app));
+                Assert.Equal(98500, app.Saldo());
                 app.Server.Command("settle gagal");
-                Assert.Equal(300000, Saldo(app));
+                Assert.Equal(300000, app.Saldo());
                 // Opening the history checks its pending rows.
                 var s = app.Run("click OK", "nav iv_history");
                 Assert.Contains("\"Gagal Transaksi gagal, saldo Rp 201500 dikembalikan\"", s);

@@ -17,8 +17,6 @@ namespace RenreTix.Tests
 
         static string Bayar(AppSession app) => app.Run("click btnSubmit", "type txtPIN 123456", "click btnProses");
 
-        static long Saldo(AppSession app) => app.Server.S.Agents.Find(a => a.KodeAgen != "").Saldo;
-
         [Fact]
         public void HpBillRefusesShortIdAndOtherOperatorThenIsPaidListedAndItsReceiptReopened()
         {
@@ -40,7 +38,7 @@ namespace RenreTix.Tests
                 Assert.Contains("activity BuktiPembayaranActivity", s);
                 Assert.Contains("textNoTujuanPopUp TextView \"081234567890\"", s);
                 Assert.Contains("textTotalPopUp TextView \"Rp. 187.500\"", s);
-                Assert.Equal(312500, Saldo(app));
+                Assert.Equal(312500, app.Saldo());
 
                 Assert.StartsWith("activity MainActivity", app.Run("back"));
                 s = app.Run("nav iv_history");
@@ -78,7 +76,7 @@ namespace RenreTix.Tests
                 Assert.Contains("activity DetailTagihanActivity", s);
                 Assert.Contains("\"Tagihan telah dibayarkan\"", Bayar(app));
                 Assert.Contains("\"Tagihan telah dibayarkan\"", app.Run("click OK", "back", "click BtnCekTagihan", "type txtPIN 123456", "click btnProses"));
-                Assert.Equal(583000, Saldo(app));
+                Assert.Equal(583000, app.Saldo());
             }
         }
 

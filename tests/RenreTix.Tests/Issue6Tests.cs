@@ -6,8 +6,6 @@ namespace RenreTix.Tests
     // Issue 6: deposit top-up (ticket, virtual account), transfers, downlines, histories, points and commission.
     public class Issue6Tests
     {
-        static long Saldo(AppSession app, string hp = "081234567890") => app.Server.S.Agents.Find(a => a.NoHp == hp).Saldo;
-
         // Telkomsel 100.000 (Rp 98.500, left pending by the server) bought from Home: 9 points, Rp 985 commission.
         static string BuyPulsa(AppSession app) =>
             app.Run("item gridView 0", "type txtNoTelepon 081311112222", "item LvProduk 4", "type txtPIN 123456", "click btnYes", "click OK");
@@ -29,12 +27,12 @@ namespace RenreTix.Tests
 
                 Assert.Contains("lblHistoryStatus TextView \"Menunggu\"", app.Run("back", "nav iv_history"));
                 Assert.Contains("\"Menunggu transfer Rp ", app.Run("click listView1:0:btnMenu", "click Cek Status"));
-                Assert.Equal(0, Saldo(app));
+                Assert.Equal(0, app.Saldo());
 
                 app.Server.Command("transfer " + t.Total);
                 s = app.Run("click OK", "click listView1:0:btnMenu", "click Cek Status");
                 Assert.Contains("lblHistoryStatus TextView \"Sukses\"", s);
-                Assert.Equal(t.Total, Saldo(app));
+                Assert.Equal(t.Total, app.Saldo());
                 Assert.Contains("txtHomeSaldo TextView \"" + t.Total.ToString("N0", new System.Globalization.CultureInfo("id-ID")) + "\"", app.Run("nav iv_home"));
             }
         }
@@ -56,7 +54,7 @@ namespace RenreTix.Tests
                 Assert.Contains("lblHistoryStatus TextView \"Menunggu\"", app.Run("back", "nav iv_history"));
                 app.Server.Command("pay " + va.NoVa);
                 Assert.Contains("lblHistoryStatus TextView \"Sukses\"", app.Run("click listView1:0:btnMenu", "click Refresh"));
-                Assert.Equal(100000, Saldo(app));
+                Assert.Equal(100000, app.Saldo());
 
                 s = app.Run("start PilihPembayaranDepositActivity Nominal=50000", "item listOtherVirtual 0", "click Ya");
                 var alfa = app.Server.S.Topup[1];
@@ -66,7 +64,7 @@ namespace RenreTix.Tests
                 Assert.Contains("txtHistoryPesan TextView \"TopUp Dibatalkan\"", s);
                 Assert.Contains("lblHistoryStatus TextView \"Gagal\"", s);
                 Assert.StartsWith("usage", app.Server.Command("pay " + alfa.NoVa));
-                Assert.Equal(100000, Saldo(app));
+                Assert.Equal(100000, app.Saldo());
             }
         }
 
@@ -93,8 +91,8 @@ namespace RenreTix.Tests
                 Assert.Contains("txt_numberKonfirmasiTransfer TextView \"081299990000\"", s);
                 s = app.Run("type txt_NominalKonfirmasiTransfer 25000", "click btnTransfer", "click Ya", "type txtPIN 123456", "click btnProses");
                 Assert.Contains("\"Transfer Rp 25.000 ke Sari (AG09999) sukses. Saldo anda Rp 75.000\"", s);
-                Assert.Equal(75000, Saldo(app));
-                Assert.Equal(25000, Saldo(app, "081299990000"));
+                Assert.Equal(75000, app.Saldo());
+                Assert.Equal(25000, app.Saldo("081299990000"));
             }
         }
 
@@ -122,8 +120,8 @@ namespace RenreTix.Tests
                 Assert.Contains("\"Jumlah transfer saldo tidak boleh lebih besar dari saldo anda\"", s);
                 s = app.Run("click OK", "type txt_transfer 30000", "click btn_proses", "click Ya", "click OK");
                 Assert.Contains("txtSaldo TextView \"Saldo : Rp. 30.000\"", s);
-                Assert.Equal(20000, Saldo(app));
-                Assert.Equal(30000, Saldo(app, "081277778888"));
+                Assert.Equal(20000, app.Saldo());
+                Assert.Equal(30000, app.Saldo("081277778888"));
             }
         }
 
@@ -170,7 +168,7 @@ namespace RenreTix.Tests
                 s = app.Run("click OK", "click lay_btnTukar", "click Tukar", "type txtPIN 123456", "click btnProses");
                 Assert.Contains("\"Tukar komisi Rp 985 ke saldo berhasil. Sisa komisi Rp 0, saldo Rp 2.485\"", s);
                 Assert.Contains("txt_daftarpoin_komisi TextView \"0\"", s);
-                Assert.Equal(2485, Saldo(app));
+                Assert.Equal(2485, app.Saldo());
             }
         }
     }

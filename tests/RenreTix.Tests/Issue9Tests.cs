@@ -45,8 +45,6 @@ namespace RenreTix.Tests
         static string Bayar(AppSession app) => app.Run("click btnBayar", "type txtPIN 123456", "click btnProses");
 
 
-        static long Saldo(AppSession app) => app.Server.S.Agents.Find(a => a.KodeAgen != "").Saldo;
-
         [Fact]
         public void Job1_AirportsPickedAndSwapped_SameAirportAndEarlyReturnRefused()
         {
@@ -178,7 +176,7 @@ namespace RenreTix.Tests
                 Assert.Contains("TxtMaskapaiPesawatPergi TextView \"LION AIR\"", shown);
                 Assert.Contains("TxtTotalBayarPesawat TextView \"Rp. 890.000\"", shown);
                 Assert.Equal("Paid", o.Status);
-                Assert.Equal(2000000 - 890000, Saldo(app));
+                Assert.Equal(2000000 - 890000, app.Saldo());
                 Assert.Contains("e-tiket " + o.Id, app.ServerOut.ToString());
 
                 shown = app.Run("click BtnSimpanTiketPesawat");
