@@ -4,9 +4,9 @@ using Xunit;
 
 namespace RenreTix.Tests
 {
-    // Issue 3: the agent's account: OTP, activation, registration, log in, home, profile, PIN, web login,
+    // The agent's account: OTP, activation, registration, log in, home, profile, PIN, web login,
     // support and help, background messages, and the log in's error words.
-    public class Issue3Tests
+    public class AccountTests
     {
         const string Hp = "081234567890";
 

@@ -4,8 +4,8 @@ using Xunit;
 
 namespace RenreTix.Tests
 {
-    // Issue 5: postpaid bills (Home grid 12-18) checked, paid, receipt, history.
-    public class Issue5Tests
+    // Postpaid bills (Home grid 12-18) checked, paid, receipt, history.
+    public class PostpaidTests
     {
         // Home grid entry `menu`, list entry `item` (-1: the one preselected), customer id, "Cek Tagihan" and PIN.
         static string CekTagihan(AppSession app, int menu, int item, string id)

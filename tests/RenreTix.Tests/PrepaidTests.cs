@@ -7,8 +7,8 @@ using Xunit;
 
 namespace RenreTix.Tests
 {
-    // Issue 4: prepaid purchases (pulsa, data, PLN token, vouchers, e-money...), receipts and the transaction history.
-    public class Issue4Tests
+    // Prepaid purchases (pulsa, data, PLN token, vouchers, e-money...), receipts and the transaction history.
+    public class PrepaidTests
     {
         // Taps product `row` of `list`, types the PIN and sends it.
         static string Beli(AppSession app, string list, int row, string pin = "123456") =>

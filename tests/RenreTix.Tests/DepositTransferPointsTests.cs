@@ -3,8 +3,8 @@ using Xunit;
 
 namespace RenreTix.Tests
 {
-    // Issue 6: deposit top-up (ticket, virtual account), transfers, downlines, histories, points and commission.
-    public class Issue6Tests
+    // Deposit top-up (ticket, virtual account), transfers, downlines, histories, points and commission.
+    public class DepositTransferPointsTests
     {
         // Telkomsel 100.000 (Rp 98.500, left pending by the server) bought from Home: 9 points, Rp 985 commission.
         static string BuyPulsa(AppSession app) =>

@@ -2,8 +2,8 @@ using Xunit;
 
 namespace RenreTix.Tests
 {
-    // Issue 7: donations to a mosque (DKM), DKM and jamaah registration, qurban registration.
-    public class Issue7Tests
+    // Donations to a mosque (DKM), DKM and jamaah registration, qurban registration.
+    public class DonationTests
     {
         const string Hp = "081234567890";
 

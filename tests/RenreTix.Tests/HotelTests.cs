@@ -3,8 +3,8 @@ using Xunit;
 
 namespace RenreTix.Tests
 {
-    // Issue 10: hotels, flow A (Home's Hotel item, "HOTDI") and the old flow B (started by the device, "htl").
-    public class Issue10Tests
+    // Hotels, flow A (Home's Hotel item, "HOTDI") and the old flow B (started by the device, "htl").
+    public class HotelTests
     {
         static string Day(DateTime d) => d.ToString("dddd", new System.Globalization.CultureInfo("id-ID")).Remove(3) + ", " + d.ToString("dd/MM/yyyy") + "\"";
         // Flow A from Home with the default search (Jakarta, today, 1 night, 1 Double): Hotel Menteng Asri's Superior King, guest Ani Wijaya.

@@ -6,9 +6,9 @@ using Xunit;
 
 namespace RenreTix.Tests
 {
-    // Flight tickets (issue 9): airports, one-way and return searches, order, payment, ticket, cancel and history,
+    // Flight tickets: airports, one-way and return searches, order, payment, ticket, cancel and history,
     // on the device against the server in process.
-    public class Issue9Tests
+    public class FlightTests
     {
         static readonly DateTime Tgl = DateTime.Today.AddDays(7);
         static readonly string Date = "date " + Tgl.ToString("yyyy-MM-dd");

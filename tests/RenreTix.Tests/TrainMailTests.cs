@@ -11,9 +11,9 @@ using Xunit;
 
 namespace RenreTix.Tests
 {
-    // Issue 8 job 6: the paid train ticket is mailed to the booker through mail.ticketing.example:587 with STARTTLS
+    // The paid train ticket is mailed to the booker through mail.ticketing.example:587 with STARTTLS
     // (stubs/Mail/setup points the name here and makes the certificate Mono trusts).
-    public class Issue8MailTests
+    public class TrainMailTests
     {
         const string Pfx = "/var/lib/renretix-mail/mail.pfx", Mbox = "/var/mail/tiket";
 

@@ -6,9 +6,9 @@ using Xunit;
 
 namespace RenreTix.Tests
 {
-    // Train tickets (issue 8): stations, schedule, booking, seats, payment, ticket and its history, on the device
+    // Train tickets: stations, schedule, booking, seats, payment, ticket and its history, on the device
     // against the server in process.
-    public class Issue8Tests
+    public class TrainTests
     {
         static readonly string Tgl = DateTime.Today.AddDays(7).ToString("yyyy-MM-dd");
 
