@@ -1568,7 +1568,7 @@ namespace RenreTix.Helper {
                 Utils.PopUpReplay(results, activity);
                 // The balance is fetched again so that the commission label set below shows the
                 // value after the exchange.
-                GetSaldo(List.ListAgent.Items[0].KodeAgent, PIN);
+                GetSaldo(List.ListAgent.Items[0].KodeAgent, dbAgent[0].Pin);
             }
 
             GetHistoryKomisi(null, activity, DateTime.Now.ToString("yyyy-MM-dd"), 1);

@@ -165,7 +165,15 @@ namespace RenreTix.Tests
                 Assert.Contains("\"Penukaran 5 poin dengan Gantungan Kunci berhasil, hadiah segera dikirim. Sisa poin anda 4\"", s);
                 Assert.Contains("\"Jumlah poin kurang\"", app.Run("click OK", "click gridviewHadiah:1:linearTukar"));
 
-                s = app.Run("click OK", "click lay_btnTukar", "click Tukar", "type txtPIN 123456", "click btnProses");
+                s = app.Run("click OK", "click lay_btnTukar", "click Tukar", "type txtPIN 111111", "click btnProses");
+                Assert.Contains("txtReplay TextView \"PIN salah\"", s);
+                Assert.Equal(1500, app.Saldo());
+                Assert.Equal(985, app.Server.Find("081234567890").Komisi);
+                s = app.Run("click OK", "back");
+                Assert.Contains("txtHomeSaldo TextView \"1.500\"", s);
+                Assert.DoesNotContain("crash:", s);
+
+                s = app.Run("click txtPoint", "click lay_btnTukar", "click Tukar", "type txtPIN 123456", "click btnProses");
                 Assert.Contains("\"Tukar komisi Rp 985 ke saldo berhasil. Sisa komisi Rp 0, saldo Rp 2.485\"", s);
                 Assert.Contains("txt_daftarpoin_komisi TextView \"0\"", s);
                 Assert.Equal(2485, app.Saldo());
