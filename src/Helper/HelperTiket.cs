@@ -426,9 +426,9 @@ namespace RenreTix.Helper
                     }
                 }
 
-                // ID[0], ID[1] and ID[2] must all be present. They fill guest fields 2, 3 and 6 of
-                // the stored string.
-                string stiket = ListDataDetailHotelRaldania.Items[0].IdBooking + "\\" + ID[0] + "\\" + ID[1] + "\\" + ListDataDetailHotelRaldania.Items[0].NamaHotel + "\\" + ListDataDetailHotelRaldania.Items[0].Alamat + "\\" + ID[2] + "\\" + Utils.DateFormat(ListDataCariHotelRaldania.Items[0].TglCekIn, 0) + "\\" + Utils.DateFormat(ListDataCariHotelRaldania.Items[0].TglCekOut, 0) + "\\" + ListDataCariHotelRaldania.Items[0].JumlahKamar.ToString() + " Kamar" + "\\" + ListDataCariHotelRaldania.Items[0].LamaMenginap + " Malam" + "\\" + ListDataDetailHotelRaldania.Items[0].KodeSarapan + "\\" + ListDataDetailHotelRaldania.Items[0].HargaTotal + "\\" + DataKamarHotelRaldaniaHelper;
+                // Field 1 is the ticket number (TrxId); ID[1], the booker's phone, fills fields 2
+                // and 5 of the stored string.
+                string stiket = ListDataDetailHotelRaldania.Items[0].IdBooking + "\\" + TrxId + "\\" + ID[1] + "\\" + ListDataDetailHotelRaldania.Items[0].NamaHotel + "\\" + ListDataDetailHotelRaldania.Items[0].Alamat + "\\" + ID[1] + "\\" + Utils.DateFormat(ListDataCariHotelRaldania.Items[0].TglCekIn, 0) + "\\" + Utils.DateFormat(ListDataCariHotelRaldania.Items[0].TglCekOut, 0) + "\\" + ListDataCariHotelRaldania.Items[0].JumlahKamar.ToString() + " Kamar" + "\\" + ListDataCariHotelRaldania.Items[0].LamaMenginap + " Malam" + "\\" + ListDataDetailHotelRaldania.Items[0].KodeSarapan + "\\" + ListDataDetailHotelRaldania.Items[0].HargaTotal + "\\" + DataKamarHotelRaldaniaHelper;
                 Tiket update2 = new Tiket("hotdi", TrxId, stiket) { Tipe = "hotdi", IdOrder = TrxId, Stiket = stiket };
                 db1.Add(update2);
             }

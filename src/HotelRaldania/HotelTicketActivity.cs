@@ -91,12 +91,12 @@ namespace RenreTix.HotelRaldania
             }
             else
             {
-                // In this format, Data is split on backslashes and index 0 is never read. Fields 1
+                // In this format, Data is split on backslashes and indexes 0 and 2 are never read. Fields 1
                 // to 13 fill the voucher, field 12 holds the rooms, and field 13 holds the booking
                 // code. If there are fewer than 14 fields, this throws IndexOutOfRangeException.
                 var details = Value.Split('\\');
                 TvNoTiket.Text = details[1];
-                TvKodeBook1.Text = details[2];
+                TvKodeBook1.Text = details[13];
                 TvNamaHotel.Text = details[3];
                 TvAlamatHotel.Text = details[4];
                 TvTelp.Text = details[5];

@@ -163,6 +163,9 @@ namespace RenreTix.Tests
                 s = app.Run("click listView1:0:btnMenu", "click Lihat Tiket");
                 Assert.Contains("activity HotelTicketActivity", s);
                 Assert.Contains("tvNoBook TextView \"" + b.Voucher + "\"", s);
+                Assert.Contains("tvNoTiket TextView \"" + b.TrxId + "\"", s);
+                Assert.Contains("tvNoBook1 TextView \"" + b.Voucher + "\"", s);
+                Assert.Contains("txtTelepon TextView \"081234567890\"", s);
                 Assert.Contains("txtnamahotel TextView \"Hotel Menteng Asri\"", s);
                 Assert.Contains("txtNamaTamu1 TextView \"Mr.. Ani Wijaya\"", s);
             }
