@@ -91,7 +91,7 @@ namespace RenreTix.HotelRaldania
             }
             else
             {
-                // In this format, Data is split on backslashes and indexes 0 and 2 are never read. Fields 1
+                // Data is split on backslashes here; indexes 0 and 2 are never read. Fields 1
                 // to 13 fill the voucher, field 12 holds the rooms, and field 13 holds the booking
                 // code. If there are fewer than 14 fields, this throws IndexOutOfRangeException.
                 var details = Value.Split('\\');
