@@ -140,7 +140,6 @@ namespace RenreTix.Helper
                             });
                         }
                     }
-                    Utils.CloseProgressDialog(ProgressDialog);
 
                     var intent = new Android.Content.Intent(Act, typeof(ListHotelActivity));
                     // ListDataCoreHotel must already hold an entry. The token and RefFM returned
@@ -149,6 +148,8 @@ namespace RenreTix.Helper
                     ListDataCoreHotel.Items[0].Token = retF[1];
                     ListDataCoreHotel.Items[0].RefFM = retF[2];
                     Act.StartActivity(intent);
+                    // Closing the dialog makes the search screen's dismiss listener abort this thread: so, after the start.
+                    Utils.CloseProgressDialog(ProgressDialog);
                 }
                 else
                 {

@@ -99,17 +99,18 @@ namespace RenreTix.Device
             Console.Error.WriteLine(e);
         }
 
-        // Waits until the UI queue is empty and the thread pool is back to where it was (or its count
-        // stays the same a while: a polling loop), at most a few seconds.
+        // Waits until the UI queue is empty, no request to the server is in flight and the thread pool is
+        // back to where it was (or its count stays the same a while: a polling loop), at most a few
+        // seconds, or 20 while a request is in flight (the app gives its slowest, a hotel search, 16).
         void Settle(int busyBefore)
         {
             var clock = Stopwatch.StartNew();
             long quiet = 0, stable = 0;
             int last = -1;
-            while (clock.ElapsedMilliseconds < 6000)
+            while (clock.ElapsedMilliseconds < (Volatile.Read(ref Jos.Client.Transaction.InFlight) > 0 ? 20000 : 6000))
             {
                 long now = clock.ElapsedMilliseconds;
-                bool ui = running || Host.HasPending;
+                bool ui = running || Host.HasPending || Volatile.Read(ref Jos.Client.Transaction.InFlight) > 0;
                 int busy = Host.BusyWorkers;
                 if (ui || busy > busyBefore) quiet = now;
                 if (ui || busy != last) { stable = now; last = busy; }
