@@ -141,6 +141,8 @@ namespace RenreTix.Tests
                 app.LogIn(balance: 200000);
                 app.Run("item gridView 0", "type txtNoTelepon 081234567890");
                 Beli(app, "LvProduk", 0);
+                // The transaction id is the time in whole seconds: the second purchase starts in a later second.
+                for (var second = DateTime.Now.Ticks / TimeSpan.TicksPerSecond; DateTime.Now.Ticks / TimeSpan.TicksPerSecond == second;) System.Threading.Thread.Sleep(10);
                 var s = app.Run("back", "type txtNoTelepon 081234567890") + Beli(app, "LvProduk", 4);
                 Assert.Contains("\"Transaksi Telkomsel 100.000 ke 081234567890 sedang diproses, silahkan cek status transaksi\"", s);
                 Assert.StartsWith("activity MainActivity", app.Run("click OK"));
