@@ -148,7 +148,7 @@ namespace RenreTix.Helper
                     ListDataCoreHotel.Items[0].Token = retF[1];
                     ListDataCoreHotel.Items[0].RefFM = retF[2];
                     Act.StartActivity(intent);
-                    // Closing the dialog makes the search screen's dismiss listener abort this thread: so, after the start.
+                    // Closed after the start: the search screen's dismiss listener aborts this thread.
                     Utils.CloseProgressDialog(ProgressDialog);
                 }
                 else
