@@ -88,6 +88,11 @@ namespace RenreTix
 
         void handleClickPIN(string pin)
         {
+            if (AgenInfo == null || AgenInfo.Length != 3)
+            {
+                Utils.PopUpReplay("Data tujuan tidak valid", this);
+                return;
+            }
             Android.App.ProgressDialog ProgressDialog = Utils.SetProgressDialog(this, "", "Mohon Tunggu...", true, false);
 
             // The sender code comes from the local agent database, not ListAgent. AgenInfo[1] is
