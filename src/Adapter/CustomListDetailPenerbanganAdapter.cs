@@ -49,13 +49,18 @@ namespace RenreTix.Adapter
 
         public override int GetItemViewType(int position)
         {
-            return base.GetItemViewType(position);
+            return position % 2;
+        }
+
+        public override int ViewTypeCount
+        {
+            get { return 2; }
         }
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            // A recycled view may have been inflated for the other row kind, because
-            // GetItemViewType does not tell them apart.
+            // A recycled view is always of the same row kind, because GetItemViewType
+            // tells them apart.
             View view = convertView;
             DetailPenerbangan item = this[position];
 

@@ -25,6 +25,7 @@ namespace Android.Widget
         public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
         public virtual int GetItemViewType(int position) => 0;
+        public virtual int ViewTypeCount => 1;
         public virtual void NotifyDataSetChanged() => Changed?.Invoke();
         internal static Java.Lang.Object ToJava(object item) => item as Java.Lang.Object ?? (item == null ? null : new Java.Lang.String(item.ToString()));
     }
