@@ -187,7 +187,7 @@ namespace RenreTix.Adapter
                         else
                         {
                             // Segments in DetailPenerbangan are split by '#'. The last segment of
-                            // the outbound leg gives its final arrival, field 3, and the last
+                            // the outbound leg gives its final arrival, field 3, and the first
                             // segment of the return gives departure, field 2.
                             string[] DetailPergi = ListDataJadwalPenerbanganFIX.Items[0].DetailPenerbangan.Split('#');
                             string tempWakPergi = DetailPergi[DetailPergi.Length - 1].Split('|')[3];
@@ -196,7 +196,7 @@ namespace RenreTix.Adapter
                             long miliPergi = Convert.ToDateTime(tempWakPergi).Ticks;
 
                             string[] DetailPulang = items[posString].DetailPenerbangan.Split('#');
-                            string tempWakPulang = DetailPulang[DetailPulang.Length - 1].Split('|')[2];
+                            string tempWakPulang = DetailPulang[0].Split('|')[2];
                             long miliKePulang = Convert.ToDateTime(tempWakPulang).Ticks;
                             int selisih = CountTimeMinutes(miliPergi, miliKePulang);
 
