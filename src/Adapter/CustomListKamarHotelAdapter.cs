@@ -135,7 +135,7 @@ namespace RenreTix.Adapter
             }else if (promoarr.Length > 1)
             {
                 // With terms present, only the first word of the title goes on the badge. A
-                // one-word title leaves all promo views as the recycled row had them.
+                // one-word title hides all promo views.
                 string[] judul = promoarr[0].Split(' ');
                 if (judul.Length > 1)
                 {
@@ -165,14 +165,21 @@ namespace RenreTix.Adapter
                         holder.Syarat.Visibility = ViewStates.Gone;
                     }
                 }
+                else
+                {
+                    holder.Diskon.Visibility = ViewStates.Invisible;
+                    holder.Promo.Visibility = ViewStates.Invisible;
+                    holder.Syarat.Visibility = ViewStates.Gone;
+                }
             }
             else
             {
                 // A single-line promotion shows its whole text on the badge, and the terms view is
-                // left in its recycled state.
+                // hidden.
                 holder.Diskon.Visibility = ViewStates.Visible;
                 holder.Promo.Visibility = ViewStates.Visible;
                 holder.Promo.Text = promoarr[0];
+                holder.Syarat.Visibility = ViewStates.Gone;
             }
             
             
