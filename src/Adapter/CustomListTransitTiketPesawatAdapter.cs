@@ -69,24 +69,21 @@ namespace RenreTix.Adapter
                 };
             }
             var holder = (ViewHolderTransitTiketPergi)view.Tag;
-            // The using block disposes the managed wrapper for the ImageView after the Glide call.
+            // The managed wrapper for the ImageView stays alive after the Glide call.
             // The holder keeps that reference for later binds of the recycled row.
-            using (var img = holder.Gambar)
-            {
-                img.SetScaleType(ImageView.ScaleType.FitXy);
-                // Gambar may hold HTML-escaped text, so it is unescaped before use. Appending an
-                // empty string turns the spanned result into a plain string URL.
-                var urlimg = Android.Text.Html.FromHtml(items[position].Gambar) + "";
-                // The placeholder is shown while the image loads and also clears the old logo on a
-                // recycled row. Loading into the view replaces any earlier request on it.
-                Glide.With(ctx)
-                        .SetDefaultRequestOptions(
-                                RequestOptions
-                                    .PlaceholderOf(Resource.Drawable.transisionief)
-                                   )
-                        .Load(urlimg)
-                        .Into(img);
-            }
+            holder.Gambar.SetScaleType(ImageView.ScaleType.FitXy);
+            // Gambar may hold HTML-escaped text, so it is unescaped before use. Appending an
+            // empty string turns the spanned result into a plain string URL.
+            var urlimg = Android.Text.Html.FromHtml(items[position].Gambar) + "";
+            // The placeholder is shown while the image loads and also clears the old logo on a
+            // recycled row. Loading into the view replaces any earlier request on it.
+            Glide.With(ctx)
+                    .SetDefaultRequestOptions(
+                            RequestOptions
+                                .PlaceholderOf(Resource.Drawable.transisionief)
+                               )
+                    .Load(urlimg)
+                    .Into(holder.Gambar);
             holder.Keterangan.Text = items[position].NomorPenerbangan+"/" + items[position].Kelas+ " " + items[position].Terminal;
             holder.RuteTransit.Text = items[position].Asal + " - " + items[position].Tujuan;
             // The date line is always hidden for transit legs, whatever the data holds.
