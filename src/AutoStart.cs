@@ -14,9 +14,15 @@ using Android.Support.V7.App;
 
 namespace RenreTix
 {
-    public class AutoStart : BackgroundService
+    [BroadcastReceiver(Enabled = true, Exported = true)]
+    [IntentFilter(new[] { Intent.ActionBootCompleted })]
+    public class AutoStart : BroadcastReceiver
     {
         GlobalReceiver alarm = new GlobalReceiver();
+        public override void OnReceive(Context context, Intent intent)
+        {
+            onReceive(context, intent);
+        }
         public void onReceive(Context context, Intent intent)
         {
             {
