@@ -83,9 +83,15 @@ namespace RenreTix.DKM
                     }
                     else
                     {
-                        // Convert.ToInt32 throws on non-numeric text or values beyond Int32 range,
-                        // e.g. "3000000000".
-                        Utils.PopUpYesNo("Konfirmasi sedekah", "Anda akan bersedekah ke " + txtMesjid.Text + " sebesar " + Utils.ToRupiah( Convert.ToInt32(txtNominal.Text)), "Ya", "Batal", this,
+                        // Non-numeric text or values beyond Int32 range, e.g. "3000000000", are
+                        // rejected here.
+                        int nominalInput;
+                        if (!int.TryParse(txtNominal.Text, out nominalInput))
+                        {
+                            Utils.PopUpReplay("Nominal tidak valid", this);
+                            return;
+                        }
+                        Utils.PopUpYesNo("Konfirmasi sedekah", "Anda akan bersedekah ke " + txtMesjid.Text + " sebesar " + Utils.ToRupiah( nominalInput), "Ya", "Batal", this,
                             HandleClick );
                     }
                 }
