@@ -5,6 +5,7 @@ using RenreTix.Adapter;
 using RenreTix.List;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace RenreTix.Deposit
@@ -99,15 +100,19 @@ namespace RenreTix.Deposit
                 }
                 else
                 {
-                    // Convert.ToInt32 throws on non-numeric text or values beyond int range; the
-                    // checks assume the field accepts digits only.
-                    if(Convert.ToInt32(txtNominal.Text) < 10000)
+                    // Text that does not parse counts as above the maximum when it is all digits,
+                    // otherwise as below the minimum.
+                    long jumlah;
+                    if (!long.TryParse(txtNominal.Text, out jumlah))
+                        jumlah = txtNominal.Text.All(char.IsDigit) ? long.MaxValue : 0;
+
+                    if(jumlah < 10000)
                     {
                         Utils.PopUpReplay("Transaksi tidak boleh kurang dari 10.000", this);
                         return;
                     }
 
-                    if (Convert.ToInt32(txtNominal.Text) > 10000000)
+                    if (jumlah > 10000000)
                     {
                         Utils.PopUpReplay("Maksimal pengisian deposit max Rp. 10.000.000", this);
                         return;
