@@ -61,6 +61,7 @@ namespace RenreTix.FragmentCollection
                 // The list is cleared before the dialog opens, so an empty state shows while
                 // loading.
                 ListDataMutasiDeposit.Items.Clear();
+                adapter.NotifyDataSetChanged();
                 ProgressDialog ProgressDialog = Utils.SetProgressDialog(Activity, "", "Mohon Tunggu...", true, true);
                 Task.Run(() => {
                     // Here the adapter and empty-list text are passed so MutasiSaldo can update
