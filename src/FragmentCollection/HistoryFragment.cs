@@ -48,9 +48,9 @@ namespace RenreTix.FragmentCollection
             };
 
             viewpagerhistory = view.FindViewById<ViewPager>(Resource.Id.viewpagerhistory);
-            // Uses the host fragment's FragmentManager, as FragmentStatePagerAdapter requires for
+            // Uses the host fragment's ChildFragmentManager, as FragmentStatePagerAdapter requires for
             // nested pages.
-            adapter = new TabsPagerAdapter(FragmentManager, fragments, titles);
+            adapter = new TabsPagerAdapter(ChildFragmentManager, fragments, titles);
             viewpagerhistory.Adapter = adapter;
             tabLayout = view.FindViewById<TabLayout>(Resource.Id.tabhistory);    
             tabLayout.SetupWithViewPager(viewpagerhistory);

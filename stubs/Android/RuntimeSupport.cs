@@ -14,13 +14,20 @@ namespace Android.Support.V4.App
         FragmentManager supportFragmentManager;
         public FragmentManager SupportFragmentManager => supportFragmentManager ?? (supportFragmentManager = new FragmentManager(this));
         internal override IEnumerable<FragmentEngine> Engines =>
-            supportFragmentManager == null ? base.Engines : base.Engines.Concat(new[] { supportFragmentManager.Engine });
+            supportFragmentManager == null ? base.Engines : base.Engines.Concat(WithChildren(supportFragmentManager.Engine));
+        // A manager's engine, then the engines of its fragments' child managers.
+        static IEnumerable<FragmentEngine> WithChildren(FragmentEngine engine) =>
+            new[] { engine }.Concat(engine.Added.OfType<Fragment>().Where(f => f.childFragmentManager != null).SelectMany(f => WithChildren(f.childFragmentManager.Engine)));
     }
 
     public partial class Fragment : FragmentBase
     {
         public FragmentActivity Activity => (FragmentActivity)HostActivity;
         public FragmentManager FragmentManager { get; internal set; }
+        internal FragmentManager childFragmentManager;
+        // The manager of the fragments nested in this one; they go when this fragment's view goes.
+        public FragmentManager ChildFragmentManager => childFragmentManager ?? (childFragmentManager = new FragmentManager(HostActivity));
+        internal override void DestroyHook() { childFragmentManager?.Engine.MoveAll(None); base.DestroyHook(); }
     }
 
     public partial class FragmentManager : Java.Lang.Object
