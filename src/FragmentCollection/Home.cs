@@ -128,6 +128,12 @@ namespace RenreTix.FragmentCollection
         /// </summary>
         private void BtnRefresh_Click(object sender, EventArgs e)
         {
+            if (ListAgent.Items.Count == 0)
+            {
+                Utils.PopUpReplay("Harap login terlebih dahulu", Activity);
+                return;
+            }
+
             var db = new data_agent(PathDB.PathDBAgen());
 
             var task = new SaldoAgen()
@@ -575,14 +581,14 @@ namespace RenreTix.FragmentCollection
         }
         /// <summary>
         /// Moves the banner pager to the next item every 12 seconds. The index wraps to 0 after the
-        /// last ListDataBanner item.
+        /// last pager item.
         /// </summary>
         private void RunBanner()
         {
             while (true)
             {
                 imageValue++;
-                if (imageValue > ListDataBanner.Items.Count - 1)
+                if (imageValue > ViewPager.Adapter.Count - 1)
                 {
                     imageValue = 0;
                 }
