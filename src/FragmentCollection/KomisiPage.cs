@@ -77,6 +77,7 @@ namespace RenreTix.FragmentCollection
             var dt = Utils.DatePickerFragment.NewInstance(delegate (System.DateTime time)
             {
                 ListDataHistoryKomisi.Items.Clear();
+                adapter.NotifyDataSetChanged();
                 var ProgressDialog = Utils.SetProgressDialog(Activity, "", "Mohon Tunggu...", true, true);
                 Task.Run(() => {
                     // The last argument 1 marks a user-picked date. The host's initial load passes
