@@ -105,6 +105,7 @@ namespace RenreTix.FragmentCollection
                 // Old rows are cleared before loading so the list holds only the chosen date's
                 // history.
                 ListDataPoin.Items.Clear();
+                NotifDataChange();
                 var ProgressDialog = Utils.SetProgressDialog(Activity, "", "Mohon Tunggu...", true, true);
                 Task.Run(() => {
                     // The date is sent as year-month-day, for example 2 March 2024 becomes
