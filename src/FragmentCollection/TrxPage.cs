@@ -58,6 +58,7 @@ namespace RenreTix.FragmentCollection
             var dt = Utils.DatePickerFragment.NewInstance(delegate (System.DateTime time)
             {
                 ListDataTrx.Items.Clear();
+                adapter.NotifyDataSetChanged();
                 ProgressDialog ProgressDialog = Utils.SetProgressDialog(Activity, "", "Mohon Tunggu...", true, true);
                 Task.Run(() => {
                     HelperALDERIX.GetDataTrx(ProgressDialog, Activity, time.ToString("yyyy-MM-dd"));
@@ -72,7 +73,12 @@ namespace RenreTix.FragmentCollection
         /// </summary>
         public void NotifDataChange()
         {
-            Activity.RunOnUiThread(() =>
+            var activity = Activity;
+            if (activity == null)
+            {
+                return;
+            }
+            activity.RunOnUiThread(() =>
             {
                
                 adapter.NotifyDataSetChanged();
