@@ -455,12 +455,14 @@ namespace RenreTix.Helper
                 }
                 else
                 {
-                    // Here the dialog is not closed before the popup is shown.
+                    // Here the dialog is closed before the popup is shown.
+                    Utils.CloseProgressDialog(ProgressDialog);
                     Utils.PopUpReplay(RetList[1], Act);
                 }
             }
             else
             {
+                Utils.CloseProgressDialog(ProgressDialog);
                 Utils.PopUpReplay(ret, Act);
             }
 
