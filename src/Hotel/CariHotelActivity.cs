@@ -31,6 +31,8 @@ namespace RenreTix.Hotel
         ProgressDialog ProgressDialog;
         CustomListCariHotelAdapter adapter;
         internal static string Token;
+        readonly object searchLock = new object();
+        int searchVersion;
         #endregion
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -73,9 +75,16 @@ namespace RenreTix.Hotel
             {
                 // The search runs off the UI thread; each keystroke past two characters starts
                 // another request, and responses may arrive in any order.
+                var query = txtSearch.Text;
+                var version = System.Threading.Interlocked.Increment(ref searchVersion);
                 Task.Run(() =>
                 {
-                    HelperHotel.CariHotel(null, this, Token, txtSearch.Text, 0, adapter);
+                    lock (searchLock)
+                    {
+                        if (version != System.Threading.Volatile.Read(ref searchVersion))
+                            return;
+                        HelperHotel.CariHotel(null, this, Token, query, 0, adapter);
+                    }
                 });
             }
         }
