@@ -72,7 +72,8 @@ namespace RenreTix.Hotel
             txtTujuan.Text = "Cari Kota/Hotel";
             txtTglCheckIn.Text = Date(DateTime.Now);
             // Items[0] is the search criteria that every other screen reads and writes; each
-            // OnCreate appends one more entry, but only the first is ever used.
+            // OnCreate replaces it with a fresh entry.
+            ListDataGetListHotel.Items.Clear();
             ListDataGetListHotel.Items.Add(new GetListHotel()
             {
                 Hotel = txtTujuan.Text,
