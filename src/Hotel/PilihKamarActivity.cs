@@ -106,10 +106,10 @@ namespace RenreTix.Hotel
             DateTime DateInString = DateTime.ParseExact(date, "dd-MM-yyyy", CultureInfo.InvariantCulture);
             string DateShow = string.Format("{0:dd MMMM yyyy}", DateInString, culture);
             string DateDay = string.Format("{0:dd}", DateInString, culture);
-            // The culture is a format argument here, so the month name comes from the current
-            // culture. Remove(3) throws for a month name under four letters, such as "May" in
-            // English.
-            string DateMonth = string.Format("{0:MMMM}", DateInString, culture).Remove(3);
+            // The month name comes from the Indonesian culture and is cut to three letters
+            // only when it is longer.
+            string DateMonth = string.Format(culture, "{0:MMMM}", DateInString);
+            if (DateMonth.Length > 3) DateMonth = DateMonth.Remove(3);
             string DateYear = string.Format("{0:yyyy}", DateInString, culture);
             return DateDay + " " + DateMonth + " " + DateYear;
 
