@@ -81,11 +81,17 @@ namespace RenreTix.Hotel
             string data = Intent.GetStringExtra("Data") ?? null;
             Utils.ChangeColorStatusBar(this);
             // Every saved ticket goes into this folder under external storage; it is created here
-            // so the later FileStream does not fail on a missing directory.
+            // when storage access is already held, and again before each save.
             sdCardPath = System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "CalteVel System");
             if (!Directory.Exists(sdCardPath))
             {
-                Directory.CreateDirectory(sdCardPath);
+                try
+                {
+                    Directory.CreateDirectory(sdCardPath);
+                }
+                catch (UnauthorizedAccessException)
+                {
+                }
             }
             // Removes anything shaped like a markup tag, e.g. "<b>Free</b>" becomes "Free", before
             // the text is split into lines.
@@ -277,6 +283,7 @@ namespace RenreTix.Hotel
             // different file names.
             trxname = "TRX " +  DateTime.Now.ToString("dd-MM-yyyy ") + DateTime.Now.TimeOfDay.ToString() + ".png";
             filePath = System.IO.Path.Combine(sdCardPath, trxname);
+            Directory.CreateDirectory(sdCardPath);
             // FileMode.Create replaces a file of the same name. Closing the stream before the
             // media scan means the scanner sees the complete PNG.
             var stream = new FileStream(filePath, FileMode.Create);
@@ -316,7 +323,7 @@ namespace RenreTix.Hotel
                 intent.SetType("image/*");
                 intent.PutExtra(Intent.ExtraText, content);
                 intent.AddFlags(ActivityFlags.GrantReadUriPermission);
-                if ((int)Build.VERSION.SdkInt >= 26)
+                if ((int)Build.VERSION.SdkInt >= 24)
                 {
                     Java.IO.File file = new Java.IO.File(filePath);
                     Android.Net.Uri contentUri = Android.Support.V4.Content.FileProvider.GetUriForFile(
@@ -386,13 +393,17 @@ namespace RenreTix.Hotel
             }
 
             // Saves only when both permissions are already held. If they are missing and no
-            // rationale is due, no request is made and nothing happens.
+            // rationale is due, they are requested and the save continues in the result callback.
             if ((int)CheckSelfPermission(Android.Manifest.Permission.WriteExternalStorage) == (int)Android.Content.PM.Permission.Granted &&
                 (int)CheckSelfPermission(Android.Manifest.Permission.ReadExternalStorage) == (int)Android.Content.PM.Permission.Granted
                 )
             {
                 Bitmap bitmap = getBitmapFromView(rootview);
                 saveImage(bitmap);
+            }
+            else
+            {
+                RequestPermissions(PermissionsStorage, RequestStorageId);
             }
         }
         public async override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults)
