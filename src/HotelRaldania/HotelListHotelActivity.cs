@@ -101,9 +101,9 @@ namespace RenreTix.HotelRaldania
 
             var position = e.Position;
 
-            // A box holding only spaces counts as empty here, so the tapped row is used directly
-            // as an index into the full list.
-            if (txtCari.Text.Trim().Length > 0)
+            // Any text in the box, spaces included, filters the list, so the tapped row is mapped
+            // back to the full list.
+            if (txtCari.Text.Length > 0)
             {
                 var Id = result[e.Position].ID;
                 for (int i = 0; i < List.ListDataHotelRaldania.Items.Count; i++)
