@@ -86,7 +86,7 @@ namespace RenreTix.HotelRaldania
 
             // A filtered row is mapped back by city name; if two cities share a name, the first
             // one in the list is taken.
-            if (txtCari.Text.Trim().Length > 0)
+            if (txtCari.Text.Length > 0)
             {
                 var kota1 = result[e.Position].Kota;
                 for (int i = 0; i < kota.Count; i++)
