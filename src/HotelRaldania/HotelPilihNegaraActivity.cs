@@ -71,7 +71,7 @@ namespace RenreTix.HotelRaldania
 
             // The filtered row is mapped back by country name, so duplicate names resolve to the
             // first match.
-            if (txtCari.Text.Trim().Length > 0)
+            if (txtCari.Text.Length > 0)
             {
                 var id = result[e.Position].Negara;
                 for (int i = 0; i < List.ListDataNegaraHotelRaldania.Items.Count; i++)
