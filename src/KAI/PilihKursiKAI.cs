@@ -152,6 +152,7 @@ namespace RenreTix.KAI
             // only if it lies in the coach now shown in the spinner.
             gv.ItemClick += delegate (object sender, AdapterView.ItemClickEventArgs args)
             {
+                var prevKursi = TempList[(int)active].Kursi;
                 TempList[(int)active].act = 0;
                 active = args.Position;
                 TempList[(int)active].act = 1;
@@ -161,8 +162,11 @@ namespace RenreTix.KAI
 
                 // The previously highlighted button is reset to the occupied style (set 3),
                 // because it still belongs to another passenger.
-                listButtonKursi[activeposition].btn.SetBackgroundResource(Resource.Drawable.btn_kursi_na);
-                listButtonKursi[activeposition].set = 3;
+                if (activeposition < listButtonKursi.Count && prevKursi == this.spinner.SelectedItem.ToString() + "/" + listButtonKursi[activeposition].btn.Text)
+                {
+                    listButtonKursi[activeposition].btn.SetBackgroundResource(Resource.Drawable.btn_kursi_na);
+                    listButtonKursi[activeposition].set = 3;
+                }
 
                 var hours_split = TempList[(int)args.Position].Kursi.Split('/');
                 if (hours_split1[0] == this.spinner.SelectedItem.ToString())
@@ -453,8 +457,8 @@ namespace RenreTix.KAI
                 if (RenreTix.List.ListDataPenumpangKAI.Items[a].JenisPenumpang.Equals("Dewasa"))
                 {
                     JenisPenumpang = "Adult";
-                    // IdxKursi advances for infants too, while ListKursi has no infant entries.
-                    // Passenger order therefore decides which seat an adult receives.
+                    // IdxKursi advances only for passengers that have a ListKursi entry, so each
+                    // adult receives their own seat.
                     var gerbong = ListKursi[IdxKursi].gerbong.Split('-');
                     Penumpang += RenreTix.List.ListDataPenumpangKAI.Items[a].NamaPenumpang + "|" + RenreTix.List.ListDataPenumpangKAI.Items[a].IDPenumpang + "|" + JenisPenumpang + "|" + "|" + gerbong[0] + "|" + gerbong[1] + "|" + ListKursi[IdxKursi].kursi;
                 }
@@ -467,7 +471,8 @@ namespace RenreTix.KAI
                 {
                     Penumpang += "/";
                 }
-                IdxKursi++;
+                if (RenreTix.List.ListDataPenumpangKAI.Items[a].JenisPenumpang != "Bayi")
+                    IdxKursi++;
             }
 
             var result = new AmbilKursi()
