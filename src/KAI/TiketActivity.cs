@@ -403,9 +403,9 @@ namespace RenreTix.KAI
                 shareIntent.SetType("image/*");
                 shareIntent.PutExtra(Intent.ExtraText, content);
                 shareIntent.AddFlags(ActivityFlags.GrantReadUriPermission);
-                // From API 26 the file is shared through a FileProvider content URI with read
+                // From API 24 the file is shared through a FileProvider content URI with read
                 // permission granted; raw file URIs are used only on older versions.
-                if ((int)Build.VERSION.SdkInt >= 26)
+                if ((int)Build.VERSION.SdkInt >= 24)
                 {
                     var file = new Java.IO.File(filePath);
                     // This authority has to match the provider declared in the app manifest, or
