@@ -139,7 +139,7 @@ namespace RenreTix
                 IsNotif = null;
             }
             
-            if (IsLogin == false)
+            else if (IsLogin == false && IsNotif == null)
             {
                 TampilFragment.TampilHome(this);
                 this.bottomNavigation.SelectedItemId = Resource.Id.iv_home;
