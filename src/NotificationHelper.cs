@@ -121,7 +121,7 @@ namespace RenreTix
                     for (int i = 0; i < e.Length; i++)
                     {
                         string[] ess = e[i].Split('|');
-                        if (ess[i] != "")
+                        if (ess[0] != "")
                         {
                             if (ess[1] != "")
                             {
