@@ -363,7 +363,7 @@ namespace RenreTix.PPOBActivity
                 ShareIntent.SetType("image/*");
                 ShareIntent.PutExtra(Intent.ExtraText, content);
                 ShareIntent.AddFlags(ActivityFlags.GrantReadUriPermission);
-                if ((int) Build.VERSION.SdkInt >= 26)
+                if ((int) Build.VERSION.SdkInt >= 24)
                 {
                     Java.IO.File file = new Java.IO.File(filePath);
                     Android.Net.Uri uri = FileProvider.GetUriForFile(this, "com.alderix.myralvetec.provider", file);
