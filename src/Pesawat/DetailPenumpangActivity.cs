@@ -91,6 +91,11 @@ namespace RenreTix.Pesawat
             adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
 
             spinner.Adapter = adapter;
+            int titelIndex = Array.IndexOf(dataSpanner, ListDataDetailPenumpangPesawat.Items[Position].Titel);
+            if (titelIndex >= 0)
+            {
+                spinner.SetSelection(titelIndex);
+            }
 
             // FieldText holds the required field names separated by backslashes. Each part is
             // matched by a case-insensitive substring test, so one part can show more than one
