@@ -97,9 +97,10 @@ namespace RenreTix.Pesawat
 
             #region Create Folder
             // Saved ticket images go to a "My ALDERIX" folder under external storage. It is
-            // created up front so that later FileStream writes do not fail on a missing directory.
+            // created up front when storage access is already granted, and again before each save,
+            // so that FileStream writes do not fail on a missing directory.
             sdCardPath = System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "My ALDERIX");
-            if (!Directory.Exists(sdCardPath))
+            if (((int)Build.VERSION.SdkInt < 23 || CheckSelfPermission(Android.Manifest.Permission.WriteExternalStorage) == (int)Android.Content.PM.Permission.Granted) && !Directory.Exists(sdCardPath))
             {
                 Directory.CreateDirectory(sdCardPath);
             }
@@ -310,6 +311,7 @@ namespace RenreTix.Pesawat
 
                         // The return segments come from the second schedule and fill a separate
                         // static list, so both transit lists can be shown at once.
+                        ListDataDetailPenerbanganPulang.Items.Clear();
                         string[] DetailPenerbanganPulang = ListDataJadwalPenerbanganFIX.Items[1].DetailPenerbangan.Split('#');
                         for (int i = 0; i < DetailPenerbanganPulang.Length; i++)
                         {
@@ -425,7 +427,7 @@ namespace RenreTix.Pesawat
                 // Field 11 holds the outbound summary first; when a return leg exists it follows
                 // after an '&'. Outbound positions are 0 transit flag, 1 item ID, 2 route, 3
                 // airline, 4 date, 5 tax flag, 6 class, 7 baggage, 8 meal flag.
-                string[] Pergi1 = b[11].Split('|');
+                string[] Pergi1 = b[11].Split('&')[0].Split('|');
 
                 string transitp = Pergi1[0];
                 txtItemIDPergi.Text = Pergi1[1];
@@ -488,6 +490,8 @@ namespace RenreTix.Pesawat
                     if (overallp.Length > 1)
                     {
                         dp1 = overallp[0].Split('#');
+                        txtWaktuPergi.Text = "Pergi : " + dp1[0].Split('|')[2] + "\nTiba : " + dp1[dp1.Length - 1].Split('|')[3];
+                        txtRutePenerbanganPergi.Text = dp1[0].Split('|')[0] + " - " + dp1[dp1.Length - 1].Split('|')[1];
                     }
                     else
                     {
@@ -599,12 +603,9 @@ namespace RenreTix.Pesawat
                         // The return segments are everything after the '&' in field 12, split on
                         // '#' into individual legs.
                         string[] dp2 = b[12].Split('&')[1].Split('#');
-                        // This split runs over all of field 12 without separating on '&'. The
-                        // first and last '#' pieces therefore bracket the whole journey as stored.
-                        string[] overallp2 = b[12].Split('#');
                         //set text pergi dan rute
-                        txtWaktuPergi.Text = "Pergi : " + overallp2[0].Split('|')[2] + "\nTiba : " + overallp2[overallp2.Length - 1].Split('|')[3];
-                        txtRutePenerbanganPergi.Text = overallp2[0].Split('|')[0] + " - " + overallp2[overallp2.Length - 1].Split('|')[1];
+                        txtWaktuPulang.Text = "Pergi : " + dp2[0].Split('|')[2] + "\nTiba : " + dp2[dp2.Length - 1].Split('|')[3];
+                        txtRutePenerbanganPulang.Text = dp2[0].Split('|')[0] + " - " + dp2[dp2.Length - 1].Split('|')[1];
 
                         for (int i = 0; i < dp2.Length; i++)
                         {
@@ -754,6 +755,7 @@ namespace RenreTix.Pesawat
             trxname = "TRX " + DateTime.Now.ToString("dd-MM-yyyy ") + DateTime.Now.TimeOfDay.ToString() + ".png";
             filePath = System.IO.Path.Combine(sdCardPath, trxname);
 
+            Directory.CreateDirectory(sdCardPath);
             using (var os = new FileStream(filePath, FileMode.Create))
             {
                 // PNG is lossless, so the quality argument of 100 has no effect on the output.
@@ -854,7 +856,7 @@ namespace RenreTix.Pesawat
                 // The read-URI grant lets the receiving app open the content URI without holding
                 // storage permission itself.
                 i.AddFlags(ActivityFlags.GrantReadUriPermission);
-                if ((int)Build.VERSION.SdkInt >= 26)
+                if ((int)Build.VERSION.SdkInt >= 24)
                 {
                     Java.IO.File file = new Java.IO.File(filePath);
                     Android.Net.Uri photoURI = FileProvider.GetUriForFile(this,
@@ -910,6 +912,10 @@ namespace RenreTix.Pesawat
                         Bitmap bitmap = getBitmapFromView(rootview);
                         saveImage(bitmap);
                     }
+                    else
+                    {
+                        RequestPermissions(PermissionsStorage, RequestStorageId);
+                    }
         }
         /// <summary>
         /// This is the result of RequestPermissions for storage. requestCode 1 equals
@@ -920,15 +926,15 @@ namespace RenreTix.Pesawat
             switch (requestCode)
             {
                 case 1:
-                    Boolean TdkDiBatalkan = true;
+                    Boolean TdkDiBatalkan = grantResults.Length > 0;
 
                     // Each denied permission shows its own failure popup. The image is saved only
-                    // when the last permission in the list is granted.
-                    for (int i = 0; i < permissions.Length; i++)
+                    // when every permission in the list is granted.
+                    for (int i = 0; i < grantResults.Length; i++)
                     {
                         if (grantResults[i] == (Permission)Android.Content.PM.Permission.Granted)
                         {
-                            TdkDiBatalkan = true;
+                            continue;
                         }
                         else
                         {
