@@ -201,11 +201,9 @@ namespace RenreTix.PrepaidActivity
                 txtTitleProduk.Text = xNamaProduk;
                 IvIconAtas.SetImageResource(System.Convert.ToInt32(xiconSKU));
                 txtHintProduk.Text = "No " + xNamaProduk;
-                // These three kinds read ListAgent.Items[0] without a count check, so an agent
-                // must be logged in or this throws. The agent's number is shown as the hint and
-                // also set as the default target.
-                txtNoProduk.Hint = ListAgent.Items[0].NoHandphone;
-                NoTelepon = ListAgent.Items[0].NoHandphone;
+                // For these three kinds, when an agent is logged in, the agent's number is shown
+                // as the hint and also set as the default target.
+                if (ListAgent.Items.Count > 0) { txtNoProduk.Hint = ListAgent.Items[0].NoHandphone; NoTelepon = ListAgent.Items[0].NoHandphone; }
                 type = "GJC";
             }
             else if (ListGlobalPembelian.Items[0].KodeOperator.Equals("GJD", StringComparison.CurrentCultureIgnoreCase))
@@ -217,8 +215,7 @@ namespace RenreTix.PrepaidActivity
                 txtTitleProduk.Text = xNamaProduk;
                 IvIconAtas.SetImageResource(System.Convert.ToInt32(xiconSKU));
                 txtHintProduk.Text = "No " + xNamaProduk;
-                txtNoProduk.Hint = ListAgent.Items[0].NoHandphone;
-                NoTelepon = ListAgent.Items[0].NoHandphone;
+                if (ListAgent.Items.Count > 0) { txtNoProduk.Hint = ListAgent.Items[0].NoHandphone; NoTelepon = ListAgent.Items[0].NoHandphone; }
                 type = "GJD";
             }
             else if (ListGlobalPembelian.Items[0].KodeOperator.Equals("GRC", StringComparison.CurrentCultureIgnoreCase))
@@ -230,8 +227,7 @@ namespace RenreTix.PrepaidActivity
                 txtTitleProduk.Text = xNamaProduk;
                 IvIconAtas.SetImageResource(System.Convert.ToInt32(xiconSKU));
                 txtHintProduk.Text = "No " + xNamaProduk;
-                txtNoProduk.Hint = ListAgent.Items[0].NoHandphone;
-                NoTelepon = ListAgent.Items[0].NoHandphone;
+                if (ListAgent.Items.Count > 0) { txtNoProduk.Hint = ListAgent.Items[0].NoHandphone; NoTelepon = ListAgent.Items[0].NoHandphone; }
                 type = "GRC";
             }
             //Bolt
@@ -507,9 +503,9 @@ namespace RenreTix.PrepaidActivity
             {
                 case RequestContactId:
                     {
-                        // grantResults can be empty when the request is interrupted, and indexing
-                        // [0] would then throw.
-                        if (grantResults[0] != Permission.Granted)
+                        // grantResults can be empty when the request is interrupted; that is
+                        // treated as a denial.
+                        if (grantResults.Length == 0 || grantResults[0] != Permission.Granted)
                         {
                             Utils.PopUpReplay("Permintaan akses kontak dibatalkan", this);
                             return;
