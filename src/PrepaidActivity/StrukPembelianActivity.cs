@@ -63,9 +63,10 @@ namespace RenreTix.PrepaidActivity
 
             Utils.ChangeColorStatusBar(this);
 
-            // The folder is created at startup so saveImage can write into it without checking.
+            // The folder is created at startup when storage access is already available; saveImage
+            // also makes sure it exists before writing.
             sdCardPath = System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "My ALDERIX");
-            if (!Directory.Exists(sdCardPath))
+            if (!Directory.Exists(sdCardPath) && (Build.VERSION.SdkInt < BuildVersionCodes.M || CheckSelfPermission("android.permission.WRITE_EXTERNAL_STORAGE") == Permission.Granted))
             {
                 Directory.CreateDirectory(sdCardPath);
             }
@@ -145,6 +146,7 @@ namespace RenreTix.PrepaidActivity
             // 14:05:09.1234567.png".
             trxname = "TRX " + DateTime.Now.ToString("dd-MM-yyyy ") + DateTime.Now.TimeOfDay.ToString() + ".png";
             filePath = System.IO.Path.Combine(sdCardPath, trxname);
+            Directory.CreateDirectory(sdCardPath);
             // FileMode.Create overwrites a file that has the same name.
             FileStream stream = new FileStream(filePath, FileMode.Create);
             bitmap.Compress(Bitmap.CompressFormat.Png, 100, stream);
@@ -175,7 +177,7 @@ namespace RenreTix.PrepaidActivity
                 intent.SetType("image/*");
                 intent.PutExtra(Intent.ExtraText, content);
                 intent.AddFlags(ActivityFlags.GrantReadUriPermission);
-                if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.N)
                 {
                     Java.IO.File file = new Java.IO.File(filePath);
                     Android.Net.Uri uri = FileProvider.GetUriForFile(this, "com.alderix.myralvetec.provider", file);
@@ -255,7 +257,7 @@ namespace RenreTix.PrepaidActivity
 
         /// <summary>
         /// Saves only when every requested permission was granted. Each denial shows its own
-        /// message, and the loop leaves the result of the last entry.
+        /// message, and any denial leaves the result as not granted.
         /// </summary>
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults)
         {
@@ -267,7 +269,7 @@ namespace RenreTix.PrepaidActivity
                     {
                         if (grantResults[i] == Permission.Granted)
                         {
-                            granted = true;
+                            continue;
                         }
                         else
                         {

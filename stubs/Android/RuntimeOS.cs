@@ -28,7 +28,7 @@ namespace Android.OS
             public static BuildVersionCodes SdkInt => BuildVersionCodes.P;
         }
     }
-    public enum BuildVersionCodes { M = 23, O = 26, P = 28 }
+    public enum BuildVersionCodes { M = 23, N = 24, O = 26, P = 28 }
 
     public partial class Handler : Java.Lang.Object { }
     public sealed partial class Looper : Java.Lang.Object { }
