@@ -147,8 +147,8 @@ namespace RenreTix.Qurban
                 rcRencana.Checked = false;
                 rbTahap.Checked = true;
 
-                // SpinTahap.SelectedItem is read when the radio button is clicked. Changing the
-                // spinner afterwards does not update CaraBayar unless the button is clicked again.
+                // SpinTahap.SelectedItem is read when the radio button is clicked, and read again
+                // when Next is pressed so later spinner changes are kept.
                 CaraBayar = "Tunai Bertahap " + SpinTahap.SelectedItem;
                 
             };
@@ -187,6 +187,11 @@ namespace RenreTix.Qurban
                 {
                     Utils.PopUpReplay("Alamat Pengiriman Harus Di Isi", this);
                     return;
+                }
+
+                if (rbTahap.Checked)
+                {
+                    CaraBayar = "Tunai Bertahap " + SpinTahap.SelectedItem;
                 }
 
                 // Keeps a single spec entry, which is overwritten on each Next press.
