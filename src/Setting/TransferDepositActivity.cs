@@ -65,8 +65,8 @@ namespace RenreTix.Setting
         }
 
         /// <summary>
-        /// Convert.ToInt32 throws on non-numeric or out-of-range input. Only emptiness is checked
-        /// before the conversion.
+        /// Convert.ToInt32 throws on non-numeric or out-of-range input. The transfer amount is
+        /// checked for emptiness and parsed with int.TryParse before the comparison.
         /// </summary>
         private void BtnProses_Click(object sender, System.EventArgs e)
         {
@@ -76,9 +76,16 @@ namespace RenreTix.Setting
                 return;
             }
 
+            int jumlahTransfer;
+            if (!int.TryParse(txtTransfer.Text, out jumlahTransfer))
+            {
+                Utils.PopUpReplay("Jumlah transfer tidak valid", this);
+                return;
+            }
+
             // This compares against the balance cached in ListAgent.Items[0], not a fresh server
             // value.
-            if (Convert.ToInt32(txtTransfer.Text) > Convert.ToInt32(ListAgent.Items[0].Saldo))
+            if (jumlahTransfer > Convert.ToInt32(ListAgent.Items[0].Saldo))
             {
                 Utils.PopUpReplay("Jumlah transfer saldo tidak boleh lebih besar dari saldo anda", this);
                 return;
