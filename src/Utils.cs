@@ -1197,8 +1197,10 @@ namespace RenreTix
                     builder.Dismiss();
                 };
                 // Picking a month rebuilds the day list to that month's real length, for example
-                // 29 days for month 2 in a leap year. The new adapter resets the day choice to 01.
+                // 29 days for month 2 in a leap year. The day choice is kept, or moved to the last
+                // day when the month is shorter.
                 SpinBulan.ItemSelected += (object sender, AdapterView.ItemSelectedEventArgs e) => {
+                    var hari = SpinTanggal.SelectedItemPosition;
                     // The year spinner is read at the moment the month changes. Changing only the
                     // year afterwards does not rebuild the days.
                     var tahun = Convert.ToInt32(SpinTahun.SelectedItem.ToString());
@@ -1219,6 +1221,7 @@ namespace RenreTix
                     ArrayAdapter<string> adaptertanggal = new ArrayAdapter<string>(act, Android.Resource.Layout.SimpleSpinnerItem, Tanggal);
                     adaptertanggal.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
                     SpinTanggal.Adapter = adaptertanggal;
+                    SpinTanggal.SetSelection(Math.Min(hari, days - 1));
                 };
                 #endregion
 
@@ -1862,7 +1865,7 @@ namespace RenreTix
         {
             var stopwatch = Stopwatch.StartNew();
             th.Start();
-            while (stopwatch.ElapsedMilliseconds < Timeout)
+            while (stopwatch.IsRunning)
             {
                 if (stopwatch.ElapsedMilliseconds == Timeout || stopwatch.ElapsedMilliseconds > Timeout)
                 {
@@ -1879,12 +1882,14 @@ namespace RenreTix
         {
             var stopwatch = Stopwatch.StartNew();
 
-            while (stopwatch.ElapsedMilliseconds < Timeout)
+            while (stopwatch.IsRunning)
             {
+                Thread.Sleep(Math.Max(0, Timeout - (int)stopwatch.ElapsedMilliseconds));
                 if (stopwatch.ElapsedMilliseconds == Timeout || stopwatch.ElapsedMilliseconds > Timeout)
                 {
                     stopwatch.Stop();
-                    th.Dispose();
+                    if (th.IsCompleted)
+                        th.Dispose();
                     CloseProgressDialog(progressDialog);
                 }
             }
