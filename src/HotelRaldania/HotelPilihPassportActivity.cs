@@ -71,7 +71,7 @@ namespace RenreTix.HotelRaldania
 
             // Mapping goes through Kode, so a duplicate Kode resolves to its first entry in the
             // full list.
-            if (txtCari.Text.Trim().Length > 0)
+            if (txtCari.Text.Length > 0)
             {
                 var id = result[e.Position].Kode;
                 for (int i = 0; i < List.ListDataPassportHotelRaldania.Items.Count; i++)

@@ -75,7 +75,7 @@ namespace RenreTix.KAI
             var Num = e.Position;            
             // While filtered, the clicked position refers to the filtered list, so it is mapped
             // back to the full list by station name; the first station with that name wins.
-            if (txtCari.Text.Trim().Length > 0)
+            if (txtCari.Text.Length > 0)
             {
                 var getKeyword = result[e.Position].NamaStation;                
                 for (int i = 0; i < ListDataKereta.Items.Count; i++)

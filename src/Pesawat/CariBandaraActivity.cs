@@ -65,7 +65,7 @@ namespace RenreTix.Pesawat
         private void LvBandara_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
             int posBandara = e.Position;
-            if (txtCari.Text.Trim().Length > 0)
+            if (txtCari.Text.Length > 0)
             {
                 // "result" is only set after the text changes. If the term is cleared, the filter
                 // still ran and the length check then uses the full list again.
