@@ -114,9 +114,9 @@ namespace RenreTix.HotelRaldania
             // This full-format string is never returned.
             string convert = string.Format(Culture, "{0:dd MMMM yyyy}", dt);
             string date1 = string.Format(Culture, "{0:dd}", dt);
-            // Remove(3) needs a month name of at least 3 characters, which every id-ID month name
-            // has.
-            string date2 = string.Format(Culture, "{0:MMMM}", dt).Remove(3);
+            // The month name is cut to three letters only when it is longer, as "Mei" is not.
+            string date2 = string.Format(Culture, "{0:MMMM}", dt);
+            if (date2.Length > 3) date2 = date2.Remove(3);
             string date3 = string.Format(Culture, "{0:yyyy}", dt);
             return date1 + " " + date2 + " " + date3;
         }
