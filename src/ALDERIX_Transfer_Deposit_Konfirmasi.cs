@@ -75,9 +75,14 @@ namespace RenreTix
                     return;
                 }
 
-                // Convert.ToInt32 throws on non-numeric input or amounts over int.MaxValue
-                // (2,147,483,647).
-                Utils.PopUpYesNo("Konfirmasi transfer", "Anda akan mentrasfer saldo ke " + txtNamaAgen.Text + " sebesar " + Utils.ToRupiah(Convert.ToInt32(txtNominal.Text)), "Ya", "Batal", this, HandleClick);
+                // Non-numeric input or amounts over int.MaxValue (2,147,483,647) are rejected here.
+                int nominal;
+                if (!int.TryParse(txtNominal.Text, out nominal))
+                {
+                    Utils.PopUpReplay("Nominal tidak valid", this);
+                    return;
+                }
+                Utils.PopUpYesNo("Konfirmasi transfer", "Anda akan mentrasfer saldo ke " + txtNamaAgen.Text + " sebesar " + Utils.ToRupiah(nominal), "Ya", "Batal", this, HandleClick);
             };
         }
 

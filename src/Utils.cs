@@ -1302,6 +1302,12 @@ namespace RenreTix
                             PopUpReplay("Tidak dapat bersedekah 0 Rupiah", act);
                             return;
                         }
+                        int nominal;
+                        if (!int.TryParse(txtNominal.Text, out nominal))
+                        {
+                            PopUpReplay("Nominal tidak valid", act);
+                            return;
+                        }
                         action(txtNominal.Text);
                         SetHideSoftKeyboard(txtNominal);
                         builder.Dismiss();
@@ -1351,9 +1357,14 @@ namespace RenreTix
                             return;
                         }
 
-                        // The markup must be at most 100. Text that is not a number makes
-                        // Convert.ToInt32 throw.
-                        if (Convert.ToInt32(txtNominal.Text) > 100)
+                        // The markup must be a whole number of at most 100.
+                        int markup;
+                        if (!int.TryParse(txtNominal.Text, out markup))
+                        {
+                            PopUpReplay("Nominal tidak valid", act);
+                            return;
+                        }
+                        if (markup > 100)
                         {
                             PopUpReplay("Nominal Tidak Boleh Lebih Dari 100", act);
                             return;
