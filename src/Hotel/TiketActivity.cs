@@ -412,15 +412,14 @@ namespace RenreTix.Hotel
             {
                 case RequestStorageId:
                     {
-                        // Each result overwrites the flag, so the outcome follows the last
-                        // permission in the array, not all of them. An empty result (for example a
+                        // Any denied permission clears the flag. An empty result (for example a
                         // cancelled request) leaves it true.
                         bool iscontinue = true;
                         for (int i = 0; i < permissions.Length; i++)
                         {
                             if (grantResults[i] == Android.Content.PM.Permission.Granted)
                             {
-                                iscontinue = true;
+                                continue;
                             } else
                             {
                                 iscontinue = false;

@@ -131,10 +131,10 @@ namespace RenreTix.HotelRaldania
                 }
             }
 
-            // The folder is created when the screen opens so saveImage can write into it without
-            // checking again.
+            // The folder is created when the screen opens if storage access is already granted, and
+            // again before each save.
             sdCardPath = System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "My ALDERIX");
-            if (!System.IO.Directory.Exists(sdCardPath))
+            if (((int)Android.OS.Build.VERSION.SdkInt < 23 || CheckSelfPermission(Android.Manifest.Permission.WriteExternalStorage) == Permission.Granted) && !System.IO.Directory.Exists(sdCardPath))
             {
                 System.IO.Directory.CreateDirectory(sdCardPath);
             }
@@ -243,6 +243,7 @@ namespace RenreTix.HotelRaldania
             
 
             filePath = System.IO.Path.Combine(sdCardPath, trxname);
+            System.IO.Directory.CreateDirectory(sdCardPath);
             var stream = new FileStream(filePath, FileMode.Create);
 
             // PNG is lossless, so the quality value of 100 has no effect.
@@ -277,7 +278,7 @@ namespace RenreTix.HotelRaldania
                 // This lets the receiving app read the content URI attached below.
                 intent.AddFlags(ActivityFlags.GrantReadUriPermission);
 
-                if ((int)Android.OS.Build.VERSION.SdkInt >= 26)
+                if ((int)Android.OS.Build.VERSION.SdkInt >= 24)
                 {
                     Java.IO.File imagePath = new Java.IO.File(filePath);
                     // The authority string must match the FileProvider declared in the manifest,
@@ -320,6 +321,10 @@ namespace RenreTix.HotelRaldania
                 Bitmap bitmap = getBitmapFromView(rootview);
                 saveImage(bitmap);
             }
+            else
+            {
+                RequestPermissions(PermissionsStorage, RequestStorageId);
+            }
         }
         public async override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults)
         {
@@ -328,17 +333,13 @@ namespace RenreTix.HotelRaldania
                 // 1 is RequestStorageId, the code used in RequestPermissions.
                 case 1:
                     bool gObtenido = true;
-                    // Each entry overwrites gObtenido, and every denied entry shows its own popup.
+                    // Any denied entry clears gObtenido, and every denied entry shows its own popup.
                     for (int x = 0; x < permissions.Length; x++)
                     {
                         if (grantResults[x] != Permission.Granted)
                         {
                             gObtenido = false;
                             Utils.PopUpReplay("Permintaan storage dibatalkan, Gagal Menyimpan Struk", this);
-                        }
-                        else
-                        {
-                            gObtenido = true;
                         }
                     }
                     // The save runs only when gObtenido ends up true.

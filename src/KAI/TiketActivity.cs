@@ -130,7 +130,7 @@ namespace RenreTix.KAI
             // Saved tickets go to a "My ALDERIX" folder at the root of external storage; the share
             // code on older platforms builds its file URI from this same path.
             sdCardPath = Combine(ExternalStorageDirectory.AbsolutePath, "My ALDERIX");
-            if (!Directory.Exists(sdCardPath))
+            if (((int)VERSION.SdkInt < 23 || CheckSelfPermission(Android.Manifest.Permission.WriteExternalStorage) == Permission.Granted) && !Directory.Exists(sdCardPath))
             {
                 Directory.CreateDirectory(sdCardPath);
             }
@@ -342,6 +342,7 @@ namespace RenreTix.KAI
             // saves produce separate files instead of overwriting each other.
             trxname = "TRX " + DateTime.Now.ToString("dd-MM-yyyy ") + DateTime.Now.TimeOfDay.ToString()+".png";
             filePath = Combine(sdCardPath, trxname);
+            Directory.CreateDirectory(sdCardPath);
             FileStream fs = new FileStream(filePath, FileMode.Create);
             bitmap.Compress(Bitmap.CompressFormat.Png, 100, fs);
             fs.Close();
@@ -558,7 +559,7 @@ namespace RenreTix.KAI
                         {
                             if (grantResults[i] == Android.Content.PM.Permission.Granted)
                             {
-                                granted = true;
+                                continue;
                             }
                             else
                             {

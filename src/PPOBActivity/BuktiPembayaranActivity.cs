@@ -101,10 +101,10 @@ namespace RenreTix.PPOBActivity
 
             Utils.ChangeColorStatusBar(this);
 
-            // Receipts are written under a folder on external storage, created once here so
-            // saveImage can write into it.
+            // Receipts are written under a folder on external storage, created here when storage
+            // access is already granted, and again before each save.
             sdCardPath = System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "My ALDERIX");
-            if (!Directory.Exists(sdCardPath))
+            if (((int)Build.VERSION.SdkInt < 23 || CheckSelfPermission(PermissionsStorage[0]) == Permission.Granted) && !Directory.Exists(sdCardPath))
             {
                 Directory.CreateDirectory(sdCardPath);
             }
@@ -395,6 +395,7 @@ namespace RenreTix.PPOBActivity
             // each other.
             trxname = "TRX " + DateTime.Now.ToString("dd-MM-yyyy ")+ DateTime.Now.TimeOfDay+".png";
             filePath = System.IO.Path.Combine(sdCardPath, trxname);
+            Directory.CreateDirectory(sdCardPath);
             var stream = new FileStream(filePath, FileMode.Create);
             // PNG ignores the quality value, so 100 only matters if the format changes.
             bitmap.Compress(Bitmap.CompressFormat.Png, 100, stream);
