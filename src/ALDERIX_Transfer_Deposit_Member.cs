@@ -189,12 +189,12 @@ namespace RenreTix
         public async override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults)
         {
             // grantResults[0] assumes one permission per request, which holds because each array
-            // above has one entry.
+            // above has one entry; an empty result (an interrupted request) counts as a denial.
             switch (requestCode)
             {
                 case RequestCameraId:
                     {
-                        if (grantResults[0] == (Permission.Granted))
+                        if (grantResults.Length > 0 && grantResults[0] == (Permission.Granted))
                         {
                             ScanQR();
                         }
@@ -206,7 +206,7 @@ namespace RenreTix
                     }
                 case RequestContactId:
                     {
-                        if (grantResults[0] == (Permission.Granted))
+                        if (grantResults.Length > 0 && grantResults[0] == (Permission.Granted))
                         {
                             var intent = new Intent(Intent.ActionPick, ContactsContract.CommonDataKinds.Phone.ContentUri);
                             StartActivityForResult(intent, 2015);

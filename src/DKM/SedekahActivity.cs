@@ -268,7 +268,7 @@ namespace RenreTix.DKM
                 case RequestCameraId:
                     {
                         // Assumes one result, matching the single permission in PermissionsCamera.
-                        if (grantResults[0] == Android.Content.PM.Permission.Granted)
+                        if (grantResults.Length > 0 && grantResults[0] == Android.Content.PM.Permission.Granted)
                         {
                             ScanQR();
                         }

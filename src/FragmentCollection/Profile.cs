@@ -226,7 +226,7 @@ namespace RenreTix.FragmentCollection
                 case RequestCameraId:
                     {
                         // Only one permission is requested, so the first result decides.
-                        if (grantResults[0] == Android.Content.PM.Permission.Granted)
+                        if (grantResults.Length > 0 && grantResults[0] == Android.Content.PM.Permission.Granted)
                         {
                             ScanQR();
                         }

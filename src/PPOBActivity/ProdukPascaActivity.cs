@@ -1027,7 +1027,7 @@ namespace RenreTix.PPOBActivity
                 case RequestContactId:
                 {
                     // Only the first result is read, because a single permission is requested.
-                    if ( grantResults[0] != Permission.Granted)
+                    if (grantResults.Length == 0 || grantResults[0] != Permission.Granted)
                     {
                         Utils.PopUpReplay("Permintaan akses kontak dibatalkan", this);
                     }

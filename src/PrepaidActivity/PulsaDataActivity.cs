@@ -374,9 +374,9 @@ namespace RenreTix.PrepaidActivity
             {
                 case RequestContactId:
                     {
-                        // Reads grantResults[0] without a length check; the request holds a single
-                        // permission.
-                        if (grantResults[0] != Android.Content.PM.Permission.Granted)
+                        // The request holds a single permission; an empty result (an interrupted
+                        // request) counts as a denial.
+                        if (grantResults.Length == 0 || grantResults[0] != Android.Content.PM.Permission.Granted)
                         {
                             Utils.PopUpReplay("Permintaan akses kontak dibatalkan", this);
                         }
