@@ -49,12 +49,12 @@ namespace RenreTix.FragmentCollection
         }
 
         /// <summary>
-        /// Skips the redraw until the view has been created. Activity must still be attached at
-        /// that point.
+        /// Skips the redraw until the view has been created, and once the page has left its
+        /// activity.
         /// </summary>
         public void NotifDataChange()
         {
-            if (adapter != null)
+            if (adapter != null && Activity != null)
             {
                 Activity.RunOnUiThread(() =>
                 {

@@ -65,7 +65,7 @@ namespace RenreTix.FragmentCollection
         /// </summary>
         public void NotifDataChange()
         {
-            if (adapter != null)
+            if (adapter != null && Activity != null)
             {
                 Activity.RunOnUiThread((() => {
                     adapter.NotifyDataSetChanged();
