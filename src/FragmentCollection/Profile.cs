@@ -90,15 +90,18 @@ namespace RenreTix.FragmentCollection
             btnQR = view.FindViewById<LinearLayout>(Resource.Id.BtnQR);
             btnScanQR = view.FindViewById<LinearLayout>(Resource.Id.BtnScanQR);
 
-            // Requires a logged-in agent: with ListAgent empty, indexing item 0 throws.
-            txtUser.Text = ListAgent.Items[0].NamaAgent;
-            txtNoHp.Text = ListAgent.Items[0].NoHandphone;
-            txtAlamat.Text = ListAgent.Items[0].Alamat;
-            txtTglBergabung.Text = ListAgent.Items[0].TanggalTerdaftar;
-            // Saldo is stored as text and must parse as a number; it is shown with group
-            // separators and no decimals, so 1500000 becomes "1,500,000" under a culture that uses
-            // commas.
-            txtSaldo.Text = string.Format("{0:n0}", double.Parse(ListAgent.Items[0].Saldo));
+            // The agent's fields are shown only when an agent is logged in.
+            if (ListAgent.Items.Count != 0)
+            {
+                txtUser.Text = ListAgent.Items[0].NamaAgent;
+                txtNoHp.Text = ListAgent.Items[0].NoHandphone;
+                txtAlamat.Text = ListAgent.Items[0].Alamat;
+                txtTglBergabung.Text = ListAgent.Items[0].TanggalTerdaftar;
+                // Saldo is stored as text and must parse as a number; it is shown with group
+                // separators and no decimals, so 1500000 becomes "1,500,000" under a culture that
+                // uses commas.
+                txtSaldo.Text = string.Format("{0:n0}", double.Parse(ListAgent.Items[0].Saldo));
+            }
 
             btnIsiSaldo.Click += BtnIsiSaldo_Click;
             btnDaftarAgen.Click += BtnDaftarAgen_Click;
@@ -133,6 +136,11 @@ namespace RenreTix.FragmentCollection
 
         void BtnQR_Click(object sender, EventArgs e)
         {
+            if (ListAgent.Items.Count == 0)
+            {
+                Utils.PopUpReplay("Harap login terlebih dahulu", Activity);
+                return;
+            }
             // The QR content is the agent code followed by "@alderix", for example "A123@alderix".
             Utils.PopUpQR(Activity, ListAgent.Items[0].KodeAgent+ "@alderix");
         }
