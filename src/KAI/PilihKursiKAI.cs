@@ -350,11 +350,14 @@ namespace RenreTix.KAI
                         b.Click += delegate
                         {
                             var btn = listButtonKursi[btnKursi.position];
+                            // The active passenger's old seat is restyled only if it is in the
+                            // coach now shown.
+                            var kursiAktifTampil = activeposition < listButtonKursi.Count && TempList[active].Kursi == this.spinner.SelectedItem.ToString() + "/" + listButtonKursi[activeposition].btn.Text;
                             if (btn.set == 2)
                             {
                                 // The old seat is freed only if no other passenger also holds it.
                                 // Otherwise it keeps its occupied look.
-                                if (listButtonKursi[activeposition].set == 3)
+                                if (kursiAktifTampil && listButtonKursi[activeposition].set == 3)
                                 {
                                     int get = 0;
                                     for (int i = 0; i < TempList.Count; i++)
@@ -376,7 +379,7 @@ namespace RenreTix.KAI
                                         listButtonKursi[activeposition].set = 2;
                                     }
                                 }
-                                else
+                                else if (kursiAktifTampil)
                                 {
                                     listButtonKursi[activeposition].btn.SetBackgroundResource(Resource.Drawable.btn_kursi);
                                     listButtonKursi[activeposition].set = 2;
@@ -398,8 +401,11 @@ namespace RenreTix.KAI
                             {
                                 if (btn.set == 3)
                                 {
-                                    listButtonKursi[activeposition].btn.SetBackgroundResource(Resource.Drawable.btn_kursi_na);
-                                    listButtonKursi[activeposition].set = 3;
+                                    if (kursiAktifTampil)
+                                    {
+                                        listButtonKursi[activeposition].btn.SetBackgroundResource(Resource.Drawable.btn_kursi_na);
+                                        listButtonKursi[activeposition].set = 3;
+                                    }
 
                                     activeposition = btnKursi.position;
                                     btn.btn.SetBackgroundResource(Resource.Drawable.btn_kursi_n);
