@@ -161,6 +161,25 @@ namespace RenreTix.Tests
         }
 
         [Fact]
+        public void WithTheAutoLogInFailedRefreshProfileQrAndGoJekAskToLogInFirst()
+        {
+            using (var app = new AppSession())
+            {
+                app.LogIn();
+                app.Rewrite("Jos.Client.Agen.Login", (f, r) => "GAGAL\\Server sibuk");
+                app.Restart();
+                Assert.Contains("\"Server sibuk\"", app.Run("show"));
+                Assert.Contains("\"Harap login terlebih dahulu\"", app.Run("click OK", "click btnRefresh"));
+                var s = app.Run("click OK", "nav iv_profile");
+                Assert.DoesNotContain("crash", s);
+                Assert.Contains("\"Harap login terlebih dahulu\"", app.Run("click BtnQR"));
+                s = app.Run("click OK", "nav iv_home", "item gridView 9", "item LvProduk 1");
+                Assert.Contains("activity PrepaidBuyActivity", s);
+                Assert.Contains("\"Harap login terlebih dahulu\"", app.Run("item lv_list_produk 0"));
+            }
+        }
+
+        [Fact]
         public void AutoLogInSendsToTheStoreOnUpdateToLogInOnAWrongPinAndToOtpWhenUsedOnAnotherDevice()
         {
             using (var app = new AppSession())

@@ -18,6 +18,7 @@ namespace RenreTix.Tests
                 app.LogIn();
                 var s = app.Run("click linearSaldo", "check checkdeposit", "type TxtNominal 5000", "click btnLanjut");
                 Assert.Contains("\"Transaksi tidak boleh kurang dari 10.000\"", s);
+                Assert.Contains("\"Maksimal pengisian deposit max Rp. 10.000.000\"", app.Run("click OK", "type TxtNominal 99999999999", "click btnLanjut"));
                 Assert.Empty(app.Server.S.Topup);
 
                 s = app.Run("click OK", "item listView1 1");
@@ -82,6 +83,7 @@ namespace RenreTix.Tests
                 Assert.Contains("txt_namaKonfirmasiTransfer TextView \"Sari / AG09999\"", s);
                 Assert.Contains("\"Nominal tidak boleh kosong\"", app.Run("click btnTransfer"));
                 Assert.Contains("\"Tidak dapat Transfer 0 Rupiah\"", app.Run("click OK", "type txt_NominalKonfirmasiTransfer 0", "click btnTransfer"));
+                Assert.Contains("\"Nominal tidak valid\"", app.Run("click OK", "type txt_NominalKonfirmasiTransfer 3000000000", "click btnTransfer"));
                 s = app.Run("click OK", "type txt_NominalKonfirmasiTransfer 150000", "click btnTransfer", "click Ya", "type txtPIN 123456", "click btnProses");
                 Assert.Contains("\"Saldo anda tidak mencukupi, saldo anda Rp 100.000\"", s);
 
@@ -112,12 +114,14 @@ namespace RenreTix.Tests
 
                 s = app.Run("click LvDaftarAgen:0:btnMenu", "click Set Markup", "type txtNominal 150", "click btnCekAkun");
                 Assert.Contains("\"Nominal Tidak Boleh Lebih Dari 100\"", s);
+                Assert.Contains("\"Nominal tidak valid\"", app.Run("click OK", "type txtNominal 3000000000", "click btnCekAkun"));
                 s = app.Run("click OK", "type txtNominal 75", "click btnCekAkun");
                 Assert.Contains("textMarkup TextView \"Rp. 75\"", s);
                 Assert.Equal(75, app.Server.S.Agents.Find(a => a.NoHp == "081277778888").Markup);
 
                 s = app.Run("click OK", "click LvDaftarAgen:0:btnMenu", "click Transfer Deposit", "type txt_transfer 60000", "click btn_proses");
                 Assert.Contains("\"Jumlah transfer saldo tidak boleh lebih besar dari saldo anda\"", s);
+                Assert.Contains("\"Jumlah transfer tidak valid\"", app.Run("click OK", "type txt_transfer 3000000000", "click btn_proses"));
                 s = app.Run("click OK", "type txt_transfer 30000", "click btn_proses", "click Ya", "click OK");
                 Assert.Contains("txtSaldo TextView \"Saldo : Rp. 30.000\"", s);
                 Assert.Equal(20000, app.Saldo());

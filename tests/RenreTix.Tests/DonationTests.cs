@@ -17,6 +17,7 @@ namespace RenreTix.Tests
                 Assert.Contains("activity SedekahActivity", shown);
                 Assert.Contains("\"DKM Masjid Al-Ikhlas\"", shown);
                 Assert.Contains("Nominal tidak boleh kosong", app.Run("click btnProses"));
+                Assert.Contains("\"Nominal tidak valid\"", app.Run("click OK", "type txtNominal 3000000000", "click btnProses"));
 
                 shown = app.Run("click OK", "click LinearPilihDKM", "type searchEditText nurul");
                 Assert.Contains("LvSearch ListView (1)", shown);
@@ -40,6 +41,8 @@ namespace RenreTix.Tests
             {
                 app.LogIn(balance: 50000);
                 Assert.Contains("DKM Tidak ditemukan", app.Run("item gridView 19", "click btnScanQR", "scan XYZ"));
+                Assert.Contains("\"Nominal tidak valid\"", app.Run("click OK", "click btnScanQR", "scan DKM003", "type txtNominal 3000000000", "click btnCekAkun"));
+                app.Run("click OK", "back");
 
                 var shown = app.Run("click OK", "click btnScanQR", "scan DKM003", "type txtNominal 60000", "click btnCekAkun", "type txtPIN 123456", "click btnProses");
                 Assert.Contains("Saldo anda tidak mencukupi", shown);

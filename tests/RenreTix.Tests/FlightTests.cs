@@ -42,6 +42,9 @@ namespace RenreTix.Tests
         static string Pemesan(AppSession app) =>
             app.Run("type edt_nama_depan Budi", "type edt_nama_belakang Santoso", "type edt_no_telepon 081234567890", "type edt_email budi@example.com", "click btn_booking");
 
+        // The list row that shows a flight code.
+        static int Row(string shown, string code) => int.Parse(System.Text.RegularExpressions.Regex.Match(shown, @"\[(\d+)\][^\[]*" + code).Groups[1].Value);
+
         static string Bayar(AppSession app) => app.Run("click btnBayar", "type txtPIN 123456", "click btnProses");
 
 
@@ -127,6 +130,13 @@ namespace RenreTix.Tests
                 Assert.Contains("activity PesanTiketActivity", shown);
                 Assert.Contains("txt_kode_penerbangan_detail TextView \"GARUDA INDONESIA GA-836\"", shown);
                 Assert.Contains("txt_kode_penerbangan_pulang TextView \"GARUDA INDONESIA GA-837\"", shown);
+
+                // Out on QG-684 (lands 14:20); back on JT-829 (leaves 12:00) then GA-311 (leaves 16:30).
+                app.Restart();
+                shown = Cari(app, null, true);
+                shown = app.Run("click LvJadwalPenerbangan:" + Row(shown, "QG-684") + ":btnPilih");
+                Assert.Contains("activity JadwalPesawatPulangActivity", shown);
+                Assert.Contains("Waktu pulang tidak boleh kurang dari waktu tiba dalam penerbangan pergi", app.Run("click LvJadwalPenerbangan:" + Row(shown, "JT-829") + ":btnPilih"));
             }
         }
 

@@ -6,6 +6,8 @@ namespace RenreTix.Tests
     // Hotels, flow A (Home's Hotel item, "HOTDI") and the old flow B (started by the device, "htl").
     public class HotelTests
     {
+        // A check-in on 10 May next year: the month's name, "Mei", has only three letters.
+        static readonly DateTime May = new DateTime(DateTime.Today.Year + 1, 5, 10);
         static string Day(DateTime d) => d.ToString("dddd", new System.Globalization.CultureInfo("id-ID")).Remove(3) + ", " + d.ToString("dd/MM/yyyy") + "\"";
         // Flow A from Home with the default search (Jakarta, today, 1 night, 1 Double): Hotel Menteng Asri's Superior King, guest Ani Wijaya.
         static string BookMenteng(AppSession app) =>
@@ -83,6 +85,10 @@ namespace RenreTix.Tests
                 Assert.Contains("activity HotelListHotelActivity", s);
                 Assert.DoesNotContain("crash", s);
                 Assert.DoesNotContain("dialog", s);
+
+                app.Restart();
+                s = app.Run("item gridView 3", "click txtTglCheckIn", "date " + May.ToString("yyyy-MM-dd"), "click btnCari", "item LvListHotel 0");
+                Assert.Contains("txtCheckIn TextView \"10 Mei " + May.Year + "\"", s);
             }
         }
 
@@ -217,6 +223,11 @@ namespace RenreTix.Tests
                 Assert.Contains("activity TiketActivity", s);
                 Assert.Contains("txtNamaKamarTiket TextView \"Deluxe Ocean View\"", s);
                 Assert.Contains("txtTotalKeseluruhanTiket TextView \"IDR 888.250\"", s);
+
+                app.Restart();
+                s = app.Run("start RenreTix.Hotel.HotelHomeActivity", "click txtTujuan", "type txtSearch Kuta", "item lvSearch 0", "click txtTglCheckIn",
+                    "date " + May.ToString("yyyy-MM-dd"), "click btnCariHotel", "item LvHotelList 0", "click btnPilihKamar");
+                Assert.Contains("txtCheckIn TextView \"10 Mei " + May.Year + "\"", s);
             }
         }
     }
