@@ -85,8 +85,8 @@ namespace RenreTix.KAI
                 var Get_Item = getarea.Length;
                 var kursi = RenreTix.List.ListDataPenumpangKAI.Items[0].Kursi.Split('/');
 
-                item = new Gerbong[(int)Get_Item];
-                data = new string[(int)Get_Item];
+                item = new Gerbong[Get_Item];
+                data = new string[Get_Item];
 
                 int arean = 0;
                 for (int a = 0; a < getarea.Length; a++)
@@ -152,13 +152,12 @@ namespace RenreTix.KAI
             // only if it lies in the coach now shown in the spinner.
             gv.ItemClick += delegate (object sender, AdapterView.ItemClickEventArgs args)
             {
-                var prevKursi = TempList[(int)active].Kursi;
-                TempList[(int)active].act = 0;
+                var prevKursi = TempList[active].Kursi;
+                TempList[active].act = 0;
                 active = args.Position;
-                TempList[(int)active].act = 1;
+                TempList[active].act = 1;
                 gridadapter.NotifyDataSetChanged();
-                var Temp = TempList[active];
-                var hours_split1 = Temp.Kursi.Split('/');
+                var gerbongKursi = TempList[active].Kursi.Split('/');
 
                 // The previously highlighted button is reset to the occupied style (set 3),
                 // because it still belongs to another passenger.
@@ -168,12 +167,11 @@ namespace RenreTix.KAI
                     listButtonKursi[activeposition].set = 3;
                 }
 
-                var hours_split = TempList[(int)args.Position].Kursi.Split('/');
-                if (hours_split1[0] == this.spinner.SelectedItem.ToString())
+                if (gerbongKursi[0] == this.spinner.SelectedItem.ToString())
                 {
                     for (int i = 0; i < listButtonKursi.Count; i++)
                     {
-                        if (listButtonKursi[i].btn.Text == hours_split[1])
+                        if (listButtonKursi[i].btn.Text == gerbongKursi[1])
                         {
                             activeposition = i;
                             listButtonKursi[i].btn.SetBackgroundResource(Resource.Drawable.btn_kursi_n);
@@ -192,8 +190,8 @@ namespace RenreTix.KAI
             // the spinner stays on its default item.
             for (int i = 0; i < data.Length; i++)
             {
-                var hours_split = RenreTix.List.ListDataPenumpangKAI.Items[0].Kursi.Split('/');
-                if (hours_split[0] == data[i])
+                var gerbongKursi = RenreTix.List.ListDataPenumpangKAI.Items[0].Kursi.Split('/');
+                if (gerbongKursi[0] == data[i])
                 {
                     spinner.SetSelection(i);
                     break;
