@@ -330,8 +330,7 @@ namespace RenreTix.HotelRaldania
         {
             switch (requestCode)
             {
-                // 1 is RequestStorageId, the code used in RequestPermissions.
-                case 1:
+                case RequestStorageId:
                     bool gObtenido = true;
                     // Any denied entry clears gObtenido, and every denied entry shows its own popup.
                     for (int x = 0; x < permissions.Length; x++)
