@@ -31,8 +31,7 @@ namespace RenreTix
             var btnTransfer = FindViewById<Button>(Resource.Id.btnTransfer);
 
             var data = Intent.GetStringExtra("Data");
-            var myObject = data as string;
-            if (myObject != null)
+            if (data != null)
             {
                 // The "Data" extra is expected as backslash-separated code, name and number, e.g.
                 // "A1\Budi\0812" gives ["A1","Budi","0812"]. Any other shape is treated as a
@@ -47,7 +46,7 @@ namespace RenreTix
                 }
                 else
                 {
-                    Utils.PopUpReplay(myObject, this);
+                    Utils.PopUpReplay(data, this);
                 }
             }
 

@@ -70,7 +70,7 @@ namespace RenreTix.FragmentCollection
                     HelperALDERIX.MutasiSaldo(ProgressDialog, Activity, time.ToString("yyyy-MM-dd"), false, adapter, TvMidText);
                 });  
             });
-            dt.Show((Activity as Android.App.Activity).FragmentManager, Utils.DatePickerFragment.TAG);
+            dt.Show(Activity.FragmentManager, Utils.DatePickerFragment.TAG);
         }
 
         /// <summary>

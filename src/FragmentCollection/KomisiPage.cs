@@ -85,7 +85,7 @@ namespace RenreTix.FragmentCollection
                     HelperALDERIX.GetHistoryKomisi(ProgressDialog, Activity, time.ToString("yyyy-MM-dd"), 1);
                 });
             });
-            dt.Show((Activity as Android.App.Activity).FragmentManager, Utils.DatePickerFragment.TAG);
+            dt.Show(Activity.FragmentManager, Utils.DatePickerFragment.TAG);
         }
     }
 }

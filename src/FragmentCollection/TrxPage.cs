@@ -64,7 +64,7 @@ namespace RenreTix.FragmentCollection
                     HelperALDERIX.GetDataTrx(ProgressDialog, Activity, time.ToString("yyyy-MM-dd"));
                 });
             });
-            dt.Show((Activity as Android.App.Activity).FragmentManager, Utils.DatePickerFragment.TAG);
+            dt.Show(Activity.FragmentManager, Utils.DatePickerFragment.TAG);
         }
 
         /// <summary>

@@ -815,7 +815,7 @@ namespace RenreTix.Helper
             else
             {
                 // No SN means the payment was never sent. The dialog is not closed here.
-                Utils.PopUpReplay("Mohon coba beberapa saat lagi", activity, (Action)null);
+                Utils.PopUpReplay("Mohon coba beberapa saat lagi", activity, null);
             }
         }
         /// <summary>

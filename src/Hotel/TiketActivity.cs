@@ -373,7 +373,7 @@ namespace RenreTix.Hotel
             // If the user declined before and Android asks for a rationale, an explanation is
             // shown first and the request is made only if they agree; the method then returns and
             // the save continues in OnRequestPermissionsResult.
-            if ((int)CheckSelfPermission(Android.Manifest.Permission.WriteExternalStorage) != (int)Android.Content.PM.Permission.Granted &&
+            if (CheckSelfPermission(Android.Manifest.Permission.WriteExternalStorage) != Android.Content.PM.Permission.Granted &&
                 ShouldShowRequestPermissionRationale(Android.Manifest.Permission.WriteExternalStorage))
             {
                 PopUpYesNo("Izin Akses", "ALDERIX Ingin Mengakses Storage Anda Untuk Menyimpan Struk", "Izinkan", "Tidak", this, () =>
@@ -382,7 +382,7 @@ namespace RenreTix.Hotel
                 }, null, false);
                 return;
             }
-            else if ((int)CheckSelfPermission(Android.Manifest.Permission.ReadExternalStorage) != (int)Android.Content.PM.Permission.Granted &&
+            else if (CheckSelfPermission(Android.Manifest.Permission.ReadExternalStorage) != Android.Content.PM.Permission.Granted &&
                 ShouldShowRequestPermissionRationale(Android.Manifest.Permission.ReadExternalStorage))
             {
                 PopUpYesNo("Izin Akses", "ALDERIX Ingin Mengakses Storage Anda Untuk Menampilkan Struk", "Izinkan", "Tidak", this, () =>
@@ -394,8 +394,8 @@ namespace RenreTix.Hotel
 
             // Saves only when both permissions are already held. If they are missing and no
             // rationale is due, they are requested and the save continues in the result callback.
-            if ((int)CheckSelfPermission(Android.Manifest.Permission.WriteExternalStorage) == (int)Android.Content.PM.Permission.Granted &&
-                (int)CheckSelfPermission(Android.Manifest.Permission.ReadExternalStorage) == (int)Android.Content.PM.Permission.Granted
+            if (CheckSelfPermission(Android.Manifest.Permission.WriteExternalStorage) == Android.Content.PM.Permission.Granted &&
+                CheckSelfPermission(Android.Manifest.Permission.ReadExternalStorage) == Android.Content.PM.Permission.Granted
                 )
             {
                 Bitmap bitmap = getBitmapFromView(rootview);

@@ -932,7 +932,7 @@ namespace RenreTix.Pesawat
                     // when every permission in the list is granted.
                     for (int i = 0; i < grantResults.Length; i++)
                     {
-                        if (grantResults[i] == (Permission)Android.Content.PM.Permission.Granted)
+                        if (grantResults[i] == Android.Content.PM.Permission.Granted)
                         {
                             continue;
                         }
