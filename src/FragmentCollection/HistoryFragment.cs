@@ -48,8 +48,8 @@ namespace RenreTix.FragmentCollection
             };
 
             viewpagerhistory = view.FindViewById<ViewPager>(Resource.Id.viewpagerhistory);
-            // Uses the host fragment's ChildFragmentManager, as FragmentStatePagerAdapter requires for
-            // nested pages.
+            // Uses the host fragment's ChildFragmentManager, as FragmentStatePagerAdapter requires
+            // for nested pages.
             adapter = new TabsPagerAdapter(ChildFragmentManager, fragments, titles);
             viewpagerhistory.Adapter = adapter;
             tabLayout = view.FindViewById<TabLayout>(Resource.Id.tabhistory);    

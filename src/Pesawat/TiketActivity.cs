@@ -490,19 +490,17 @@ namespace RenreTix.Pesawat
                     if (overallp.Length > 1)
                     {
                         dp1 = overallp[0].Split('#');
-                        txtWaktuPergi.Text = "Pergi : " + dp1[0].Split('|')[2] + "\nTiba : " + dp1[dp1.Length - 1].Split('|')[3];
-                        txtRutePenerbanganPergi.Text = dp1[0].Split('|')[0] + " - " + dp1[dp1.Length - 1].Split('|')[1];
                     }
                     else
                     {
-                        // Without a return leg, the first segment supplies the departure time and
-                        // origin, and the last segment supplies the arrival time and destination.
-                        // For example, CGK>DPS#DPS>LOP shows CGK - LOP.
                         dp1 = b[12].Split('#');
-                        //set text pergi dan rute
-                        txtWaktuPergi.Text = "Pergi : " + dp1[0].Split('|')[2] + "\nTiba : " + dp1[dp1.Length - 1].Split('|')[3];
-                        txtRutePenerbanganPergi.Text = dp1[0].Split('|')[0] + " - " + dp1[dp1.Length - 1].Split('|')[1];
                     }
+                    // The first outbound segment supplies the departure time and origin, and the
+                    // last one the arrival time and destination. For example, CGK>DPS#DPS>LOP shows
+                    // CGK - LOP.
+                    //set text pergi dan rute
+                    txtWaktuPergi.Text = "Pergi : " + dp1[0].Split('|')[2] + "\nTiba : " + dp1[dp1.Length - 1].Split('|')[3];
+                    txtRutePenerbanganPergi.Text = dp1[0].Split('|')[0] + " - " + dp1[dp1.Length - 1].Split('|')[1];
                     for (int i = 0; i < dp1.Length; i++)
                     {
                         var s = dp1[i].Split('|');

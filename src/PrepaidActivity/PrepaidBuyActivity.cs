@@ -203,7 +203,11 @@ namespace RenreTix.PrepaidActivity
                 txtHintProduk.Text = "No " + xNamaProduk;
                 // For these three kinds, when an agent is logged in, the agent's number is shown
                 // as the hint and also set as the default target.
-                if (ListAgent.Items.Count > 0) { txtNoProduk.Hint = ListAgent.Items[0].NoHandphone; NoTelepon = ListAgent.Items[0].NoHandphone; }
+                if (ListAgent.Items.Count > 0)
+                {
+                    txtNoProduk.Hint = ListAgent.Items[0].NoHandphone;
+                    NoTelepon = ListAgent.Items[0].NoHandphone;
+                }
                 type = "GJC";
             }
             else if (ListGlobalPembelian.Items[0].KodeOperator.Equals("GJD", StringComparison.CurrentCultureIgnoreCase))
@@ -215,7 +219,11 @@ namespace RenreTix.PrepaidActivity
                 txtTitleProduk.Text = xNamaProduk;
                 IvIconAtas.SetImageResource(System.Convert.ToInt32(xiconSKU));
                 txtHintProduk.Text = "No " + xNamaProduk;
-                if (ListAgent.Items.Count > 0) { txtNoProduk.Hint = ListAgent.Items[0].NoHandphone; NoTelepon = ListAgent.Items[0].NoHandphone; }
+                if (ListAgent.Items.Count > 0)
+                {
+                    txtNoProduk.Hint = ListAgent.Items[0].NoHandphone;
+                    NoTelepon = ListAgent.Items[0].NoHandphone;
+                }
                 type = "GJD";
             }
             else if (ListGlobalPembelian.Items[0].KodeOperator.Equals("GRC", StringComparison.CurrentCultureIgnoreCase))
@@ -227,7 +235,11 @@ namespace RenreTix.PrepaidActivity
                 txtTitleProduk.Text = xNamaProduk;
                 IvIconAtas.SetImageResource(System.Convert.ToInt32(xiconSKU));
                 txtHintProduk.Text = "No " + xNamaProduk;
-                if (ListAgent.Items.Count > 0) { txtNoProduk.Hint = ListAgent.Items[0].NoHandphone; NoTelepon = ListAgent.Items[0].NoHandphone; }
+                if (ListAgent.Items.Count > 0)
+                {
+                    txtNoProduk.Hint = ListAgent.Items[0].NoHandphone;
+                    NoTelepon = ListAgent.Items[0].NoHandphone;
+                }
                 type = "GRC";
             }
             //Bolt

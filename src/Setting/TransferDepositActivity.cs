@@ -65,8 +65,8 @@ namespace RenreTix.Setting
         }
 
         /// <summary>
-        /// Convert.ToInt32 throws on non-numeric or out-of-range input. The transfer amount is
-        /// checked for emptiness and parsed with int.TryParse before the comparison.
+        /// The transfer amount must be filled in and be a whole number in int range before it is
+        /// compared with the balance.
         /// </summary>
         private void BtnProses_Click(object sender, System.EventArgs e)
         {
