@@ -281,7 +281,7 @@ namespace RenreTix.Hotel
         {
             // TimeOfDay includes fractional seconds, so two saves in the same second still get
             // different file names.
-            trxname = "TRX " +  DateTime.Now.ToString("dd-MM-yyyy ") + DateTime.Now.TimeOfDay.ToString() + ".png";
+            trxname = "TRX " +  DateTime.Now.ToString("dd-MM-yyyy ") + DateTime.Now.TimeOfDay.ToString().Replace(':', '.') + ".png";
             filePath = System.IO.Path.Combine(sdCardPath, trxname);
             Directory.CreateDirectory(sdCardPath);
             // FileMode.Create replaces a file of the same name. Closing the stream before the

@@ -238,8 +238,9 @@ namespace RenreTix.HotelRaldania
         private void saveImage(Bitmap bitmap)
         {
             // The name takes the day and the full time of day, down to fractions of a second, so
-            // repeated saves get different files. The time part contains ':' characters.
-            trxname = "TRX " + DateTime.Now.ToString("dd-MM-yyyy ") + DateTime.Now.TimeOfDay.ToString() + ".png";
+            // repeated saves get different files. The time part has '.' in place of ':', which
+            // shared storage refuses.
+            trxname = "TRX " + DateTime.Now.ToString("dd-MM-yyyy ") + DateTime.Now.TimeOfDay.ToString().Replace(':', '.') + ".png";
             
 
             filePath = System.IO.Path.Combine(sdCardPath, trxname);

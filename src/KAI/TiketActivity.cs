@@ -340,7 +340,7 @@ namespace RenreTix.KAI
         {
             // The name includes the full time of day down to fractions of a second, so repeated
             // saves produce separate files instead of overwriting each other.
-            trxname = "TRX " + DateTime.Now.ToString("dd-MM-yyyy ") + DateTime.Now.TimeOfDay.ToString()+".png";
+            trxname = "TRX " + DateTime.Now.ToString("dd-MM-yyyy ") + DateTime.Now.TimeOfDay.ToString().Replace(':', '.')+".png";
             filePath = Combine(sdCardPath, trxname);
             Directory.CreateDirectory(sdCardPath);
             FileStream fs = new FileStream(filePath, FileMode.Create);

@@ -393,7 +393,7 @@ namespace RenreTix.PPOBActivity
             
             // The name includes the time of day so repeated saves on the same day do not overwrite
             // each other.
-            trxname = "TRX " + DateTime.Now.ToString("dd-MM-yyyy ")+ DateTime.Now.TimeOfDay+".png";
+            trxname = "TRX " + DateTime.Now.ToString("dd-MM-yyyy ")+ DateTime.Now.TimeOfDay.ToString().Replace(':', '.')+".png";
             filePath = System.IO.Path.Combine(sdCardPath, trxname);
             Directory.CreateDirectory(sdCardPath);
             var stream = new FileStream(filePath, FileMode.Create);

@@ -745,12 +745,12 @@ namespace RenreTix.Pesawat
 
         /// <summary>
         /// The file is named from the current date and time of day, for example "TRX 05-03-2024
-        /// 14:07:09.1234567.png". Distinct times keep saves from overwriting each other.
+        /// 14.07.09.1234567.png". Distinct times keep saves from overwriting each other.
         /// FileMode.Create replaces a file that has the same name.
         /// </summary>
         private void saveImage(Bitmap bitmap)
         {
-            trxname = "TRX " + DateTime.Now.ToString("dd-MM-yyyy ") + DateTime.Now.TimeOfDay.ToString() + ".png";
+            trxname = "TRX " + DateTime.Now.ToString("dd-MM-yyyy ") + DateTime.Now.TimeOfDay.ToString().Replace(':', '.') + ".png";
             filePath = System.IO.Path.Combine(sdCardPath, trxname);
 
             Directory.CreateDirectory(sdCardPath);
