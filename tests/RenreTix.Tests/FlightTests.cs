@@ -191,6 +191,7 @@ namespace RenreTix.Tests
 
                 shown = app.Run("click BtnSimpanTiketPesawat");
                 Assert.Contains("Tiket Pesawat berhasil tersimpan, ingin berbagi ?", shown);
+                Assert.DoesNotMatch(@"media scanned: .*/TRX [^/\n]*:", shown);
                 Assert.Contains("media scanned: ", shown);
                 Assert.Contains("outside: android.intent.action.SEND content://com.alderix.myralvetec.provider/", app.Run("click Bagikan"));
                 Assert.Contains("txtHomeSaldo TextView \"1.110.000\"", app.Run("back", "back"));

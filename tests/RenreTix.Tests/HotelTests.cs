@@ -161,6 +161,7 @@ namespace RenreTix.Tests
                 s = app.Run("click btnDownloadTiket");
                 Assert.Contains("media scanned: ", s);
                 Assert.Contains("/My ALDERIX/TRX ", s);
+                Assert.DoesNotMatch(@"media scanned: .*/TRX [^/\n]*:", s);
                 Assert.Contains("outside: android.intent.action.SEND", app.Run("click Bagikan"));
 
                 s = app.Run("back", "nav iv_history");

@@ -67,7 +67,9 @@ namespace RenreTix.Tests
                 Assert.Contains("txtStandMeter TextView \"00012345 00012718\"", s);
                 Assert.Contains("textTotalPopUp TextView \"Rp. 417.000\"", s);
 
-                Assert.Contains("\"Struk Berhasil Tersimpan,Ingin Berbagi bukti pembayaran ?\"", app.Run("click btnSave"));
+                s = app.Run("click btnSave");
+                Assert.Contains("\"Struk Berhasil Tersimpan,Ingin Berbagi bukti pembayaran ?\"", s);
+                Assert.DoesNotMatch(@"media scanned: .*/TRX [^/\n]*:", s);
                 Assert.NotEmpty(Directory.GetFiles(Path.Combine(AppSession.Data, "external", "My ALDERIX"), "TRX *.png"));
                 s = app.Run("click Bagikan");
                 Assert.Contains("outside: android.intent.action.SEND content://com.alderix.myralvetec.provider/TRX%20", s);

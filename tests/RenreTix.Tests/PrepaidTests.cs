@@ -128,6 +128,7 @@ namespace RenreTix.Tests
                 Assert.Contains("txtProduk TextView \"Pengisian Mobile Legends 86 Diamond\"", s);
                 s = app.Run("click btnSimpan");
                 Assert.Contains("\"Bukti pembelian sudah tersimpan,ingin berbagi ?\"", s);
+                Assert.DoesNotMatch(@"media scanned: .*/TRX [^/\n]*:", s);
                 Assert.Single(Directory.GetFiles(Path.Combine(AppSession.Data, "external", "My ALDERIX"), "TRX *.png"));
                 Assert.Contains("outside: android.intent.action.SEND content://com.alderix.myralvetec.provider/TRX%20", app.Run("click Bagikan"));
             }

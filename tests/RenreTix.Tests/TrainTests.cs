@@ -207,6 +207,7 @@ namespace RenreTix.Tests
 
                 shown = app.Run("click btnSimpanTiket");
                 Assert.Contains("Tiket KAI berhasil tersimpan, ingin berbagi ?", shown);
+                Assert.DoesNotMatch(@"media scanned: .*/TRX [^/\n]*:", shown);
                 Assert.True(Directory.GetFiles(Path.Combine(AppSession.Data, "external", "My ALDERIX"), "TRX *.png").Length == 1);
                 Assert.Contains("outside: android.intent.action.SEND content://com.alderix.mycaltevelsystem.provider/", app.Run("click Bagikan"));
 
