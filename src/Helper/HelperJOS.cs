@@ -535,10 +535,12 @@ namespace RenreTix.Helper {
 
 
 
-            // Every path that reaches here refreshes the transaction page. The early return on a
-            // customer-service reply does not.
+            // Every path that reaches here refreshes the transaction page once it exists. The early
+            // return on a customer-service reply does not.
             Utils.CloseProgressDialog(ProgressDialog);
-            FragmentCollection.TrxPage.Instance.NotifDataChange();
+            if (FragmentCollection.TrxPage.Instance != null) {
+                FragmentCollection.TrxPage.Instance.NotifDataChange();
+            }
 
 
         }
@@ -644,9 +646,9 @@ namespace RenreTix.Helper {
             // an error.
             List.ListDataDownline.Items.Clear();
 
-            // A reply that starts with '<' is treated as an error page rather than data, and the
-            // list stays empty.
-            if (Saldoagen[0] == '<') {
+            // An empty reply, or one that starts with '<' (an error page rather than data), leaves
+            // the list empty.
+            if (Saldoagen == "" || Saldoagen[0] == '<') {
                 Saldoagen = null;
             }
 
@@ -1049,7 +1051,7 @@ namespace RenreTix.Helper {
 
             // An error page (a reply starting with '<') is turned into an empty reply, so the old
             // list is kept.
-            if (saldoagen[0] == '<') {
+            if (saldoagen == "" || saldoagen[0] == '<') {
                 saldoagen = string.Empty;
             }
 
@@ -1138,7 +1140,7 @@ namespace RenreTix.Helper {
                 TglTrxYYYYMMDD = tgl
             }.Send();
 
-            if (results[0] == '<') {
+            if (results == "" || results[0] == '<') {
                 results = string.Empty;
             }
 
@@ -1331,7 +1333,7 @@ namespace RenreTix.Helper {
                 TglYYYYMMDD = tgl
             }.Send();
 
-            if (send[0] == '<') {
+            if (send == "" || send[0] == '<') {
                 send = string.Empty;
             }
 
@@ -1477,7 +1479,7 @@ namespace RenreTix.Helper {
 
             // An error page clears nothing here. The previous point history stays until a valid
             // reply arrives.
-            if (results[0] == '<') {
+            if (results == "" || results[0] == '<') {
                 results = string.Empty;
             }
 

@@ -154,6 +154,22 @@ namespace RenreTix.Tests
         }
 
         [Fact]
+        public void EmptyHistoryAndDownlineRepliesShowEmptyListsAndCloseTheWait()
+        {
+            using (var app = new AppSession())
+            {
+                app.LogIn();
+                foreach (var type in new[] { "DataTrx.Read", "MutasiSaldo", "DataDownline" })
+                    app.Rewrite("Jos.Client.Agen." + type, (f, reply) => "");
+                var s = app.Run("nav iv_history");
+                Assert.Contains("midTV TextView \"Tidak ada data\"", s);
+                Assert.DoesNotContain("ProgressDialog", s);
+                Assert.DoesNotContain("ProgressDialog", app.Run("tab viewpagerhistory 1", "click linearListView1", "date 2020-01-31"));
+                Assert.Contains("LvDaftarAgen ListView (0)", app.Run("nav iv_profile", "click BtnDaftarAgen"));
+            }
+        }
+
+        [Fact]
         public void PointsRedeemAPrizeOnlyWhenEnoughAndCommissionIsExchangedForTheTypedPinAndWholeAmount()
         {
             using (var app = new AppSession())
