@@ -362,7 +362,11 @@ namespace RenreTix.Helper
                 ListDataTrx.Items[position].PesanTampilan = "Topup Gagal";
             }
 
-            TrxPage.Instance.NotifDataChange();
+            // The background sweep can get here before the transaction page exists.
+            if (TrxPage.Instance != null)
+            {
+                TrxPage.Instance.NotifDataChange();
+            }
         }
 
         internal static void UpdateDBVA(string NomorVA, string status, string replay, int position)
@@ -390,7 +394,10 @@ namespace RenreTix.Helper
                 ListDataTrx.Items[position].Status = "Gagal";
                 ListDataTrx.Items[position].PesanTampilan = "Topoup Gagal, " + ret[2];
             }
-            TrxPage.Instance.NotifDataChange();
+            if (TrxPage.Instance != null)
+            {
+                TrxPage.Instance.NotifDataChange();
+            }
         }
 
         /// <summary>
