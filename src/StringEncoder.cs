@@ -201,7 +201,7 @@ namespace RenreTix
             if (value == null || (startIndex | length) < 0 || startIndex + length > value.Length)
                 throw new ArgumentException();
 
-            if (length == 0)
+            if (length < this.BytesPerChar())
                 return String.Empty;
             length = length / this.BytesPerChar();
             string str = Util.FastAllocateString(length);
@@ -295,7 +295,7 @@ namespace RenreTix
             if (value == null || (startIndex | length) < 0 || startIndex + length > value.Length)
                 throw new ArgumentException();
 
-            if (length == 0)
+            if (length < this.BytesPerChar())
                 return Util.EmptyChars;
 
             length = length / this.BytesPerChar();
