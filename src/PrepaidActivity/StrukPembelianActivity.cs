@@ -142,8 +142,8 @@ namespace RenreTix.PrepaidActivity
 
         private void saveImage(Bitmap bitmap)
         {
-            // The time of day has dots in place of colons and fractional seconds, for example
-            // "TRX 05-03-2024 14.05.09.1234567.png".
+            // The time of day, with dots in place of colons, runs down to fractional seconds, for
+            // example "TRX 05-03-2024 14.05.09.1234567.png".
             trxname = "TRX " + DateTime.Now.ToString("dd-MM-yyyy ") + DateTime.Now.TimeOfDay.ToString().Replace(':', '.') + ".png";
             filePath = System.IO.Path.Combine(sdCardPath, trxname);
             Directory.CreateDirectory(sdCardPath);
